@@ -1,0 +1,493 @@
+using GalbeLor.BL;
+using GalbeLor.CustomControls;
+using GalbeLor.Models;
+using GalbeLor.Models.Enums;
+using GalbeLor.Models.Settings.State;
+using GalbeLor.Views.MainWindow;
+using GalbeLor.Views.MainWindow.Scale.DayView;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace GalbeLor.PopUps
+{
+    /// <summary>
+    /// Interaction logic for NameOfZone.xaml
+    /// </summary>
+    public partial class NameOfZone : UserControl
+    {
+        private MainWindow _main = null;
+        public TelnoniaZone tmpZone;
+        private ZoneControl tempZone;
+        private bool editMode;
+
+        public NameOfZone(MainWindow main)
+        {
+            InitializeComponent();
+
+            tempZone = new ZoneControl(main.CurrentTimeSwitch.Circuits);
+
+            this.Width = 290;
+            this.Height = 350;
+
+            // The new zone object is shared by tmpZone and tempZone.ControlContent, so filling in
+            // tmpZone on save also fills in the control's content.
+            tmpZone = tempZone.ControlContent = new TelnoniaZone();
+
+            _main = main;
+            editMode = false;
+        }
+
+        /// <summary>
+        /// Runs the other constructor first, which builds a throwaway ZoneControl and TelnoniaZone.
+        /// Both are then replaced, so tmpZone becomes the edited zone's own content object and save
+        /// changes it in place.
+        /// </summary>
+        public NameOfZone(ZoneControl zone, MainWindow main)
+            :this(main)
+        {
+
+            editMode = true;
+            tempZone = zone;
+            lblHeader.Content = zone.ControlContent.Name;
+            tbxZoneName.Text = zone.ControlContent.Name;
+            // Any mode other than Disable shows as Enable.
+            if (tempZone.ControlContent.Mode == enmEnableDisable.Disable) rbDisable.IsChecked = true; else rbEnable.IsChecked = true;
+            tmpZone = zone.ControlContent;
+        }
+
+        /// <summary>
+        /// Hover swaps the button background image. Only the labels are matched by name, so
+        /// entering the image itself changes nothing.
+        /// </summary>
+        private void Image_MouseEnter(object sender, MouseEventArgs e)
+        {
+            if ((sender as FrameworkElement).Name == "lblCancel") imgBtnCancel.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/GalbeLor.CustomControls;component/Images/BtnNumberOfCircuit2.png", UriKind.Relative));
+            else if ((sender as FrameworkElement).Name == "lblSave") imgBtnSave.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/GalbeLor.CustomControls;component/Images/BtnNumberOfCircuit2.png", UriKind.Relative));
+        }
+
+        private void Image_MouseLeave(object sender, MouseEventArgs e)
+        {
+            if ((sender as FrameworkElement).Name == "lblCancel") imgBtnCancel.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/GalbeLor.CustomControls;component/Images/BtnNumberOfCircuit1.png", UriKind.Relative));
+            else if ((sender as FrameworkElement).Name == "lblSave") imgBtnSave.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/GalbeLor.CustomControls;component/Images/BtnNumberOfCircuit1.png", UriKind.Relative));
+        }
+
+        private void tbxNameOfZone_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            // The box turns white while the user is typing and goes back to the grey set in XAML
+            // when focus is lost.
+            tbxZoneName.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
+        }
+
+        private void tbxNameOfZone_LostFocus(object sender, RoutedEventArgs e)
+        {
+            // An empty name is never kept; it falls back to the same default text the XAML starts
+            // with.
+            if (tbxZoneName.Text == "")
+            {
+                tbxZoneName.Text = "ZONE 1";
+            }
+            tbxZoneName.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(230, 231, 232));
+        }
+
+        private void lblCancel_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            (_main.FindName("grdPopUp") as Grid).Visibility = System.Windows.Visibility.Hidden;
+            // Detaches this dialog from its host by clearing the parent's Content.
+            this.Parent.SetValue(ContentProperty, null);
+        }
+
+        private void lblSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+
+            _main.DayView_DirtyBit = true;
+
+            // Names are compared exactly, so case and spaces count. The first clash shows the
+            // error and stops the save before anything is changed.
+            foreach (TelnoniaZone z in _main.CurrentTimeSwitch.Zones)
+            {
+                if (editMode)
+                {
+                    // In edit mode the zone may keep its current name, so only a clash with a
+                    // different zone's name is rejected.
+                    if (tbxZoneName.Text == z.Name && tbxZoneName.Text != tempZone.ControlContent.Name)
+                    {
+                        icnDuplicateError.Visibility = System.Windows.Visibility.Visible;
+                        lblDuplicateError.Visibility = System.Windows.Visibility.Visible;
+                        return;
+                    }
+                }
+                else
+                {
+                    if (tbxZoneName.Text == z.Name)
+                    {
+                        icnDuplicateError.Visibility = System.Windows.Visibility.Visible;
+                        lblDuplicateError.Visibility = System.Windows.Visibility.Visible;
+                        return;
+                    }
+                }
+            }
+
+            // The name, mode and circuits are written to tmpZone only after the duplicate check
+            // has passed.
+            tmpZone.Name = tbxZoneName.Text;
+
+            if (rbEnable.IsChecked == true) tmpZone.Mode = enmEnableDisable.Enable;
+            else tmpZone.Mode = enmEnableDisable.Disable;
+            // The circuit list is rebuilt from the checkboxes, so unticked circuits drop out of
+            // the zone.
+            tmpZone.Circuits = GetCircuits();
+
+            // A new ZoneControl is always built around tmpZone, even when editing. The old control
+            // is swapped out further down.
+            ZoneControl tmpzc = new ZoneControl(_main.CurrentTimeSwitch.Circuits);
+            tmpzc.ControlContent = tmpZone;
+
+            if (_main.Scalel1.Content is DayView)
+            {
+                (_main.Scalel1.Content as DayView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
+                (_main.Scalel1.Content as DayView).OnZoneEdit += _main.dayView_OnZoneEdit;
+                // Time-shift and drag-and-drop handlers are wired only for the day view. The week
+                // view gets only the confirmation handler.
+                tmpzc.OnTimeShiftStart += (_main.Scalel1.Content as DayView).circuit_OnTimeShiftStart;
+                tmpzc.OnTimesShiftEnd += (_main.Scalel1.Content as DayView).circuit_OnTimeShiftEnd;
+                tmpzc.ShowConfirmation += (_main.Scalel1.Content as DayView).zone_ShowConfirmation;
+                tmpzc.OnDragAndDrop += (_main.Scalel1.Content as DayView).zone_OnDragAndDrop;
+
+            }
+            else if (_main.Scalel1.Content is Views.MainWindow.Scale.WeekView.WeekView)
+            {
+                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
+                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnZoneEdit += _main.dayView_OnZoneEdit;
+                tmpzc.ShowConfirmation += (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).zone_ShowConfirmation;
+
+            }
+            tmpzc.OnZoneEdit += _main.dayView_OnZoneEdit;
+            tmpzc.OnZoneDelete += _main.dayView_OnZoneDelete;
+            tmpzc.OnTimeShiftConfirm += _main.dayView_OnTimeShiftConfirm;
+            tmpzc.OnError += _main.dayView_OnError;
+            tmpzc.OnEventEdit += _main.eventHolidayContainerControl1_EditItem;
+
+            List<CircuitControl> l = new List<CircuitControl>();
+            foreach (TelnoniaCircuit c in tmpZone.Circuits)
+            {
+                // Only circuits that are in use get a CircuitControl.
+                if (!c.IsInUse) continue;
+                CircuitControl tmp = new CircuitControl();
+                tmp.ControlContent = c;
+
+                // Each circuit control reports through the zone control, which acts as the parent
+                // for its circuits' events.
+                tmp.ShowConfirmation += tmpzc.s_ShowConfirmation;
+
+                tmp.OnTimeShiftConfirm += _main.dayView_OnTimeShiftConfirm;
+
+                tmp.OnSizeChanged += tmpzc.tmp_OnSizeChanged;
+                tmp.OnDoubleClick += tmpzc.tmp_OnDoubleClick;
+                tmp.OnTimeShiftStart += tmpzc.tmp_OnTimeShiftStart;
+                tmp.OnTimeShiftEnd += tmpzc.tmp_OnTimeShiftEnd;
+                tmp.OnEventEdit += tmpzc.tmp_OnEventEdit;
+                tmp.OnError += tmpzc.tmp_OnError;
+
+                l.Add(tmp);
+            }
+
+            tmpzc.CircuitsList = l;
+            tmpzc.OnCircuitDelete += _main.znCtrl_OnCircuitDelete;
+
+            if (editMode)
+            {
+
+                // cn counts only ZoneControl children. It is then used as an index into
+                // grdScroller.Children and into Zones, so it is only right while the zone controls
+                // sit first in the grid and in the same order as Zones. If no child equals
+                // tempZone, cn ends up at the last zone and that zone is replaced.
+                int cn = -1;
+                if (_main.Scalel1.Content is DayView)
+                {
+                    foreach (UIElement zn in (_main.Scalel1.Content as DayView).grdScroller.Children)
+                    {
+                        if (zn is ZoneControl)
+                        {
+                            cn++;
+                            if ((zn as ZoneControl).Equals(tempZone))
+                            {
+                                break;
+                            }
+                        }
+                    }
+                    (_main.Scalel1.Content as DayView).grdScroller.Children.RemoveAt(cn);
+                    (_main.Scalel1.Content as DayView).grdScroller.Children.Insert(cn, tmpzc);
+
+                }
+                else
+                {
+                    foreach (UIElement zn in (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children)
+                    {
+                        if (zn is ZoneControl)
+                        {
+                            cn++;
+                            if ((zn as ZoneControl).Equals(tempZone))
+                            {
+                                break;
+                            }
+                        }
+                    }
+                    (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.RemoveAt(cn);
+                    (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Insert(cn, tmpzc);
+
+                }
+
+                // Zones is updated at the same index as the grid child, which keeps the two in
+                // step.
+                _main.CurrentTimeSwitch.Zones.RemoveAt(cn);
+                _main.CurrentTimeSwitch.Zones.Insert(cn, tmpzc.ControlContent);
+
+                // Events that hold this zone are pointed at the saved content, matched by record
+                // id rather than by reference.
+                foreach (TelnoniaEventHoliday eh in _main.CurrentTimeSwitch.EventHolidayList)
+                {
+                    bool found = false;
+                    if (eh is TelnoniaEvent)
+                    {
+                        foreach (TelnoniaZone ez in (eh as TelnoniaEvent).Zones)
+                        {
+                            // The break is needed: Remove and Add change the collection being
+                            // looped over, and continuing the foreach would throw. The replaced
+                            // zone moves to the end of the event's zone list.
+                            if (ez.SRecord_NumId_ == tmpZone.SRecord_NumId_)
+                            {
+                                (eh as TelnoniaEvent).Zones.Remove(ez);
+                                (eh as TelnoniaEvent).Zones.Add(tmpzc.ControlContent);
+                                found = true;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            else
+            {
+                // New zones are placed just before the in-use circuit rows at the bottom of the
+                // grid. For example, with 3 zones and 5 in-use circuits there are 8 children, so
+                // the new zone goes in at 8 - 5 = 3, after the existing zones.
+                if (_main.Scalel1.Content is DayView)
+                    (_main.Scalel1.Content as DayView).grdScroller.Children.Insert((_main.Scalel1.Content as DayView).grdScroller.Children.Count - _main.CurrentTimeSwitch.InUseCircuitCount, tmpzc);
+                else if (_main.Scalel1.Content is Views.MainWindow.Scale.WeekView.WeekView)
+                    (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Insert((_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Count - _main.CurrentTimeSwitch.InUseCircuitCount, tmpzc);
+                // The zone is added to the model after the grid, and in both cases at the end of
+                // the zone section, so the grid and Zones keep the same order.
+                _main.CurrentTimeSwitch.Zones.Add(tmpZone);
+            }
+
+            
+            // Redraws the current scale so the new or changed zone is laid out. For the day view
+            // this goes through the day-scale click handler.
+            if (_main.Scalel1.Content is DayView)
+                _main.imgDayScale_MouseLeftButtonDown(_main.imgDayScale, null);
+            else if (_main.Scalel1.Content is Views.MainWindow.Scale.WeekView.WeekView)
+            {
+                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).UserControl_Loaded(null, null);
+            }
+
+            (_main.FindName("grdPopUp") as Grid).Visibility = Visibility.Hidden;
+            // Runs after the schedule change so the override control sees the updated zones.
+            _main.updateExternalOverrideControl();
+            this.Parent.SetValue(ContentProperty, null);
+
+
+        }
+
+        /// <summary>
+        /// A shallow copy: Circuits is the same list object, so changing the clone's circuits
+        /// changes the source's too.
+        /// </summary>
+        public TelnoniaZone CloneZone(TelnoniaZone ZoneForCloning)
+        {
+            TelnoniaZone CalculatedZone = new TelnoniaZone();
+            CalculatedZone.SRecord_NumId_ = ZoneForCloning.SRecord_NumId_;
+            CalculatedZone.Name = ZoneForCloning.Name;
+            CalculatedZone.Circuits = ZoneForCloning.Circuits;
+            CalculatedZone.Mode = ZoneForCloning.Mode;
+            CalculatedZone.IsColapsed = ZoneForCloning.IsColapsed;
+            return CalculatedZone;
+        }
+
+        /// <summary>
+        /// Checkbox N maps to CircuitList[N - 1], so the settings list must hold at least 16
+        /// circuits. The result keeps circuit order, and with nothing ticked it is empty rather
+        /// than null.
+        /// </summary>
+        private CCircuitList GetCircuits()
+        {
+            CCircuitList list = new CCircuitList();
+            if (ckbCN01.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[0]);
+            if (ckbCN02.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[1]);
+            if (ckbCN03.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[2]);
+            if (ckbCN04.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[3]);
+            if (ckbCN05.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[4]);
+            if (ckbCN06.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[5]);
+            if (ckbCN07.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[6]);
+            if (ckbCN08.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[7]);
+            if (ckbCN09.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[8]);
+            if (ckbCN10.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[9]);
+            if (ckbCN11.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[10]);
+            if (ckbCN12.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[11]);
+            if (ckbCN13.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[12]);
+            if (ckbCN14.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[13]);
+            if (ckbCN15.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[14]);
+            if (ckbCN16.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[15]);
+            return list;
+        }
+
+        private void SetCircuits(TelnoniaTimeSwitch its)
+        {
+            foreach (TelnoniaCircuit c in its.Circuits)
+            {
+                // Circuits that are not in use are skipped, and their checkboxes stay hidden and
+                // disabled as in XAML.
+                bool isAccessible = c.IsInUse;
+                int circNum = -1;
+                // A zone with no circuit list matches nothing, so every box starts unticked.
+                if (tmpZone.Circuits != null)
+                {
+                    foreach (TelnoniaCircuit cz in tmpZone.Circuits)
+                    {
+                        if (c.CircuitNumber == cz.CircuitNumber)
+                        {
+                            circNum = cz.CircuitNumber;
+                            break;
+                        }
+                    }
+                }
+
+                if (isAccessible)
+                {
+                    // Circuit numbers are 1-based, so circuit 1 maps to ckbCN01. Numbers outside
+                    // 1..16 fall through the switch and get no checkbox.
+                    switch (c.CircuitNumber - 1)
+                    {
+                        case 0:
+                            ckbCN01.IsEnabled = isAccessible;
+                            ckbCN01.Content = c.Name;
+                            // A box is ticked only when editing and the zone already holds that
+                            // circuit number. A new zone always starts with every circuit
+                            // unticked.
+                            ckbCN01.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            ckbCN01.Visibility = Visibility.Visible;
+                            break;
+                        case 1:
+                            ckbCN02.Visibility = Visibility.Visible;
+                            ckbCN02.Content = c.Name;
+                            ckbCN02.IsEnabled = isAccessible;
+                            ckbCN02.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 2:
+                            ckbCN03.Visibility = Visibility.Visible;
+                            ckbCN03.Content = c.Name;
+                            ckbCN03.IsEnabled = isAccessible;
+                            ckbCN03.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 3:
+                            ckbCN04.Visibility = Visibility.Visible;
+                            ckbCN04.Content = c.Name;
+                            ckbCN04.IsEnabled = isAccessible;
+                            ckbCN04.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 4:
+                            ckbCN05.Visibility = Visibility.Visible;
+                            ckbCN05.Content = c.Name;
+                            ckbCN05.IsEnabled = isAccessible;
+                            ckbCN05.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 5:
+                            ckbCN06.Visibility = Visibility.Visible;
+                            ckbCN06.Content = c.Name;
+                            ckbCN06.IsEnabled = isAccessible;
+                            ckbCN06.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 6:
+                            ckbCN07.Visibility = Visibility.Visible;
+                            ckbCN07.Content = c.Name;
+                            ckbCN07.IsEnabled = isAccessible;
+                            ckbCN07.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 7:
+                            ckbCN08.Visibility = Visibility.Visible;
+                            ckbCN08.Content = c.Name;
+                            ckbCN08.IsEnabled = isAccessible;
+                            ckbCN08.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 8:
+                            ckbCN09.Visibility = Visibility.Visible;
+                            ckbCN09.Content = c.Name;
+                            ckbCN09.IsEnabled = isAccessible;
+                            ckbCN09.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 9:
+                            ckbCN10.Visibility = Visibility.Visible;
+                            ckbCN10.Content = c.Name;
+                            ckbCN10.IsEnabled = isAccessible;
+                            ckbCN10.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 10:
+                            ckbCN11.Visibility = Visibility.Visible;
+                            ckbCN11.Content = c.Name;
+                            ckbCN11.IsEnabled = isAccessible;
+                            ckbCN11.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 11:
+                            ckbCN12.Visibility = Visibility.Visible;
+                            ckbCN12.Content = c.Name;
+                            ckbCN12.IsEnabled = isAccessible;
+                            ckbCN12.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 12:
+                            ckbCN13.Visibility = Visibility.Visible;
+                            ckbCN13.Content = c.Name;
+                            ckbCN13.IsEnabled = isAccessible;
+                            ckbCN13.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 13:
+                            ckbCN14.Visibility = Visibility.Visible;
+                            ckbCN14.Content = c.Name;
+                            ckbCN14.IsEnabled = isAccessible;
+                            ckbCN14.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 14:
+                            ckbCN15.Visibility = Visibility.Visible;
+                            ckbCN15.Content = c.Name;
+                            ckbCN15.IsEnabled = isAccessible;
+                            ckbCN15.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                        case 15:
+                            ckbCN16.Visibility = Visibility.Visible;
+                            ckbCN16.Content = c.Name;
+                            ckbCN16.IsEnabled = isAccessible;
+                            ckbCN16.IsChecked = (isAccessible && editMode && circNum == c.CircuitNumber) ? true : false;
+                            break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Filled in on Loaded rather than in a constructor, so editMode and tmpZone already hold
+        /// their final values from the edit constructor.
+        /// </summary>
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            SetCircuits(_main.CurrentTimeSwitch);
+        }
+
+        private void tbxZoneName_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Text changes are passed to the shared keyboard input handler.
+            KeyboardInputManager.TextBoxTextChanged(sender, e);
+        }
+    }
+}

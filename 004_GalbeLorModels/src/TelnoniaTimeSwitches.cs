@@ -1,0 +1,13 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace GalbeLor.Models
+{
+    [Serializable]
+    public class TelnoniaTimeSwitches : ObservableCollection<TelnoniaTimeSwitch>
+    {
+        public TelnoniaTimeSwitches()
+        {
+        }
+    }
+}
