@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace GalbeLor.Basics
 {
@@ -21,7 +22,7 @@ namespace GalbeLor.Basics
             CurrentDate = currentDate;
             // DST start and end are resolved here for currentDate's year only; later updates reuse
             // this engine.
-            engine = new SolarEventsCalculationEngine(solarLocation.CustomLocation.Latitude, solarLocation.CustomLocation.Longitude, Constants.RelativeDate.GetAbsoluteDate(solarLocation.DSTStartDate, currentDate.Year), Constants.RelativeDate.GetAbsoluteDate(solarLocation.DSTEndDate, currentDate.Year), solarLocation.AutoDST == Enums.enmYesNo.Yes, solarLocation.CurrentTimeZone.TimeZone);
+            engine = new SolarEventsCalculationEngine(double.Parse(solarLocation.CustomLocation.Latitude, NumberStyles.Float, new CultureInfo("en-US")), double.Parse(solarLocation.CustomLocation.Longitude, NumberStyles.Float, new CultureInfo("en-US")), Constants.RelativeDate.GetAbsoluteDate(solarLocation.DSTStartDate, currentDate.Year), Constants.RelativeDate.GetAbsoluteDate(solarLocation.DSTEndDate, currentDate.Year), solarLocation.AutoDST == Enums.enmYesNo.Yes, solarLocation.CurrentTimeZone.TimeZone);
        }
 
         public void UpdateDawnDusk( DateTime currentDate)
@@ -48,7 +49,7 @@ namespace GalbeLor.Basics
         }
         public void CalculateLatestEarliest(DateTime currentDate)
         {
-            SolarEventsCalculationEngine.CalculateLatestEarliestResult result = engine.CalculateLatestEarliest(CurrentDate.Year);
+            SolarEventsCalculationEngine.CalculateLatestEarliestResult result = engine.CalculateLatestEarliest(currentDate.Year);
             SolarLocation.EarliestSunset = result.EarliestSunset;
             SolarLocation.LatestSunset = result.LatestSunset;
             SolarLocation.LatestSunrise = result.LatestSunrise;
