@@ -1,4 +1,3 @@
-using GalbeLor.Models.Structures;
 
 namespace GalbeLor.Models.Constants
 {
