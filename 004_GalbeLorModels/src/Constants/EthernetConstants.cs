@@ -1,4 +1,3 @@
-
 namespace GalbeLor.Models.Constants
 {
     /// <summary>
