@@ -5,8 +5,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using System.Collections.ObjectModel;
-using QuadaDor.Basics;
-using QuadaDor.Basics.Enums;
 
 namespace GalbeLor.Models
 {
@@ -840,8 +838,9 @@ namespace GalbeLor.Models
         }
 
         /// <summary>
-        /// Same allocation rules as the other lists, with the range 0..15. An in-range id removes
-        /// the old circuit before adding the new one, which raises two change events.
+        /// Same allocation rules as the other lists, with the range 0..15. An in-range id replaces
+        /// the circuit holding it in its place, so the list keeps its slot order (the memory image
+        /// and the in-use masks go by position).
         /// </summary>
         public new void Add(TelnoniaCircuit obj)
         {
@@ -861,8 +860,9 @@ namespace GalbeLor.Models
             {
                 TelnoniaCircuit tempE = Find((uint)obj.SRecord_NumId_);
                 if (tempE != null)
-                    this.Remove(tempE);
-                base.Add(obj);
+                    this[IndexOf(tempE)] = obj;
+                else
+                    base.Add(obj);
             }
         }
 

@@ -686,9 +686,8 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					startDate = startDate.AddDays((day - 1) * 7);
 					day = startDate.Day;
-					// month stays 1 here, so an nth weekday that falls after January adds no date
-					// at all. For example, the 6th Sunday always lands in February.
-					if (startDate.Month == month)
+					// An nth weekday that falls past the end of the year adds no date.
+					if (startDate.Year == YearOfInterest)
 					{
 						days.Add(day);
 						mons.Add(startDate.Month);
@@ -731,7 +730,7 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					startDate = startDate.AddDays((day - 1) * 7);
 					day = startDate.Day;
-					if (startDate.Month == month)
+					if (startDate.Year == YearOfInterest)
 					{
 						days.Add(day);
 						mons.Add(startDate.Month);
@@ -774,7 +773,7 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					startDate = startDate.AddDays((day - 1) * 7);
 					day = startDate.Day;
-					if (startDate.Month == month)
+					if (startDate.Year == YearOfInterest)
 					{
 						days.Add(day);
 						mons.Add(startDate.Month);
@@ -817,7 +816,7 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					startDate = startDate.AddDays((day - 1) * 7);
 					day = startDate.Day;
-					if (startDate.Month == month)
+					if (startDate.Year == YearOfInterest)
 					{
 						days.Add(day);
 						mons.Add(startDate.Month);
@@ -860,7 +859,7 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					startDate = startDate.AddDays((day - 1) * 7);
 					day = startDate.Day;
-					if (startDate.Month == month)
+					if (startDate.Year == YearOfInterest)
 					{
 						days.Add(day);
 						mons.Add(startDate.Month);
@@ -903,7 +902,7 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					startDate = startDate.AddDays((day - 1) * 7);
 					day = startDate.Day;
-					if (startDate.Month == month)
+					if (startDate.Year == YearOfInterest)
 					{
 						days.Add(day);
 						mons.Add(startDate.Month);
@@ -946,7 +945,7 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					startDate = startDate.AddDays((day - 1) * 7);
 					day = startDate.Day;
-					if (startDate.Month == month)
+					if (startDate.Year == YearOfInterest)
 					{
 						days.Add(day);
 						mons.Add(startDate.Month);

@@ -51,11 +51,12 @@ namespace GalbeLor.Basics
         }
 
         /// <summary>
-        /// The specific date at 00:00. A suffix after the day's digits ("5th") is ignored.
+        /// The specific date at 00:00, without the leap-day check: 29 February of a common year
+        /// gives 1 March. A suffix after the day's digits ("5th") is ignored.
         /// </summary>
         public DateTime GetDate()
         {
-            return new DateTime(Convert.ToInt32(Year), GetMonth(), DayNumber());
+            return GetSpecificDate(false, true);
         }
 
         /// <summary>

@@ -6,15 +6,15 @@ namespace GalbeLor.Models.Enums
     /// </summary>
     public enum enmCommands
     {
-        Connect = 0,
+        RemoteControl = 0,
         Read,
         Write,
-        Upgrade, //Same as 'Program' command used to both Read and write
-        UpgradeWrite,
-        Disconnect,
-        Check, //Used to check whether we have a proper port
-        Install,
-        Time, //  this is an ethernet function that verifies a datetime on the transmitted file is current..
+        FirmwareInstall, //Same as 'Program' command used to both Read and write
+        FirmwareWrite,
+        Abort,
+        ChechFirmware, //Used to check whether we have a proper port
+        NVDRestore,
+        TimeCheck, //  this is an ethernet function that verifies a datetime on the transmitted file is current..
         TimeSet            // Check the system and ip time against the values transmitted.
     }
 }

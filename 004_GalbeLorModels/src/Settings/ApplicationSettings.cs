@@ -120,7 +120,7 @@ namespace GalbeLor.Models.Settings
                     pathToVersionControlFile = @"https://downloads.example/CurrentProducts.ashx";
                 return pathToVersionControlFile;
             }
-            set { pathToVersionControlFile = @"https://downloads.example/CurrentProducts.ashx"; }
+            set { pathToVersionControlFile = value; }
         }
         /// <summary>
         /// Replaces any stored brush, including a custom one loaded from file, with a gradient
@@ -224,7 +224,7 @@ namespace GalbeLor.Models.Settings
 
             HSLColor darker = hslColor;
 
-            if (darker.Luminosity - 120 < 0) darker.Luminosity = 0; else darker.Luminosity -= 60;
+            if (darker.Luminosity - 60 < 0) darker.Luminosity = 0; else darker.Luminosity -= 60;
             System.Drawing.Color darkerColor = (System.Drawing.Color)darker;
 
             gs2.Color = System.Windows.Media.Color.FromArgb(
