@@ -12,7 +12,6 @@ using System.Runtime.Serialization.Formatters.Soap;
 using GalbeLor.Models;
 using GalbeLor.Models.Settings;
 using GalbeLor.Models.Settings.State;
-using GalbeLor.Models.Settings.Modem.Base;
 using EH = GalbeLor.Models.TelnoniaEventHoliday;
 
 namespace GalbeLor.BL

@@ -21,8 +21,6 @@ namespace GalbeLor.BL
     public static partial class SrecWriter
     {/*** ALL DATA BI-ENDIAN ENCODED IN THIS CODE, AFTER ROM'D BACK TO FRONT IS HARD CODED AS AN ARRAY OF
          7 CIRCUITS, 7 CIRCUIT SETTINGS, 23 EVENTS, 23 EVENT SETTINGS, ETC., ETC. AS HEX STRINGS ***/
-        private static string BlankCircuit =
-            "0000000000000000000000000000000000000000";
         private static string BlankEvent =
             "000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000001000000000000000000000000000000000000000";
         private static string BlankExternalOverride =
@@ -44,7 +42,7 @@ namespace GalbeLor.BL
             string temporaryString = "00000001";
 
             //Set event type properties
-            if (telnoniaEvent.EventState == Models.Enums.enmEnableDisable.EnableEvent)
+            if (telnoniaEvent.EventState == Models.Enums.enmEnableDisable.Enable)
             {
                 temporaryString = temporaryString.Remove(6, 1).Insert(6, "1");
             }
@@ -54,12 +52,12 @@ namespace GalbeLor.BL
                 temporaryString = temporaryString.Remove(5, 1).Insert(5, "1");
             }
 
-            if (telnoniaEvent.TimeType == Models.Enums.enmTimeType.LocalTime)
+            if (telnoniaEvent.TimeType == Models.Enums.enmTimeType.ChronoTime)
             {
                 temporaryString = temporaryString.Remove(4, 1).Insert(4, "1");
             }
 
-            if (telnoniaEvent.DateType == Models.Enums.enmDateType.Calendar)
+            if (telnoniaEvent.DateType == Models.Enums.enmDateType.SpecificDate)
             {
                 temporaryString = temporaryString.Remove(3, 1).Insert(3, "1");
             }
@@ -81,7 +79,7 @@ namespace GalbeLor.BL
 
             //Set time parameters
             
-            if (telnoniaEvent.TimeType == Models.Enums.enmTimeType.Astro)// Astro
+            if (telnoniaEvent.TimeType == Models.Enums.enmTimeType.AstronomicTime)// Astro
             {
                 if (telnoniaEvent.Time.TimeType == Basics.Enums.enmAstroTimeType.Sunset)
                 {
@@ -137,7 +135,7 @@ namespace GalbeLor.BL
             }
 
             //Set date parameters
-            if (telnoniaEvent.DateType == Models.Enums.enmDateType.Calendar)
+            if (telnoniaEvent.DateType == Models.Enums.enmDateType.SpecificDate)
             {
                 int monthInt = SrecWriter.StringMonthToInt(telnoniaEvent.Date.Month);
                 int dayInt = SrecWriter.StringDayToInt(telnoniaEvent.Date.Day);
@@ -231,7 +229,7 @@ namespace GalbeLor.BL
             dataEncoded = dataEncoded.Remove(98, 4).Insert(98, SrecWriter.StringByteReflect(SrecWriter.BinaryToHex4Digits(zoneList)));//PX10948 END
 
             // Timed-Pulse (vs. Solid-On)
-            if (telnoniaEvent.Pulse == Models.Enums.enmPulse.TimePulse)
+            if (telnoniaEvent.Pulse == Models.Enums.enmPulse.PulseOn)
             {
                 // Mode "02" means a timed pulse, followed by duration bytes for hour, minute and
                 // second. Mode "01" means solid on, and the duration bytes are then left as in the
@@ -262,7 +260,7 @@ namespace GalbeLor.BL
                 temporaryString = temporaryString.Remove(7, 1).Insert(7, "0");
             }
 
-            if (telnoniaCircuit.State == Models.Enums.enmEnableDisable.DisableCircuit)
+            if (telnoniaCircuit.State == Models.Enums.enmEnableDisable.Disable)
             {
                 temporaryString = temporaryString.Remove(6, 1).Insert(6, "0");
             }
@@ -355,14 +353,14 @@ namespace GalbeLor.BL
             else
                 overrideMode = overrideMode.Remove(6, 2).Insert(6, "10");
 
-            if (telnoniaExternalOverride.OverrideType == Models.Enums.enmOverrideType.OffWins)
+            if (telnoniaExternalOverride.OverrideType == Models.Enums.enmOverrideType.Momentary)
                 overrideMode = overrideMode.Remove(2, 2).Insert(2, "01");
             else
                 overrideMode = overrideMode.Remove(2, 2).Insert(2, "10");
             dataEncoded = dataEncoded.Remove(16, 2).Insert(16, BinaryToHex2Digits(overrideMode));
 
             //Set override duration
-            if (telnoniaExternalOverride.ActivationMode == Models.Enums.enmPulse.TimePulse) //PX11026 20
+            if (telnoniaExternalOverride.ActivationMode == Models.Enums.enmPulse.PulseOn) //PX11026 20
             {
                 dataEncoded = dataEncoded.Remove(18, 2).Insert(18, SrecWriter.DecimalToHex(telnoniaExternalOverride.PulseOn.Hour));
                 dataEncoded = dataEncoded.Remove(20, 2).Insert(20, SrecWriter.DecimalToHex(SrecWriter.DV_Minute(telnoniaExternalOverride.PulseOn.Minute)));
@@ -380,7 +378,7 @@ namespace GalbeLor.BL
             string temporaryString = "00000001"; //hard-coded to always "End this Zone at end of next date"
 
             //Set event type properties
-            if (telnoniaZone.Mode == Models.Enums.enmEnableDisable.EnableEvent)
+            if (telnoniaZone.Mode == Models.Enums.enmEnableDisable.Enable)
             {
                 temporaryString = temporaryString.Remove(6, 1).Insert(6, "1");
             }
@@ -429,17 +427,17 @@ namespace GalbeLor.BL
             }
             else
             {
-                if (telnoniaHoliday.HolidayState == Models.Enums.enmEnableDisable.EnableEvent)
+                if (telnoniaHoliday.HolidayState == Models.Enums.enmEnableDisable.Enable)
                 {
                     temporaryString = temporaryString.Remove(6, 1).Insert(6, "1");
                 }
-                if (telnoniaHoliday.DateType == Models.Enums.enmDateType.Calendar)
+                if (telnoniaHoliday.DateType == Models.Enums.enmDateType.SpecificDate)
                 {
                     // Calendar dates set bit 4 ("01" at indexes 2-3), and non-calendar dates set
                     // bit 5.
                     temporaryString = temporaryString.Remove(2, 2).Insert(2, "01");
                 }
-                else if (telnoniaHoliday.DateType == Models.Enums.enmDateType.NonCalendar)
+                else if (telnoniaHoliday.DateType == Models.Enums.enmDateType.RelativeDate)
                 {
                     temporaryString = temporaryString.Remove(2, 2).Insert(2, "10");
                 }
@@ -455,7 +453,7 @@ namespace GalbeLor.BL
 
             dataEncoded = dataEncoded.Remove(2, StringToHex(telnoniaHoliday.Name).Length).Insert(2, StringToHex(telnoniaHoliday.Name));
             
-            if (telnoniaHoliday.DateType == Models.Enums.enmDateType.Calendar)
+            if (telnoniaHoliday.DateType == Models.Enums.enmDateType.SpecificDate)
             {   //inactive holidays have zero values in fields (xx)_151_(xx) but valid hex digits
                 // set start date values
                 int monthStartInt = SrecWriter.StringMonthToInt(telnoniaHoliday.StartDate.Month);

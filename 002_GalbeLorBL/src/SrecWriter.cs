@@ -286,7 +286,7 @@ namespace GalbeLor.BL
 
                 // Only enabled events are counted, but every event is encoded below whatever its
                 // state.
-                if (eventObject.EventState == enmEnableDisable.Enabled) bitstatus[iEvent / ARRAY_LEN]++;
+                if (eventObject.EventState == enmEnableDisable.Enable) bitstatus[iEvent / ARRAY_LEN]++;
 
                 eventCode = CodeEvent(eventObject);
 
@@ -602,7 +602,7 @@ namespace GalbeLor.BL
 
         private static string PasswordEnableDisableToHex(enmEnableDisable passwordED)
         {
-            return passwordED == enmEnableDisable.Enabled ? "01" : "00";
+            return passwordED == enmEnableDisable.Enable ? "01" : "00";
         }
 
         /// <summary>
@@ -620,8 +620,8 @@ namespace GalbeLor.BL
 
         private static string TimeFormatToHex(enmTimeFormat timeFormat)
         {
-            // Every format other than TwelveHours is encoded as 01.
-            return timeFormat == enmTimeFormat.TwelveHours ? "00" : "01";
+            // Every format other than Hour12 is encoded as 01.
+            return timeFormat == enmTimeFormat.Hour12 ? "00" : "01";
         }
         private static string DSTEnableDisableToHex(enmYesNo DST)
         {
@@ -846,8 +846,8 @@ namespace GalbeLor.BL
             string output;
             switch (bAstroLocationType)
             {
-                case enmAstroLocationType.StandardLocation: output = "00"; break;
-                case enmAstroLocationType.CustomLocation: output = "01"; break;
+                case enmAstroLocationType.AstroZone: output = "00"; break;
+                case enmAstroLocationType.CustomLL: output = "01"; break;
                 default: output = "00"; break;
             }
 
