@@ -495,10 +495,10 @@ namespace GalbeLor.BL
                 _status_string = "REMOTE CONTROL ON...";
                 break;
             case (int)sessionstates.write_started:
-            case (int)sessionstates.nvd_restore_started:
                 _status_string = _command == enmCommands.RemoteControl ? "REMOTE CONTROL ON..." : _command == enmCommands.TimeSet ? "TIME SET CANCELED" : "READING FROM TS...";
                 break;
             case (int)sessionstates.read_started:
+            case (int)sessionstates.nvd_restore_started:
             case (int)sessionstates.setTime_started:
                 _status_string = "WRITING TO TS...";
                 break;
