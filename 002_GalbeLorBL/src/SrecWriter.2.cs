@@ -1,14 +1,6 @@
 using GalbeLor.Models;
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Text;
-using System.Windows;
-using System.Diagnostics;
-using System.Xml.Serialization;
-using System.Security.Cryptography;
-using Microsoft.Win32;
-using GalbeLor.Basics;
 
 namespace GalbeLor.BL
 {
@@ -22,9 +14,9 @@ namespace GalbeLor.BL
     {/*** ALL DATA BI-ENDIAN ENCODED IN THIS CODE, AFTER ROM'D BACK TO FRONT IS HARD CODED AS AN ARRAY OF
          7 CIRCUITS, 7 CIRCUIT SETTINGS, 23 EVENTS, 23 EVENT SETTINGS, ETC., ETC. AS HEX STRINGS ***/
         private static string BlankEvent =
-            "000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000001000000000000000000000000000000000000000";
+            "0000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000100000000";
         private static string BlankExternalOverride =
-            "0000000000000000000000000000000000000000000001000000000000000000"; //PX11026 20
+            "000000000000000000000000"; //PX11026 20
 
         /// <summary>
         /// SRecWriter Methodology

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using GalbeLor.Models;
 using System.Diagnostics;
 using GalbeLor.Models.Enums;
 using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
-using GalbeLor.Models.Settings;
 using GalbeLor.Basics;
 using GalbeLor.Basics.Enums;
 using GalbeLor.Models.Settings.State;
@@ -27,9 +26,34 @@ namespace GalbeLor.BL
 
         private static string BlankCircuit;
         private static string BlankRemote;
-        private static string BlankSrec;
+        internal static string BlankSrec;
         private static string BlankExternalCircuit;
         private static string BlankZone;
+
+        /// <summary>
+        /// Builds the blank records and the blank memory image once. A blank circuit, remote
+        /// circuit or remote system is not in use and carries a name prefix that the blank passes
+        /// number ("CIRCUIT 1"); a blank holiday is the CodeHoliday template with its flags
+        /// cleared; the factory data of Reserved 1 reads FF.
+        /// </summary>
+        static SrecWriter()
+        {
+            BlankCircuit = "00" + StringToHex("CIRCUIT ") + "000000" + "01000000";
+            BlankExternalCircuit = "00" + StringToHex("EXT CCT ") + "000000" + "01000000";
+            BlankRemote = "00" + "00000000" + StringToHex("REMOTE ") + "00000000";
+            BlankZone = new string('0', (int)TelnoniaSRecord.SizeOfZone);
+            string blankHoliday = "00" + new string('0', 22) + "010100010100010000010100";
+
+            int imageLength = (int)TelnoniaSRecord.sizeOfInSRecord(262144);
+            StringBuilder image = new StringBuilder(imageLength);
+            image.Insert(0, BlankEvent, 2240);
+            image.Append('0', (int)(TelnoniaSRecord.AddressOfHolidaysEEPROM1 - TelnoniaSRecord.AddressOfSystemEEPROM1));
+            image.Insert(image.Length, blankHoliday, 99);
+            image.Append('F', (int)TelnoniaSRecord.SizeOfReserved1EEPROM1);
+            image.Insert(image.Length, BlankEvent, 1760);
+            image.Append('0', imageLength - image.Length);
+            BlankSrec = image.ToString();
+        }
 
         #pragma warning disable 1572
         /// <summary>
@@ -633,10 +657,9 @@ namespace GalbeLor.BL
             if (DST == enmYesNo.No) return "00";
 
             DateTime TSDate = new DateTime(Convert.ToInt32(TSTime.Year), StringMonthToInt(TSTime.Month), StringDayToInt(TSTime.Day));
-            // This reads the year from the static timeSwitch, not from TSTime. WriteSrecToFile
-            // sets that field before the body is built.
-            DateTime StartDST = RelativeDate.GetAbsoluteDate(DSTStart, Convert.ToInt32(timeSwitch.Date.Year));
-            DateTime EndDST = RelativeDate.GetAbsoluteDate(DSTEnd, Convert.ToInt32(timeSwitch.Date.Year));
+            // The DST dates are taken in the year of TSTime, the switch's own date.
+            DateTime StartDST = RelativeDate.GetAbsoluteDate(DSTStart, TSDate.Year);
+            DateTime EndDST = RelativeDate.GetAbsoluteDate(DSTEnd, TSDate.Year);
             // Both comparisons are strict, so on the start date or the end date itself the flag is
             // "00".
             return (TSDate > StartDST && EndDST > TSDate) ? "01" : "00";
@@ -699,7 +722,7 @@ namespace GalbeLor.BL
             return IntegerToHex(iDateMonthVal, 2) + IntegerToHex(iDateWeekVal, 2);
         }
 
-        private static string LocationToHex(TelnoniaLocation location)
+        internal static string LocationToHex(TelnoniaLocation location)
         {
             
             // WARNING! This should always match the data reflection in the TelnoniaState object.
@@ -760,7 +783,7 @@ namespace GalbeLor.BL
                 case "New York": locationInHex = 32; break;
                 case "N. Carolina": locationInHex = 33; break;
                 case "N. Dakota": locationInHex = 34; break;
-                case "Ohioa": locationInHex = 35; break;
+                case "Ohio": locationInHex = 35; break;
                 case "Oklahoma": locationInHex = 36; break;
                 case "Oregon": locationInHex = 37; break;
                 case "Pennsylvania": locationInHex = 38; break;
@@ -784,7 +807,7 @@ namespace GalbeLor.BL
                 case "British Columbia": locationInHex = 54; break;
                 case "Manitoba": locationInHex = 55; break;
                 case "New Brunswick": locationInHex = 56; break;
-                case "Newfoundland/Labrador": locationInHex = 57; break;
+                case "NFLND Labrador": locationInHex = 57; break;
                 case "Nova Scotia": locationInHex = 58; break;
                 case "NW Territories": locationInHex = 59; break;
                 case "Nunavut": locationInHex = 60; break;

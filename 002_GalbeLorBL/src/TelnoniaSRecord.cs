@@ -1,4 +1,3 @@
-using GalbeLor.Models;
 using System;
 namespace GalbeLor.BL
 {
@@ -271,7 +270,11 @@ namespace GalbeLor.BL
         public static readonly uint SizeOfLogRecord_Source = sizeOfInSRecord(2);
         public static readonly uint SizeOfLogRecord_Time = sizeOfInSRecord(4);
         public static readonly uint SizeOfLogRecord_Date = SizeOf_SpecificDate;
-        public static readonly uint SizeOfLogRecord_Padding = sizeOfInSRecord(2);
+        public static readonly uint SizeOfLogRecord_Padding = sizeOfInSRecord(1);
+        /// <summary>
+        /// 1 + 11 + 2 + 2 + 4 + 2 + 2 + 4 + 3 + 1 = 32 bytes, so the 1000 records, the reset log,
+        /// Reserved 2 and PgmCntl end exactly at the end of EEPROM2.
+        /// </summary>
         public static readonly uint SizeOfLogRecord = (SizeOfLogRecord_Flags + SizeOfLogRecord_EventName + SizeOfLogRecord_EventNumber + SizeOfLogRecord_Circuits + SizeOfLogRecord_RemoteCircuits + SizeOfLogRecord_Zones + SizeOfLogRecord_Source + SizeOfLogRecord_Time + SizeOfLogRecord_Date + SizeOfLogRecord_Padding);
         public static readonly uint RAddressOfLogRecord_Flags = 0;
         public static readonly uint RAddressOfLogRecord_EventName = RAddressOfLogRecord_Flags + SizeOfLogRecord_Flags;
