@@ -63,6 +63,7 @@ namespace GalbeLor.BL
                                          "GalbeLor\\TimeSwitches.xml");
                 var timeSwitchesSerializer = new XmlSerializer(typeof(TelnoniaTimeSwitches));
 
+                SplitEventHolidayLists(toSave);
                 Save(timeSwitchesDirectoryPath, timeSwitchesSerializer, toSave);
             }
             catch (Exception ex)
@@ -103,6 +104,7 @@ namespace GalbeLor.BL
 
                 var timeSwitchesDeserializer = new XmlSerializer(typeof(TelnoniaTimeSwitches));
                 timeSwitches = Load(timeSwitchesFilePath, timeSwitchesDeserializer) as TelnoniaTimeSwitches;
+                MergeEventHolidayLists(timeSwitches);
             }
             catch (Exception ex)
             {
@@ -233,29 +235,7 @@ namespace GalbeLor.BL
             try
             {
 
-                // splitting the eventholidays into updated collections of eventlist or holidaylist
-                foreach (TelnoniaTimeSwitch ts in toSave)
-                {
-                    List<EH> eList;
-                    List<EH> hList;
-                    try
-                    {
-                        // Types are compared exactly, so a subclass of TelnoniaEvent or
-                        // TelnoniaHoliday lands in neither list.
-                        eList = ts.EventHolidayList.FindAll(x => x.GetType() == typeof(TelnoniaEvent));
-                        hList = ts.EventHolidayList.FindAll(x => x.GetType() == typeof(TelnoniaHoliday));
-                    }
-                    catch (ArgumentNullException)
-                    {
-                        // Any failure here leaves the loop before anything is written to path.
-                        throw;
-                    }
-                    ts.EventList = new CEventList(eList);
-                    // These asserts run only in DEBUG builds.
-                    Debug.Assert(ts.EventList.Count == eList.Count, "CEList Count != EHList Filtered Count" + ts.EventList.Count + ", " + eList.Count);
-                    ts.EventHList = new CHolidayList(hList);
-                    Debug.Assert(ts.EventHList.Count == hList.Count, "CHList Count != EHList Filtered Count" + ts.EventHList.Count + ", " + hList.Count);
-                }
+                SplitEventHolidayLists(toSave);
 
                 var serializer = new XmlSerializer(typeof(TelnoniaTimeSwitches));
                 String toSaveString = String.Empty;
@@ -295,14 +275,7 @@ namespace GalbeLor.BL
                 var deserializer = new XmlSerializer(typeof(TelnoniaTimeSwitches));
                 decendingOrder = Load(path, deserializer) as TelnoniaTimeSwitches;
 
-                //Load eventholidays
-                foreach (TelnoniaTimeSwitch ts in decendingOrder)
-                {
-                    // Events are appended before holidays, so the combined list does not keep any
-                    // interleaved order it had before saving.
-                    ts.EventHolidayList.AddRange(ts.EventList);
-                    ts.EventHolidayList.AddRange(ts.EventHList);
-                }
+                MergeEventHolidayLists(decendingOrder);
             }
             catch (Exception ex)
             {
@@ -312,6 +285,60 @@ namespace GalbeLor.BL
                 return null;
             }
             return decendingOrder;
+        }
+
+        /// <summary>
+        /// Splits each switch's event/holiday list into the EventList and EventHList that are saved.
+        /// </summary>
+        private static void SplitEventHolidayLists(TelnoniaTimeSwitches toSave)
+        {
+            // splitting the eventholidays into updated collections of eventlist or holidaylist
+            foreach (TelnoniaTimeSwitch ts in toSave)
+            {
+                List<EH> eList;
+                List<EH> hList;
+                try
+                {
+                    // Types are compared exactly, so a subclass of TelnoniaEvent or
+                    // TelnoniaHoliday lands in neither list.
+                    eList = ts.EventHolidayList.FindAll(x => x.GetType() == typeof(TelnoniaEvent));
+                    hList = ts.EventHolidayList.FindAll(x => x.GetType() == typeof(TelnoniaHoliday));
+                }
+                catch (ArgumentNullException)
+                {
+                    // Any failure here leaves the loop before anything is written to path.
+                    throw;
+                }
+                ts.EventList = new CEventList(eList);
+                // These asserts run only in DEBUG builds.
+                Debug.Assert(ts.EventList.Count == eList.Count, "CEList Count != EHList Filtered Count" + ts.EventList.Count + ", " + eList.Count);
+                ts.EventHList = new CHolidayList(hList);
+                Debug.Assert(ts.EventHList.Count == hList.Count, "CHList Count != EHList Filtered Count" + ts.EventHList.Count + ", " + hList.Count);
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds each loaded switch's event/holiday list from the saved EventList and EventHList,
+        /// and points the references of its zones, events and overrides at the switch's own
+        /// circuits, zones and holidays again (the XML holds copies of them).
+        /// </summary>
+        private static void MergeEventHolidayLists(TelnoniaTimeSwitches loaded)
+        {
+            //Load eventholidays
+            foreach (TelnoniaTimeSwitch ts in loaded)
+            {
+                // Events are appended before holidays, so the combined list does not keep any
+                // interleaved order it had before saving.
+                ts.EventHolidayList.AddRange(ts.EventList);
+                ts.EventHolidayList.AddRange(ts.EventHList);
+
+                ts.Zones.ReplaceByKey(ts.Circuits);
+                ts.EventHolidayList.ReplaceByKey(ts.Circuits);
+                ts.EventHolidayList.ReplaceByKey(ts.Zones);
+                ts.EventHolidayList.ReplaceByKey(ts.GetAllHolidays());
+                ts.ExternalOverrides.ReplaceByKey(ts.Circuits);
+                ts.ExternalOverrides.ReplaceByKey(ts.Zones);
+            }
         }
 
         /// <summary>
