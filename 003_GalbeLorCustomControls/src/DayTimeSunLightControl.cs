@@ -30,7 +30,7 @@ namespace GalbeLor.CustomControls
             {
                 dateFormat = value;
 
-                if (dateFormat == enmTimeFormat.Hours_24)
+                if (dateFormat == enmTimeFormat.Hour24)
                 {
                     lblHr0.Content = "0";
                     lblHr6.Content = "6";
@@ -159,11 +159,11 @@ namespace GalbeLor.CustomControls
             DateTime latest = TelnoniaState.CurrentSettings.CurrentToolBoxTimeSwitch.SolarInfo.LatestSunrise;
             bool showAnnual = TelnoniaState.CurrentSettings.ShowAnnualAstronomic;
             StringBuilder sbTip = new StringBuilder();
-            sbTip.Append("Sunrise: ").Append(dateFormat == enmTimeFormat.Hours_24 ? sunrise.ToString("HH:mm") : sunrise.ToString("h:mm tt"));
+            sbTip.Append("Sunrise: ").Append(dateFormat == enmTimeFormat.Hour24 ? sunrise.ToString("HH:mm") : sunrise.ToString("h:mm tt"));
             if (showAnnual)
             {
-                sbTip.Append(Environment.NewLine).Append("Earliest: ").Append(dateFormat == enmTimeFormat.Hours_24 ? earliest.ToString("HH:mm") : earliest.ToString("h:mm tt"));
-                sbTip.Append(Environment.NewLine).Append("Latest: ").Append(dateFormat == enmTimeFormat.Hours_24 ? latest.ToString("HH:mm") : latest.ToString("h:mm tt"));
+                sbTip.Append(Environment.NewLine).Append("Earliest: ").Append(dateFormat == enmTimeFormat.Hour24 ? earliest.ToString("HH:mm") : earliest.ToString("h:mm tt"));
+                sbTip.Append(Environment.NewLine).Append("Latest: ").Append(dateFormat == enmTimeFormat.Hour24 ? latest.ToString("HH:mm") : latest.ToString("h:mm tt"));
             }
 
             imgSunrise.ToolTip = sbTip.ToString();
@@ -178,11 +178,11 @@ namespace GalbeLor.CustomControls
             DateTime latest = TelnoniaState.CurrentSettings.CurrentToolBoxTimeSwitch.SolarInfo.LatestSunset;
             bool showAnnual = TelnoniaState.CurrentSettings.ShowAnnualAstronomic;
             StringBuilder sbTip = new StringBuilder();
-            sbTip.Append("Sunset: ").Append(dateFormat == enmTimeFormat.Hours_24 ? sunset.ToString("HH:mm") : sunset.ToString("h:mm tt"));
+            sbTip.Append("Sunset: ").Append(dateFormat == enmTimeFormat.Hour24 ? sunset.ToString("HH:mm") : sunset.ToString("h:mm tt"));
             if (showAnnual)
             {
-                sbTip.Append(Environment.NewLine).Append("Earliest: ").Append(dateFormat == enmTimeFormat.Hours_24 ? earliest.ToString("HH:mm") : earliest.ToString("h:mm tt"));
-                sbTip.Append(Environment.NewLine).Append("Latest: ").Append(dateFormat == enmTimeFormat.Hours_24 ? latest.ToString("HH:mm") : latest.ToString("h:mm tt"));
+                sbTip.Append(Environment.NewLine).Append("Earliest: ").Append(dateFormat == enmTimeFormat.Hour24 ? earliest.ToString("HH:mm") : earliest.ToString("h:mm tt"));
+                sbTip.Append(Environment.NewLine).Append("Latest: ").Append(dateFormat == enmTimeFormat.Hour24 ? latest.ToString("HH:mm") : latest.ToString("h:mm tt"));
             }
 
             imgSunset.ToolTip = sbTip.ToString();

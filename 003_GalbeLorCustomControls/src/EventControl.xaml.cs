@@ -38,8 +38,7 @@ namespace GalbeLor.CustomControls
         double xStart = 0;
         bool controlCaptured = false;
         /// <summary>
-        /// Margin captured when a whole-event drag starts; CancelChanges restores it. Edge drags do
-        /// not refresh it, so a cancel after an edge drag restores the last whole-event drag state.
+        /// Margin captured when a whole-event or edge drag starts; CancelChanges restores it.
         /// </summary>
         Thickness beforeTimeShift;
         bool leftShiftCaptured = false;
@@ -91,7 +90,7 @@ namespace GalbeLor.CustomControls
                 {
                     // A pulse that is on gets no suffix, so pulses are told apart by their drag
                     // handles, not by text.
-                    if (controlContent.Pulse == enmPulse.No)
+                    if (controlContent.Pulse == enmPulse.FixedOn)
                         lblContent.Text += "(ON)";
                 }
                 else
@@ -102,18 +101,18 @@ namespace GalbeLor.CustomControls
                 // Background Color of the Event
                 switch (controlContent.EventFilter)
                 {
-                    case enmEventFilter.Standard:
+                    case enmEventFilter.EventRegular:
                         ControlBackColor = TelnoniaState.AppSettings.EventBackColor;
                         break;
 
                     // Always show the event, even on a holiday
-                    case enmEventFilter.AlwaysOn:
-                        // An AlwaysOn event keeps the standard colour only when it carries an
+                    case enmEventFilter.EventActiveDuringHoliday:
+                        // An event active during a holiday keeps the standard colour only when it carries an
                         // interval over into the current date and the previous day's holiday
                         // status is not Enabled; otherwise it takes the holiday colour.
                         if (controlContent.HasCarryOverIntervalForDay(TelnoniaState.CurrentSettings.CurrentDate) &&
                             TelnoniaHoliday.HolidayPriorityStatusOnDayOfInterest(TelnoniaState.CurrentSettings.CurrentDate.AddDays(-1),
-                                TelnoniaState.CurrentSettings.HolidayList) != enmDayHolidayStatus.Enabled)
+                                TelnoniaState.CurrentSettings.HolidayList) != enmDayHolidayStatus.HolidayEnabled)
                         {
                             ControlBackColor = TelnoniaState.AppSettings.EventBackColor;
 
@@ -125,23 +124,13 @@ namespace GalbeLor.CustomControls
                         break;
 
                     // Event is disabled
-                    case enmEventFilter.AlwaysOff:
+                    case enmEventFilter.EventDisabled:
                         ControlBackColor = TelnoniaState.AppSettings.DisabledEventBackColor;
                         break;
 
                     // Event is enabled but the holiday override is set to override it
-                    case enmEventFilter.AlwaysOffException:
+                    case enmEventFilter.EventDuringHolidayDisabled:
                         ControlBackColor = TelnoniaState.AppSettings.EventDuringHolidayDisabledBackColor;
-                        break;
-
-                    // Event is an on pulse type
-                    case enmEventFilter.NullPulseOn:
-                        // Pulse filters leave whatever colour is already set, which is the
-                        // constructor default or the colour from an earlier assignment.
-                        break;
-
-                    // Event is an off pulse type
-                    case enmEventFilter.NullPulseOff:
                         break;
 
                     default:
@@ -240,7 +229,7 @@ namespace GalbeLor.CustomControls
             }
             else
             {
-                if (controlContent.Pulse == enmPulse.No)
+                if (controlContent.Pulse == enmPulse.FixedOn)
                 {
                     // On non pulse type don't show the shift controls
                     grdLeftShift.Visibility = Visibility.Collapsed;
@@ -310,7 +299,7 @@ namespace GalbeLor.CustomControls
             get
             {
                 return (controlContent != null &&
-                    controlContent.Pulse == enmPulse.Yes);
+                    controlContent.Pulse == enmPulse.PulseOn);
             }
         }
 
@@ -380,7 +369,7 @@ namespace GalbeLor.CustomControls
                 double newEventLeftEdge = this.Margin.Left - dX;
 
                 // We shouldn't be able to move an event to a negative time value
-                if (ControlContent.TimeType == enmTimeType.Normal)
+                if (ControlContent.TimeType == enmTimeType.ChronoTime)
                 {
                     // A step that would push the left edge below zero is dropped, but xStart still
                     // advances, so the mouse and the control drift apart until the user drags
@@ -431,6 +420,7 @@ namespace GalbeLor.CustomControls
             if (IsSameDayEvent && IsPulseEvent)
             {
                 OnTimeShiftStart.Invoke(ControlContent, null);
+                beforeTimeShift = this.Margin;
                 controlCaptured = false;
                 xStart = e.MouseDevice.GetPosition(this.Parent as Grid).X;
                 // The sender identifies which edge is held; only one of the two flags can be true.
@@ -470,7 +460,7 @@ namespace GalbeLor.CustomControls
                     && Math.Abs(dX) > 0)
                 {
                     // We shouldn't be able to move an event to a negative time value
-                    if (ControlContent.TimeType == enmTimeType.Normal)
+                    if (ControlContent.TimeType == enmTimeType.ChronoTime)
                     {
                         // we will send the drag distance back up to the container
                         // which will decide if it will let us time shift on off times
@@ -520,11 +510,11 @@ namespace GalbeLor.CustomControls
             var eventCurrent = controlContent;
             var tips = new StringBuilder();
 
-            if (eventCurrent.TimeType == enmTimeType.Astro)
+            if (eventCurrent.TimeType == enmTimeType.AstronomicTime)
             {
                 if (eventCurrent.Time.TimeType == enmAstroTimeType.Sunrise)
                 {
-                    if (TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.AMPM)
+                    if (TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Hour12)
                         tips.AppendFormat("Sunrise Time: {0}{1}", eventCurrent.AstroBaseTime.ToShortTimeString(), Environment.NewLine);
                     else
                         tips.AppendFormat("Sunrise Time: {0}{1}", eventCurrent.AstroBaseTime.ToString("HH:mm"), Environment.NewLine);
@@ -534,7 +524,7 @@ namespace GalbeLor.CustomControls
                 }
                 else
                 {
-                    if (TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.AMPM)
+                    if (TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Hour12)
                         tips.AppendFormat("Sunset Time: {0}{1}", eventCurrent.AstroBaseTime.ToShortTimeString(), Environment.NewLine);
                     else
                         tips.AppendFormat("Sunset Time: {0}{1}", eventCurrent.AstroBaseTime.ToString("HH:mm"), Environment.NewLine);
@@ -545,13 +535,13 @@ namespace GalbeLor.CustomControls
             }
             else
             {
-                if (TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.AMPM)
+                if (TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Hour12)
                     tips.AppendFormat("Start Time: {0}{1}", ((TelnoniaEventHoliday)eventCurrent).StartTime[eventCurrent.RenderIndex].ToShortTimeString(), Environment.NewLine);
                 else
                     tips.AppendFormat("Start Time: {0}{1}", ((TelnoniaEventHoliday)eventCurrent).StartTime[eventCurrent.RenderIndex].ToString("HH:mm"), Environment.NewLine);
             }
 
-            if (eventCurrent.Pulse == enmPulse.Yes)
+            if (eventCurrent.Pulse == enmPulse.PulseOn)
             {
                 tips.AppendFormat("Pulse: {0}", eventCurrent.GetPulseDuration().ToString());
             }

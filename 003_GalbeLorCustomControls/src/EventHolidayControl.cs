@@ -38,7 +38,7 @@ namespace GalbeLor.CustomControls
             if (obj as TelnoniaHoliday != null)
             {
                 EventName = (obj as TelnoniaHoliday).Name;
-                if ((obj as TelnoniaHoliday).DateType == enmDateType.Standard)
+                if ((obj as TelnoniaHoliday).DateType == enmDateType.SpecificDate)
                 {
                     lblPulse.Visibility = System.Windows.Visibility.Hidden;
                     // Day comes first; for example, day 5 of month 3 shows as "5 / 3".
@@ -62,20 +62,20 @@ namespace GalbeLor.CustomControls
             else
             {
                 EventName = (obj as TelnoniaEvent).Name;
-                if ((obj as TelnoniaEvent).DateType == enmDateType.Standard)
+                if ((obj as TelnoniaEvent).DateType == enmDateType.SpecificDate)
                 {
-                    if ((obj as TelnoniaEvent).Pulse == enmPulse.NoPulse)
+                    if ((obj as TelnoniaEvent).Pulse == enmPulse.FixedOn)
                         lblPulse.Visibility = System.Windows.Visibility.Hidden;
                     else
                     {
                         lblPulse.Content = (obj as TelnoniaEvent).CircuitBehaviorTime.Hour + (obj as TelnoniaEvent).CircuitBehaviorTime.Minute + (obj as TelnoniaEvent).CircuitBehaviorTime.Second;
                     }
                     Start = (obj as TelnoniaEvent).Date.Day + " / " + (obj as TelnoniaEvent).Date.Month;
-                    if ((obj as TelnoniaEvent).TimeType == enmTimeType.Clock)
+                    if ((obj as TelnoniaEvent).TimeType == enmTimeType.ChronoTime)
                     {
                         // The time format is read once when the tile is built. A later settings
                         // change does not update an existing tile.
-                        if (Models.Settings.State.TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Standard)
+                        if (Models.Settings.State.TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Hour12)
                             Stop = (obj as TelnoniaEvent).Time.Hour + (obj as TelnoniaEvent).Time.Minute + " " + (obj as TelnoniaEvent).Time.AM;
                         else
                             Stop = (obj as TelnoniaEvent).Time.Hour + (obj as TelnoniaEvent).Time.Minute;
@@ -83,7 +83,7 @@ namespace GalbeLor.CustomControls
                     else
                     {
                         String add = "";
-                        if ((obj as TelnoniaEvent).Time.Adjustment == enmAstroAdjustment.Subtract)
+                        if ((obj as TelnoniaEvent).Time.Adjustment == enmAstroAdjustment.Before)
                             add = " -";
                         else
                             add = " +";
@@ -93,9 +93,9 @@ namespace GalbeLor.CustomControls
                 else
                 {
                     Start = (obj as TelnoniaEvent).Date.Day + " " + (obj as TelnoniaEvent).Date.Week + " of " + (obj as TelnoniaEvent).Date.Month;
-                    if ((obj as TelnoniaEvent).TimeType == enmTimeType.Clock)
+                    if ((obj as TelnoniaEvent).TimeType == enmTimeType.ChronoTime)
                     {
-                        if (Models.Settings.State.TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Standard)
+                        if (Models.Settings.State.TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Hour12)
                             Stop = (obj as TelnoniaEvent).Time.Hour + (obj as TelnoniaEvent).Time.Minute + " " + (obj as TelnoniaEvent).Time.AM;
                         else
                             Stop = (obj as TelnoniaEvent).Time.Hour + (obj as TelnoniaEvent).Time.Minute;
@@ -103,13 +103,13 @@ namespace GalbeLor.CustomControls
                     else
                     {
                         String add = "";
-                        if ((obj as TelnoniaEvent).Time.Adjustment == enmAstroAdjustment.Subtract)
+                        if ((obj as TelnoniaEvent).Time.Adjustment == enmAstroAdjustment.Before)
                             add = " -";
                         else
                             add = " +";
                         Stop = (obj as TelnoniaEvent).Time.TimeType + add + (obj as TelnoniaEvent).Time.Minute;
                     }
-                    if ((obj as TelnoniaEvent).Pulse == enmPulse.NoPulse)
+                    if ((obj as TelnoniaEvent).Pulse == enmPulse.FixedOn)
                         lblPulse.Visibility = System.Windows.Visibility.Hidden;
                     else
                     {
@@ -131,7 +131,7 @@ namespace GalbeLor.CustomControls
             {
                 if (value)
                 {
-                    if ((temp as TelnoniaHoliday).HolidayState == enmEnableDisable.Enabled)
+                    if ((temp as TelnoniaHoliday).HolidayState == enmEnableDisable.Enable)
                         grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.HolidayBackColor;
                     else
                         grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.HolidayDisabledBackColor;
@@ -143,7 +143,7 @@ namespace GalbeLor.CustomControls
                 }
                 else
                 {
-                    if ((temp as TelnoniaEvent).EventState == enmEnableDisable.Enabled)
+                    if ((temp as TelnoniaEvent).EventState == enmEnableDisable.Enable)
                     {
                         // The normal event colour is used when the event also runs during holidays
                         // or has no holidays. Otherwise the during-holiday colour marks that

@@ -75,7 +75,7 @@ namespace GalbeLor.CustomControls
             else
                 this.rbMaintained.IsChecked = true;
             
-            if (temp.ActivationMode == enmPulse.MaintainedContact)
+            if (temp.ActivationMode == enmPulse.FixedOn)
             {
                 this.cbPulse.SelectedIndex = 0;
                 this.lblHour.Visibility = Visibility.Hidden;
@@ -252,14 +252,14 @@ namespace GalbeLor.CustomControls
                         {
                             if (this.cbPulse.SelectedIndex == 0)
                             {
-                                exo.ActivationMode = enmPulse.MaintainedContact;
+                                exo.ActivationMode = enmPulse.FixedOn;
                                 // Maintained contact has no pulse length, so any stored pulse is
                                 // dropped.
                                 exo.PulseOn = null;
                             }
                             else
                             {
-                                exo.ActivationMode = enmPulse.Pulsed;
+                                exo.ActivationMode = enmPulse.PulseOn;
                                 // A pulse is created only when none exists, so switching back to
                                 // Pulsed keeps an earlier time. The default is 0 h 1 min 0 s. The
                                 // date part is today's date and is not used for the length.
@@ -270,7 +270,7 @@ namespace GalbeLor.CustomControls
                                                                                          0, 
                                                                                          1,
                                                                                          0), 
-                                                                            Basics.Enums.enmTimeFormat.TwelveHourFormat);
+                                                                            Basics.Enums.enmTimeFormat.Hour12);
                             }
                         }
                     }

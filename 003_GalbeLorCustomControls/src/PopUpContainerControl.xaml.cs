@@ -89,9 +89,36 @@ namespace GalbeLor.CustomControls
             set
             {
                 ppContent = value;
+                ccContent.Content = ppContent;
             }
         }
 
         #endregion Properties
+
+        #region Events
+
+        /// <summary>
+        /// Raised by the Save, Delete and Cancel buttons; the sender is this container.
+        /// </summary>
+        public event EventHandler SaveClick;
+        public event EventHandler DeleteClick;
+        public event EventHandler CancelClick;
+
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            SaveClick?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void btnDelete_Click(object sender, RoutedEventArgs e)
+        {
+            DeleteClick?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            CancelClick?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion Events
     }
 }

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using GalbeLor.Models.Enums;
 using GalbeLor.Models;
-using GalbeLor.Models.Messaging;
 using GalbeLor.BL;
 
 namespace GalbeLor.CustomControls
@@ -20,7 +19,7 @@ namespace GalbeLor.CustomControls
         private enmSelection _state;
 
         // Using a DependencyProperty as the backing store for State.  This enables animation, styling, binding, etc...
-        private static FrameworkPropertyMetadata _stateMd = new FrameworkPropertyMetadata(enmSelection.enmNone, OnStateChanged);
+        private static FrameworkPropertyMetadata _stateMd = new FrameworkPropertyMetadata(enmSelection.None, OnStateChanged);
         public static DependencyProperty StateProperty = DependencyProperty.Register("State", typeof(enmSelection), typeof(QuadaDorButtonToggle), _stateMd);
 
         public enmSelection State
@@ -44,7 +43,7 @@ namespace GalbeLor.CustomControls
         }
 
         // Using a DependencyProperty as the backing store for CircuitState.  This enables animation, styling, binding, etc...
-        private static FrameworkPropertyMetadata _circuitStateMd = new FrameworkPropertyMetadata(enmEnableDisable.enmDisable, OnCircuitStateChanged);
+        private static FrameworkPropertyMetadata _circuitStateMd = new FrameworkPropertyMetadata(enmEnableDisable.Disable, OnCircuitStateChanged);
         /// <summary>
         /// The default enmDisable does not raise OnCircuitStateChanged, so IsEnabled stays true
         /// until CircuitState is actually set.
@@ -96,7 +95,7 @@ namespace GalbeLor.CustomControls
             QuadaDorButtonToggle button = obj as QuadaDorButtonToggle;
             button.UpdateButtonState();
             // Disabling stops the mouse handlers from swapping the image or sending a request.
-            button.IsEnabled = ((enmEnableDisable)args.NewValue == enmEnableDisable.enmEnable) ? true : false;
+            button.IsEnabled = ((enmEnableDisable)args.NewValue == enmEnableDisable.Enable) ? true : false;
 
         }
         #endregion
@@ -134,22 +133,22 @@ namespace GalbeLor.CustomControls
                 // these four leaves the previous flags and paint.
                 switch (_state)
                 {
-                    case enmSelection.enmUnselected:
+                    case enmSelection.Unselected:
                         selected = false;
                         unselected = true;
                         UpdateCircuitState();
                         break;
-                    case enmSelection.enmSelected:
+                    case enmSelection.Selected:
                         unselected = false;
                         selected = true;
                         UpdateCircuitState();
                         break;
-                    case enmSelection.enmIndeterminate:
+                    case enmSelection.Both:
                         selected = true;
                         unselected = true;
                         UpdateCircuitState();
                         break;
-                    case enmSelection.enmNone:
+                    case enmSelection.None:
                         selected = false;
                         unselected = false;
                         UpdateCircuitState();
@@ -157,7 +156,7 @@ namespace GalbeLor.CustomControls
                 }
                 //if circuit is disabled or its
                 //connection selection state is none
-                if ((CircuitState == enmEnableDisable.enmDisable)||(Circuit!=null && Circuit.ConnectionSelectionState == enmSelection.enmNone))
+                if ((CircuitState == enmEnableDisable.Disable)||(Circuit!=null && Circuit.ConnectionSelectionState == enmSelection.None))
                 {
                     selected = false;
                     unselected = false;
@@ -258,12 +257,12 @@ namespace GalbeLor.CustomControls
 
             // This checks the circuit's own State, not the CircuitState property, so both must
             // allow it before a click sends a request.
-            if (Circuit != null && Circuit.State == enmEnableDisable.enmEnable)
+            if (Circuit != null && Circuit.State == enmEnableDisable.Enable)
             {
                 // Unselected requests selected; every other state (selected, indeterminate, none)
                 // requests unselected. Only Request is written here. State itself is not changed
                 // by the click.
-                Circuit.Request = (Circuit.ConnectionSelectionState == enmSelection.enmUnselected) ? enmSelection.enmSelected : enmSelection.enmUnselected;
+                Circuit.Request = (Circuit.ConnectionSelectionState == enmSelection.Unselected) ? enmSelection.Selected : enmSelection.Unselected;
             }
 
         }
@@ -273,7 +272,7 @@ namespace GalbeLor.CustomControls
         /// </summary>
         private void imgToggle_MouseEnter(object sender, MouseEventArgs e)
         {
-            if (CircuitState == enmEnableDisable.enmDisable)
+            if (CircuitState == enmEnableDisable.Disable)
                 return;
 
             // The hover image replaces the normal one until MouseLeave, or until MouseUp after a

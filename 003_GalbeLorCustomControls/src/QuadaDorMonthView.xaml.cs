@@ -49,6 +49,8 @@ namespace GalbeLor.CustomControls
 
         public void HideEvents()
         {
+            // Leaves the five blank slots, as before any names were added.
+            ClearStackPanel();
         }
 
         public List<string> AddedHolidaysIntoStcPanel
@@ -247,9 +249,8 @@ namespace GalbeLor.CustomControls
                 Label label = new Label();
                 label.Name = ("lbl" + (i).ToString());
                 label.Foreground = whitefont;
-                // The margin is set on the shared lbl1 field, not on the new label, so the holiday
-                // labels keep their default margin.
-                lbl1.Margin = new Thickness(-3, i == 0 ? -8 : -13, 0, 0);
+                // The first label is pulled up less than the following ones.
+                label.Margin = new Thickness(-3, i == 0 ? -8 : -13, 0, 0);
                 label.Content =  holidayname[i];
                 label.Cursor = Cursors.Hand;
                 label.FontSize = 14;

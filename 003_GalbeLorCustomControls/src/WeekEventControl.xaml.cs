@@ -48,7 +48,7 @@ namespace GalbeLor.CustomControls
                 if (hld.HolidayDates.Any(hdt => hdt.Day == dt.Day && hdt.Month == dt.Month))
                 {
                     isHoliday = true;
-                    isHolidayEnabled = hld.HolidayState == enmEnableDisable.Enabled;
+                    isHolidayEnabled = hld.HolidayState == enmEnableDisable.Enable;
                 }
 
                 // Stops at the first enabled holiday for this date; until then a later matching
@@ -199,11 +199,11 @@ namespace GalbeLor.CustomControls
             // colours.
             if (isHoliday && evt.DuringHoliday == enmYesNo.Yes)
             {
-                label.Foreground = evntState == enmEnableDisable.Enabled ? evntEnabledDuringHld : evntDisabledDuringHld;
+                label.Foreground = evntState == enmEnableDisable.Enable ? evntEnabledDuringHld : evntDisabledDuringHld;
             }
             else
             {
-                label.Foreground = evntState == enmEnableDisable.Enabled ? evntDefault : evntDisabled;
+                label.Foreground = evntState == enmEnableDisable.Enable ? evntDefault : evntDisabled;
             }
 
             // Astronomical lockout overrides every other colour.
@@ -222,7 +222,7 @@ namespace GalbeLor.CustomControls
                 if (hld.IsDayHoliday(dt))
                 {
                     // Only an enabled holiday that the event lists by name counts.
-                    if (hld.HolidayState == enmEnableDisable.Enabled && evnt.Holidays.Any(ihld => hld.Name == ihld.Name))
+                    if (hld.HolidayState == enmEnableDisable.Enable && evnt.Holidays.Any(ihld => hld.Name == ihld.Name))
                     {
                         retVal = true;
                         break;

@@ -78,8 +78,8 @@ namespace GalbeLor.CustomControls.Images
             CheckBox newholiday = new CheckBox();
             newholiday.Content = newtemp.Content;
 
-            if (spContainer.Children.Count < 2)  // if the AllHolidays checkbox hasn't been initialized show it
-                AddAllHolidaysLabel();
+            if (spContainer.Children.Count < 2)  // if the list hasn't been initialized, start an empty one with both labels
+                HolidayList = new List<CheckBox>();
 
             // IsChecked is set before the handlers are attached, so adding a box raises no event
             // and the two label boxes are not recalculated.
@@ -132,6 +132,7 @@ namespace GalbeLor.CustomControls.Images
 
         public bool AllHolidays
         {
+            get { return allHolidaysChecked; }
             set 
             { 
                 // When the labels are not built yet, only the field is stored, and
@@ -141,6 +142,31 @@ namespace GalbeLor.CustomControls.Images
 
                 if(spContainer.Children.Count>=2) 
                     (spContainer.Children[1] as CheckBox).IsChecked = allHolidaysChecked;
+            }
+        }
+
+        /// <summary>
+        /// True while NON-HOLIDAY is ticked.
+        /// </summary>
+        public bool NonHoliday
+        {
+            get { return nonHolidayChecked; }
+        }
+
+        /// <summary>
+        /// The names of the holidays ticked on screen, in list order.
+        /// </summary>
+        public List<string> CheckedHolidays
+        {
+            get
+            {
+                List<string> names = new List<string>();
+                for (int i = 2; i < spContainer.Children.Count; i++)
+                {
+                    if ((spContainer.Children[i] as CheckBox).IsChecked == true)
+                        names.Add(Convert.ToString((spContainer.Children[i] as CheckBox).Content));
+                }
+                return names;
             }
         }
 
