@@ -29,7 +29,7 @@ namespace GalbeLor.CustomControls
 
         private TelnoniaCircuit controlContent;
         private bool isWeekMode;
-        private bool isInZone;
+        private ZoneControl zone;
         private WeekEventControl weekEventControl;
         /// <summary>
         /// Where the left button went down on the name; null when no drag can start.
@@ -105,12 +105,12 @@ namespace GalbeLor.CustomControls
         /// Set by the ZoneControl holding this row: the row takes the in-zone colours and cannot be
         /// dragged.
         /// </summary>
-        internal bool IsInZone
+        internal ZoneControl Zone
         {
-            get { return isInZone; }
+            get { return zone; }
             set
             {
-                isInZone = value;
+                zone = value;
                 _set_status();
             }
         }
@@ -133,7 +133,7 @@ namespace GalbeLor.CustomControls
             UpdateBinding(btnToggle, QuadaDorButtonToggle.IsInUseProperty);
 
             bool enabled = controlContent.State == enmEnableDisable.Enable;
-            if (isInZone)
+            if (zone != null)
                 brdName.Background = enabled ? TelnoniaState.AppSettings.CircuitInZoneBackColor : TelnoniaState.AppSettings.CircuitInZoneDisabledBackColor;
             else
                 brdName.Background = enabled ? TelnoniaState.AppSettings.CircuitBackColor : TelnoniaState.AppSettings.CircuitDisabledBackColor;
@@ -166,6 +166,15 @@ namespace GalbeLor.CustomControls
         public void AddWeekEvent(TelnoniaEvent evnt, DateTime date, int events = 1)
         {
             weekEventControl.AddWeekEvent(evnt, date, events);
+        }
+
+        /// <summary>
+        /// Takes the circuit out of the zone holding this row (the zone raises OnCircuitDelete). The
+        /// host calls it once the user has confirmed (ShowConfirmation).
+        /// </summary>
+        public void RemoveFromZone()
+        {
+            zone.RemoveCircuit(controlContent);
         }
 
         /// <summary>
@@ -368,7 +377,7 @@ namespace GalbeLor.CustomControls
         /// </summary>
         private void mnuRemove_Click(object sender, RoutedEventArgs e)
         {
-            ShowConfirmation?.Invoke(controlContent, EventArgs.Empty);
+            ShowConfirmation?.Invoke(this, EventArgs.Empty);
         }
 
         private void lblName_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -386,7 +395,7 @@ namespace GalbeLor.CustomControls
         /// </summary>
         private void lblName_MouseMove(object sender, MouseEventArgs e)
         {
-            if (!dragStart.HasValue || e.LeftButton != MouseButtonState.Pressed || isInZone || controlContent == null)
+            if (!dragStart.HasValue || e.LeftButton != MouseButtonState.Pressed || zone != null || controlContent == null)
                 return;
 
             Vector moved = e.GetPosition(this) - dragStart.Value;

@@ -270,7 +270,7 @@ namespace GalbeLor.CustomControls
                                                                                          0, 
                                                                                          1,
                                                                                          0), 
-                                                                            Basics.Enums.enmTimeFormat.Hour12);
+                                                                            Basics.Enums.enmTimeFormat.Hour24);
                             }
                         }
                     }

@@ -119,8 +119,8 @@ namespace GalbeLor.CustomControls
                 if (lbl1.Content == "")
                 {
                     lbl1.Cursor = Cursors.Hand;
-                    // In the first slot, a carry-over interval shows the event even when the
-                    // holiday rules would hide it. The second slot's check has no such override.
+                    // A carry-over interval shows the event even when the holiday rules would hide
+                    // it.
                     if (((isHoliday && isHolidayEnabled && evnt.DuringHoliday == enmYesNo.Yes) ||
                         ((!isHoliday || !isHolidayEnabled || evnt.IsPulseON) &&
                         (evnt.DuringHoliday == enmYesNo.No)))  || HasCarryOverInterval)
@@ -161,7 +161,7 @@ namespace GalbeLor.CustomControls
                     lbl2.Cursor = Cursors.Hand;
                     if (((isHoliday && isHolidayEnabled && evnt.DuringHoliday == enmYesNo.Yes) ||
                         ((!isHoliday || !isHolidayEnabled || evnt.IsPulseON) &&
-                        (evnt.DuringHoliday == enmYesNo.No))))
+                        (evnt.DuringHoliday == enmYesNo.No))) || HasCarryOverInterval)
                     {
                         if (evnt.IsPulseON)
                         {

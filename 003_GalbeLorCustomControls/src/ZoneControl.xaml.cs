@@ -95,7 +95,7 @@ namespace GalbeLor.CustomControls
                 spCircuits.Children.Clear();
                 foreach (CircuitControl circuit in circuitsList)
                 {
-                    circuit.IsInZone = true;
+                    circuit.Zone = this;
                     spCircuits.Children.Add(circuit);
                 }
             }
@@ -135,22 +135,13 @@ namespace GalbeLor.CustomControls
         }
 
         /// <summary>
-        /// Takes the circuit out of the zone: raises OnCircuitDelete with the zone as sender and a
-        /// RoutedEventArgs whose OriginalSource is the zone's circuit. The host confirms first
-        /// (ShowConfirmation) and then calls this.
-        /// </summary>
-        public void RemoveCircuit(TelnoniaCircuit circuit)
-        {
-            OnCircuitDelete?.Invoke(controlContent, new RoutedEventArgs(null, ZoneCircuit(circuit)));
-        }
-
-        /// <summary>
-        /// A row asks to take its circuit (the sender) out of the zone: ShowConfirmation is raised
-        /// with this zone as sender and a RoutedEventArgs whose OriginalSource is the zone's circuit.
+        /// A row (the sender, a CircuitControl) asks to take its circuit out of the zone:
+        /// ShowConfirmation is raised with that row as sender and a RoutedEventArgs whose
+        /// OriginalSource is the zone's circuit. On yes the host calls the row's RemoveFromZone.
         /// </summary>
         public void s_ShowConfirmation(object sender, EventArgs e)
         {
-            ShowConfirmation?.Invoke(this, new RoutedEventArgs(null, ZoneCircuit(sender as TelnoniaCircuit)));
+            ShowConfirmation?.Invoke(sender, new RoutedEventArgs(null, ZoneCircuit((sender as CircuitControl).ControlContent)));
         }
 
         public void tmp_OnSizeChanged(object sender, EventArgs e)
@@ -186,6 +177,15 @@ namespace GalbeLor.CustomControls
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// Takes the circuit out of the zone: OnCircuitDelete goes out with the zone as sender and a
+        /// RoutedEventArgs whose OriginalSource is the zone's circuit.
+        /// </summary>
+        internal void RemoveCircuit(TelnoniaCircuit circuit)
+        {
+            OnCircuitDelete?.Invoke(controlContent, new RoutedEventArgs(null, ZoneCircuit(circuit)));
+        }
 
         /// <summary>
         /// The switch's circuit with the same number as the given one, or the given one if the switch
@@ -239,7 +239,7 @@ namespace GalbeLor.CustomControls
 
             CircuitControl row = new CircuitControl(isWeekViewChild);
             row.ControlContent = circuit;
-            row.IsInZone = true;
+            row.Zone = this;
             row.ShowConfirmation += new EventHandler(s_ShowConfirmation);
             row.OnTimeShiftConfirm += new EventHandler(circuit_OnTimeShiftConfirm);
             row.OnSizeChanged += new EventHandler(tmp_OnSizeChanged);
