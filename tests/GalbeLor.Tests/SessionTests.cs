@@ -46,10 +46,10 @@ namespace GalbeLor.Tests
         }
 
         /// <summary>
-        /// Creates the command as the app does and runs it to the end; cancelWhen is asked on every
-        /// update while the command is active.
+        /// Creates the command as the app does, lets setup set it up as the app does right after,
+        /// and runs it to the end; cancelWhen is asked on every update while the command is active.
         /// </summary>
-        private static TimeSwitchCommand Run(TelnoniaTimeSwitches all, enmCommands command, string filename = null, Func<TimeSwitchCommand, bool> cancelWhen = null)
+        private static TimeSwitchCommand Run(TelnoniaTimeSwitches all, enmCommands command, Action<TimeSwitchCommand> setup = null, Func<TimeSwitchCommand, bool> cancelWhen = null)
         {
             var ui = new UiThread();
             SynchronizationContext previous = SynchronizationContext.Current;
@@ -62,7 +62,8 @@ namespace GalbeLor.Tests
                         c.CancelAsync();
                 };
                 var tsc = new TimeSwitchCommand(all[0], command, all, 0, (TimeSwitchCommand.ProcessItemDelegate)handler, true);
-                tsc.Filename = filename;
+                if (setup != null)
+                    setup(tsc);
                 while (tsc.Active || tsc.IsBusy || ui.Queue.Count > 0)
                 {
                     Action next;
@@ -77,9 +78,9 @@ namespace GalbeLor.Tests
             }
         }
 
-        private static TimeSwitchCommand Run(TelnoniaTimeSwitch ts, enmCommands command, string filename = null, Func<TimeSwitchCommand, bool> cancelWhen = null)
+        private static TimeSwitchCommand Run(TelnoniaTimeSwitch ts, enmCommands command, Action<TimeSwitchCommand> setup = null, Func<TimeSwitchCommand, bool> cancelWhen = null)
         {
-            return Run(new TelnoniaTimeSwitches { ts }, command, filename, cancelWhen);
+            return Run(new TelnoniaTimeSwitches { ts }, command, setup, cancelWhen);
         }
 
         /// <summary>
@@ -99,7 +100,7 @@ namespace GalbeLor.Tests
         /// <summary>
         /// A firmware file: the version "2.00" in S0, two rows of data at 0 and 32, and S7.
         /// </summary>
-        private static string FirmwareFile(byte[] rows)
+        private static Action<TimeSwitchCommand> FirmwareFile(byte[] rows)
         {
             string path = Path.GetTempFileName();
             File.WriteAllLines(path, new[]
@@ -109,12 +110,54 @@ namespace GalbeLor.Tests
                 Srec('3', "00000020", Hex(rows.Skip(32).ToArray())),
                 Srec('7', "00000000", "")
             });
-            return path;
+            return c => c.Filename = path;
         }
 
         private static byte[] Pattern(int length, int seed)
         {
             return Enumerable.Range(0, length).Select(i => (byte)(i * 7 + seed)).ToArray();
+        }
+
+        [Fact]
+        public void WriteThenReadBringsTheScheduleBack()
+        {
+            using (TimeSwitchDevice device = Device())
+            {
+                TelnoniaTimeSwitch ts = Switch(device.Port);
+                ts.Name = "Plant 7";
+                ts.Circuits[0].Name = "Lights";
+                ts.Circuits[0].IsInUse = true;
+                ts.Circuits[2].IsInUse = true;
+                ts.Circuits[2].State = enmEnableDisable.Disable;
+                ts.Zones.Add(new TelnoniaZone { Name = "Yard", Circuits = new CCircuitList { ts.Circuits[0] } });
+                var xmas = new TelnoniaHoliday("Xmas", new TelnoniaDate("24", "", "December", "2030"), new TelnoniaDate("26", "", "December", "2030"));
+                var open = new TelnoniaEvent { Name = "Open", Date = new TelnoniaDate("15", "", "March", "2030"), Time = new TelnoniaTime { Hour = "1", Minute = "30", AM = "PM" } };
+                open.Circuits.Add(ts.Circuits[0]);
+                ts.EventHolidayList.Add(xmas);
+                ts.EventHolidayList.Add(open);
+                ts.SendDateTime = true;
+                ts.Date = new TelnoniaDate(new DateTime(2030, 1, 2));
+                Assert.Equal("WRITE TO TS COMPLETED", Run(ts, enmCommands.Write).Status);
+                Assert.Equal(new DateTime(2030, 1, 2), device.Clock.Date);
+
+                var all = new TelnoniaTimeSwitches { ts };
+                ushort inUse = 0, enabled = 0;
+                TimeSwitchCommand tsc = Run(all, enmCommands.Read, c =>
+                {
+                    c.OnCircuitInUse = (mask, i) => inUse = mask;
+                    c.OnCircuitEnabled = (mask, i) => enabled = mask;
+                });
+                TelnoniaTimeSwitch read = tsc.TimeSwitch;
+                Assert.Equal("READING FROM TS COMPLETED", tsc.Status);
+                Assert.NotSame(ts, read);
+                Assert.Same(read, all[0]);
+                Assert.Equal(new[] { "Plant 7", "127.000.000.001" }, new[] { read.Name, read.IPAddress });
+                Assert.Equal(new[] { "Open" }, read.GetAllEvents().Select(e => e.Name));
+                Assert.Equal(new[] { "Lights" }, read.GetAllEvents()[0].Circuits.Select(c => c.Name));
+                Assert.Equal(new[] { "Xmas" }, read.GetAllHolidays().Select(h => h.Name));
+                Assert.Equal(new[] { "Yard" }, read.Zones.Select(z => z.Name));
+                Assert.Equal(new ushort[] { 0x0005, 0xFFFB }, new[] { inUse, enabled });
+            }
         }
 
         [Fact]
@@ -186,7 +229,7 @@ namespace GalbeLor.Tests
                 byte[] row = Pattern(32, 1);
                 string path = Path.GetTempFileName();
                 File.WriteAllLines(path, new[] { Srec('3', "00000040", Hex(row)) });
-                Assert.Equal("INSTALLATION COMPLETED", Run(Switch(device.Port), enmCommands.NVDRestore, path).Status);
+                Assert.Equal("INSTALLATION COMPLETED", Run(Switch(device.Port), enmCommands.NVDRestore, c => c.Filename = path).Status);
                 Assert.Equal(row, device.Memory.Skip(64).Take(32));
             }
         }
