@@ -12,7 +12,6 @@ using GalbeLor.Views.MainWindow.Scale.DefaultView;
 using GalbeLor.Views.MainWindow.Scale.MonthView;
 using GalbeLor.Views.MainWindow.Scale.WeekView;
 using GalbeLor.Views.MainWindow.Scale.YearView;
-using QuadaDor.Basics;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -249,9 +248,9 @@ namespace GalbeLor.Views.MainWindow
 
         public void dayView_OnError(object sender, EventArgs e)
         {
-            if ((sender as TelnoniaEvent).TimeType == enmTimeType.ASTRONOMIC)
+            if ((sender as TelnoniaEvent).TimeType == enmTimeType.AstronomicTime)
                 ShowWarningPopup("You can't shift event with astronomic time selected!");
-            else if ((sender as TelnoniaEvent).DateType == enmDateType.RELATIVE)
+            else if ((sender as TelnoniaEvent).DateType == enmDateType.RelativeDate)
                 ShowWarningPopup("You can't shift event with relative date selected!");
         }
 
@@ -289,7 +288,7 @@ namespace GalbeLor.Views.MainWindow
                 ZonesOfCircuit_T temp = new ZonesOfCircuit_T(crct);
                 foreach (TelnoniaZone zn in CurrentTimeSwitch.Zones)
                 {
-                    if (zn.Mode == enmEnableDisable.ENABLE)
+                    if (zn.Mode == enmEnableDisable.Enable)
                     {
                         TelnoniaCircuit found = zn.Circuits.ToList().Find(cir => cir.CircuitNumber == crct.CircuitNumber);
                         if (found != null)
@@ -333,7 +332,7 @@ namespace GalbeLor.Views.MainWindow
                     // up across circuits and events for this day.
                     if (ntmEvent.GetEventIntervalsForDOI(dtweekDay, ref numEvent, CurrentTimeSwitch.GetAllHolidays()))
                     {
-                        enmDayHolidayStatus hp = ntmEvent.DuringHoliday == Basics.Enums.enmYesNo.YES ?
+                        enmDayHolidayStatus hp = ntmEvent.DuringHoliday == Basics.Enums.enmYesNo.Yes ?
                             TelnoniaHoliday.HolidayPriorityStatusOnDayOfInterest(dtweekDay, ntmEvent.Holidays) :
                             TelnoniaHoliday.HolidayPriorityStatusOnDayOfInterest(dtweekDay, CurrentTimeSwitch.GetAllHolidays());
 
@@ -351,7 +350,7 @@ namespace GalbeLor.Views.MainWindow
                             {
                                 foreach (TelnoniaZone zn in ntmEvent.Zones)
                                 {
-                                    if (zn.Mode == enmEnableDisable.DISABLE)
+                                    if (zn.Mode == enmEnableDisable.Disable)
                                         continue;
                                     else
                                     {
@@ -400,7 +399,7 @@ namespace GalbeLor.Views.MainWindow
 
             // The lockout pass runs only when at least one event matched the selected circuits on
             // this day and the switch has astro lockout enabled.
-            if (EventsForAllCircuits.Count > 0 && CurrentTimeSwitch.AstroLockout == Basics.Enums.enmYesNo.YES)
+            if (EventsForAllCircuits.Count > 0 && CurrentTimeSwitch.AstroLockout == Basics.Enums.enmYesNo.Yes)
             {
 
                 // Solar info for this particular day has to be loaded before the adjusted sunrise
@@ -443,27 +442,27 @@ namespace GalbeLor.Views.MainWindow
                 //get the astro events first
                 var AstroList = EventsForAllCircuits.FindAll(e =>
                     (
-                        (e.EventFilter == enmEventFilter.Event_Filter_1) ||
-                        (e.EventFilter == enmEventFilter.Event_Filter_3)
+                        (e.EventFilter == enmEventFilter.EventActiveDuringHoliday) ||
+                        (e.EventFilter == enmEventFilter.EventRegular)
                     ) && (
-                            (e.CircuitBehavior == enmOnOff.ON)
+                            (e.CircuitBehavior == enmOnOff.On)
                                 ||
-                            (e.Pulse == enmPulse.PULSE)
+                            (e.Pulse == enmPulse.PulseOn)
                             ) &&
-                    e.TimeType == enmTimeType.ASTRONOMIC);
+                    e.TimeType == enmTimeType.AstronomicTime);
 
                 //get the chrono events now
                 var ChronoList = EventsForAllCircuits.FindAll(e =>
                 
                     (
-                        (e.EventFilter == enmEventFilter.Event_Filter_1) ||
-                        (e.EventFilter == enmEventFilter.Event_Filter_3)
+                        (e.EventFilter == enmEventFilter.EventActiveDuringHoliday) ||
+                        (e.EventFilter == enmEventFilter.EventRegular)
                     ) && (
-                            (e.CircuitBehavior == enmOnOff.ON)
+                            (e.CircuitBehavior == enmOnOff.On)
                                 ||
-                            (e.Pulse == enmPulse.PULSE)
+                            (e.Pulse == enmPulse.PulseOn)
                         ) &&
-                    e.TimeType == enmTimeType.CHRONOMETRIC);
+                    e.TimeType == enmTimeType.ChronoTime);
 
 
                 // Each astro event is compared with every chrono event, so the cost is astro count
@@ -475,7 +474,7 @@ namespace GalbeLor.Views.MainWindow
                     // Each of the three times is clipped through AdjustAstroTimeWithClipping so
                     // the comparison window uses the event's own offset as well as the global one.
                     TimeSpan FullyAdjustedAstroEventTime, FullyAdjustedAstroEarliestTime, FullyAdjustedAstroLatestTime;
-                    if (a.Time.TimeType == enmAstroTimeType.SUNRISE)
+                    if (a.Time.TimeType == enmAstroTimeType.Sunrise)
                     {
                         FullyAdjustedAstroEventTime = TelnoniaEvent.AdjustAstroTimeWithClipping(a,false, timeSwitchGlobalAdjustedSunRise);
                         FullyAdjustedAstroEarliestTime = TelnoniaEvent.AdjustAstroTimeWithClipping(a, false, timeSwitchGlobalAdjustedEarliestSunriseTime);
@@ -505,42 +504,42 @@ namespace GalbeLor.Views.MainWindow
                         // FOR AM or PM Astro type, NEED to take into acount the dead-zone
                         // AM type requires daytime chrono events 15 min PRIOR to be converted to PM
                         // PM type requires nighttime chrono events 15 min AFTER ASTRO EVENT to prolong the ON/OFF period
-                        if (a.Time.TimeType == enmAstroTimeType.SUNSET)
+                        if (a.Time.TimeType == enmAstroTimeType.Sunset)
                         {
-                            if (s.CircuitBehavior == enmOnOff.ON && a.CircuitBehavior == enmOnOff.OFF)
+                            if (s.CircuitBehavior == enmOnOff.On && a.CircuitBehavior == enmOnOff.Off)
                             {
                                 // Example: earliest sunset 17:00, adjusted event time 18:00, so
                                 // the window is 17:00 to 18:15; a chrono ON at 18:10 puts the
                                 // astro OFF event into Event_Filter_6.
                                 if (FullyAdjustedAstroEarliestTime <= timeOfEvent
                                     && timeOfEvent <= FullyAdjustedAstroEventTime+TimeSpan.FromMinutes(15))
-                                    a.EventFilter = enmEventFilter.Event_Filter_6;
+                                    a.EventFilter = enmEventFilter.AstroLockout;
 
                             }
 
-                            if (s.CircuitBehavior == enmOnOff.OFF && a.CircuitBehavior == enmOnOff.ON)
+                            if (s.CircuitBehavior == enmOnOff.Off && a.CircuitBehavior == enmOnOff.On)
                             {
                                 if (FullyAdjustedAstroEventTime - TimeSpan.FromMinutes(15) <= timeOfEvent
                                     && timeOfEvent <= FullyAdjustedAstroLatestTime)
-                                    s.EventFilter = enmEventFilter.Event_Filter_6;
+                                    s.EventFilter = enmEventFilter.AstroLockout;
 
                             }
                         }
                         else //sunrise
                         {
-                            if (s.CircuitBehavior == enmOnOff.OFF && a.CircuitBehavior == enmOnOff.ON)
+                            if (s.CircuitBehavior == enmOnOff.Off && a.CircuitBehavior == enmOnOff.On)
                             {
                                 if (FullyAdjustedAstroEventTime - TimeSpan.FromMinutes(15) <= timeOfEvent
                                     && timeOfEvent <= FullyAdjustedAstroLatestTime)
-                                    s.EventFilter = enmEventFilter.Event_Filter_6;
+                                    s.EventFilter = enmEventFilter.AstroLockout;
 
                             }
 
-                            if (s.CircuitBehavior == enmOnOff.ON && a.CircuitBehavior == enmOnOff.OFF)
+                            if (s.CircuitBehavior == enmOnOff.On && a.CircuitBehavior == enmOnOff.Off)
                             {
                                 if (FullyAdjustedAstroEarliestTime <= timeOfEvent
                                     && timeOfEvent <= FullyAdjustedAstroEventTime +TimeSpan.FromMinutes(15))
-                                    a.EventFilter = enmEventFilter.Event_Filter_6;
+                                    a.EventFilter = enmEventFilter.AstroLockout;
 
                             }
                         }

@@ -19,8 +19,6 @@ using System.Collections.Generic;
 using GalbeLor.Views.MainWindow.Scale.WeekView;
 using System.IO;
 using GalbeLor.Views.MainWindow.Scale.MonthView;
-using GalbeLor.Models.Settings.Circuits;
-using GalbeLor.BL.Interfaces;
 using GalbeLor.Views.MainWindow.Scale.YearView;
 using Point = System.Drawing.Point;
 using Color = System.Windows.Media.Color;
@@ -309,6 +307,7 @@ namespace GalbeLor.Views.MainWindow
                     new DoWorkEventHandler(Work);
                 worker.RunWorkerCompleted +=
                     new RunWorkerCompletedEventHandler(WorkCompleted);
+                worker.ProgressChanged += new ProgressChangedEventHandler(ProgressChecker);
                 worker.RunWorkerAsync();
             }
         }
@@ -489,7 +488,7 @@ namespace GalbeLor.Views.MainWindow
         private void quadaDorListBox1_SelectionChanged(object sender, EventArgs e)
         {
             DataLog.Trace("itlb       (change) --------> ");
-            Debug.WriteLine("quadaDorListBox1_SelectionChanged ->" + CurrentTimeSwitch.Name + "   " + CurrentTimeSwitchIndex.ToString());
+            Debug.WriteLine("quadaDorListBox1_SelectionChanged ->" + CurrentTimeSwitch?.Name + "   " + CurrentTimeSwitchIndex.ToString());
 
             if (quadaDorListBox1.selectedTimeSwitchIndex != -1 && AllTimeSwitches.Count > 0)
             {
@@ -546,7 +545,7 @@ namespace GalbeLor.Views.MainWindow
                     dayView.OnTimeShiftConfirm += dayView_OnTimeShiftConfirm;
                     dayView.OnEventEdit += eventHolidayContainerControl1_EditItem;
                     dayView.OnError += dayView_OnError;
-                    (dayView.FindName("dayTimeSunLightControl1") as DayTimeSunLightControl).DisplayedDateFormat = enmTimeFormat.twentyFour;
+                    (dayView.FindName("dayTimeSunLightControl1") as DayTimeSunLightControl).DisplayedDateFormat = enmTimeFormat.Hour24;
                     ExistingDayViews.Add(dayView);
 
                     Scalel1.Content = dayView;
@@ -574,7 +573,7 @@ namespace GalbeLor.Views.MainWindow
                     dayView.OnTimeShiftConfirm += dayView_OnTimeShiftConfirm;
                     dayView.OnEventEdit += eventHolidayContainerControl1_EditItem;
                     dayView.OnError += dayView_OnError;
-                    (dayView.FindName("dayTimeSunLightControl1") as DayTimeSunLightControl).DisplayedDateFormat = enmTimeFormat.twentyFour;
+                    (dayView.FindName("dayTimeSunLightControl1") as DayTimeSunLightControl).DisplayedDateFormat = enmTimeFormat.Hour24;
 
                     try
                     {

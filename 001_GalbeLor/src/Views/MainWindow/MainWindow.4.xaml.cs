@@ -12,6 +12,7 @@ using System.Linq;
 using System.Timers;
 using System.Windows;
 using DialogResult = System.Windows.Forms.DialogResult;
+using Constants = GalbeLor.Models.Constants;
 
 namespace GalbeLor.Views.MainWindow
 {
@@ -297,39 +298,39 @@ namespace GalbeLor.Views.MainWindow
                 #region Set state long/lat info
                 if (cmbQuadrant != null && cmbQuadrant.SelectedItem != null && cmbState != null && cmbState.SelectedItem != null && txtBxLatitude != null && txtBxLongitude != null)
                 {
-                    Models.Enums.enmStateSection quad = Models.Enums.enmStateSection.enmStateSectionCenter;
+                    Models.Enums.enmStateSection quad = Models.Enums.enmStateSection.C;
                     switch (((System.Windows.Controls.ComboBoxItem)cmbQuadrant.SelectedItem).Content.ToString())
                     {
                         case "Center":
-                            quad = Models.Enums.enmStateSection.enmStateSectionCenter;
+                            quad = Models.Enums.enmStateSection.C;
                             break;
                         case "North West":
-                            quad = Models.Enums.enmStateSection.enmStateSectionNW;
+                            quad = Models.Enums.enmStateSection.NW;
                             break;
                         case "North":
-                            quad = Models.Enums.enmStateSection.enmStateSectionN;
+                            quad = Models.Enums.enmStateSection.N;
                             break;
                         case "North East":
-                            quad = Models.Enums.enmStateSection.enmStateSectionNE;
+                            quad = Models.Enums.enmStateSection.NE;
                             break;
                         case "West":
-                            quad = Models.Enums.enmStateSection.enmStateSectionW;
+                            quad = Models.Enums.enmStateSection.W;
                             break;
                         case "East":
-                            quad = Models.Enums.enmStateSection.enmStateSectionE;
+                            quad = Models.Enums.enmStateSection.E;
                             break;
                         case "South West":
-                            quad = Models.Enums.enmStateSection.enmStateSectionSW;
+                            quad = Models.Enums.enmStateSection.SW;
                             break;
                         case "South":
-                            quad = Models.Enums.enmStateSection.enmStateSectionS;
+                            quad = Models.Enums.enmStateSection.S;
                             break;
                         case "South East":
-                            quad = Models.Enums.enmStateSection.enmStateSectionSE;
+                            quad = Models.Enums.enmStateSection.SE;
                             break;
                         // Text that is not one of the nine names falls back to North, not Center.
                         default:
-                            quad = Models.Enums.enmStateSection.enmStateSectionN;
+                            quad = Models.Enums.enmStateSection.N;
                             break;
                     }
 
@@ -476,7 +477,7 @@ namespace GalbeLor.Views.MainWindow
                 // The military format shows the hour without a leading zero, while the other
                 // format pads it to two digits. Example: 7 is shown as "7" in military format and
                 // as "07" otherwise.
-                if (CurrentToolBoxTimeSwitch.TimeFormat == Basics.Enums.enmTimeFormat.enmTimeFormatMilitary)
+                if (CurrentToolBoxTimeSwitch.TimeFormat == Basics.Enums.enmTimeFormat.Hour24)
                     CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunRise.Hour = tsSunrise.Hours.ToString();
                 else
                     CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunRise.Hour = tsSunrise.Hours.ToString("D2");
@@ -511,7 +512,7 @@ namespace GalbeLor.Views.MainWindow
                 }
                 else
                     tsSunrise = CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunSet.Contains("(+)") ? tsSunrise + tsAdjustSunrise : tsSunrise - tsAdjustSunrise;
-                if (CurrentToolBoxTimeSwitch.TimeFormat == Basics.Enums.enmTimeFormat.enmTimeFormatMilitary)
+                if (CurrentToolBoxTimeSwitch.TimeFormat == Basics.Enums.enmTimeFormat.Hour24)
                     CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour = tsSunrise.Hours.ToString();
                 else
                     CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour = tsSunrise.Hours.ToString("D2");

@@ -141,7 +141,7 @@ namespace GalbeLor.Views.MainWindow
 
 				TimeSwitchCommand.ProcessItemDelegate command = new TimeSwitchCommand.ProcessItemDelegate(ProcessItem);
 
-				CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, Models.Enums.enmCommands.server, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, command, true);
+				CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, Models.Enums.enmCommands.TimeSet, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, command, true);
 
 				SetTimeSwitchCommandDisplay();
 			}

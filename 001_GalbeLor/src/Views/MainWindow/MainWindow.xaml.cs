@@ -44,7 +44,7 @@ namespace GalbeLor.Views.MainWindow
                     // switch's Time.AM string is empty. An empty or null AM gives h24. The radio
                     // buttons further down follow the switch's own TimeFormat instead.
                     TelnoniaState.CurrentSettings.TimeFormat = string.IsNullOrEmpty(currentToolBoxTimeSwitch.Time.AM)
-                        ? Enums.enmTimeFormat.h24 : Enums.enmTimeFormat.h12;
+                        ? Enums.enmTimeFormat.Hour24 : Enums.enmTimeFormat.Hour12;
 
                     ckbDefaultPort.IsEnabled = true;
                     lblPort.IsEnabled = true;
@@ -144,7 +144,7 @@ namespace GalbeLor.Views.MainWindow
                     cmbEndWeek.Text = currentToolBoxTimeSwitch.DSTEndDate.Week;
                     cmbEndMonth.Text = currentToolBoxTimeSwitch.DSTEndDate.Month;
 
-                    if (currentToolBoxTimeSwitch.AutoDST == Enums.enmYesNo.yes)
+                    if (currentToolBoxTimeSwitch.AutoDST == Enums.enmYesNo.Yes)
                     {
                         rdBtnYes.IsChecked = true;
                     }
@@ -153,7 +153,7 @@ namespace GalbeLor.Views.MainWindow
                         rdBtnNo.IsChecked = true;
                     }
 
-                    if (currentToolBoxTimeSwitch.TimeFormat == Enums.enmTimeFormat.h12)
+                    if (currentToolBoxTimeSwitch.TimeFormat == Enums.enmTimeFormat.Hour12)
                     {
                         rdBtn12hr.IsChecked = true;
                     }
@@ -162,7 +162,7 @@ namespace GalbeLor.Views.MainWindow
                         rdBtn24hr.IsChecked = true;
                     }
 
-                    if (currentToolBoxTimeSwitch.AstroLocationType == GalbeLor.Models.Enums.enmAstroLocationType.City)
+                    if (currentToolBoxTimeSwitch.AstroLocationType == GalbeLor.Models.Enums.enmAstroLocationType.AstroZone)
                     {
                         rdBtnLocation1.IsChecked = true;
                         lblCountry.IsEnabled = true;
@@ -184,7 +184,7 @@ namespace GalbeLor.Views.MainWindow
                         txtBxLongitude.IsEnabled = true;
                     }
 
-                    if (currentToolBoxTimeSwitch.AstroLockout == Enums.enmYesNo.yes)
+                    if (currentToolBoxTimeSwitch.AstroLockout == Enums.enmYesNo.Yes)
                         ckbAstroLockout.IsChecked = true;
                     else
                         ckbAstroLockout.IsChecked = false;
@@ -216,7 +216,7 @@ namespace GalbeLor.Views.MainWindow
                         // "0" or empty, the coordinates are taken from the latitude and longitude
                         // boxes as they are now. The switch's own values overwrite those boxes
                         // right after.
-                        if (currentToolBoxTimeSwitch.AstroLocationType == GalbeLor.Models.Enums.enmAstroLocationType.City)
+                        if (currentToolBoxTimeSwitch.AstroLocationType == GalbeLor.Models.Enums.enmAstroLocationType.AstroZone)
                             if (currentToolBoxTimeSwitch.CustomLocation.Latitude == "0" ||
                                 string.IsNullOrEmpty(currentToolBoxTimeSwitch.CustomLocation.Latitude))
                             {
@@ -236,7 +236,7 @@ namespace GalbeLor.Views.MainWindow
                     // plain-text box shows the same password.
                     tbUnitPassword.Text = pbUnitPassword.Password = currentToolBoxTimeSwitch.Password;
 
-                    if (currentToolBoxTimeSwitch.PasswordED == GalbeLor.Models.Enums.enmEnableDisable.enable)
+                    if (currentToolBoxTimeSwitch.PasswordED == GalbeLor.Models.Enums.enmEnableDisable.Enable)
                     {
                         rbPasswordEnable.IsChecked = true;
                         rbPasswordDisable.IsChecked = false;
@@ -286,7 +286,7 @@ namespace GalbeLor.Views.MainWindow
 
                     // Runs after the enable and disable radios are set, and uses the same
                     // PasswordED test.
-                    UpdateUnitPasswordState(currentToolBoxTimeSwitch.PasswordED == GalbeLor.Models.Enums.enmEnableDisable.enable);
+                    UpdateUnitPasswordState(currentToolBoxTimeSwitch.PasswordED == GalbeLor.Models.Enums.enmEnableDisable.Enable);
 
                     UpdateCircuitsCheckBoxes();
 

@@ -1,11 +1,7 @@
 using GalbeLor.BL;
 using GalbeLor.Models;
-using GalbeLor.Models.DisplayObjects;
 using GalbeLor.Models.Enums;
-using GalbeLor.Models.P120UnitData;
 using GalbeLor.Models.Settings.State;
-using QuadaDor.Basics.BaseClasses;
-using QuadaDor.Basics.Global.HelperClasses;
 using Microsoft.Win32;
 using NLog;
 using System;
@@ -83,8 +79,8 @@ namespace GalbeLor.Views.MainWindow
                         switch (tsc._command)
                         {
                             case enmCommands.TimeSet:
-                            case enmCommands.WriteFirmware:
-                            case enmCommands.WriteTS:
+                            case enmCommands.FirmwareWrite:
+                            case enmCommands.Write:
                                 {
                                     if (MessageBoxResult.No == ShowApplicationMessage(Properties.Resources.WarningAskForAbort, Properties.Resources.ApplicationName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxOptions.None))
                                     {
@@ -123,21 +119,21 @@ namespace GalbeLor.Views.MainWindow
                         {
                             if (!String.IsNullOrEmpty(CurrentTimeSwitch.IPAddress))
                             {
-                                enmCommands commandType = enmCommands.Invalid;
+                                enmCommands commandType;
                                 switch (command)
                                 {
                                     case "imgActionRemoteControl":
-                                        commandType = enmCommands.Timeout;
+                                        commandType = enmCommands.RemoteControl;
                                         break;
-                                    // Writing to the time switch is sent as a TimeSet command. The
+                                    // Writing to the time switch is sent as a Write command. The
                                     // PC clock is copied into the current time switch before the
                                     // command is built.
                                     case "imgActionWriteToTS":
-                                        commandType = enmCommands.TimeSet;
+                                        commandType = enmCommands.Write;
                                         setSystemTimeToCurrentTimeSwitch();
                                         break;
                                     case "imgActionReadFromTS":
-                                        commandType = enmCommands.ReadTS;
+                                        commandType = enmCommands.Read;
                                         break;
                                     case "imgActionWriteFirmwareToTS":
                                         // If no firmware file is chosen, the status line shows the
@@ -145,7 +141,7 @@ namespace GalbeLor.Views.MainWindow
                                         // command.
                                         if (LoadFirmwareFilename())
                                         {
-                                            commandType = enmCommands.WriteFirmware;
+                                            commandType = enmCommands.FirmwareWrite;
                                         }
                                         else
                                         {
@@ -913,7 +909,7 @@ namespace GalbeLor.Views.MainWindow
                 DisplayConnectionStarter();
 
                 TimeSwitchCommand.ProcessItemDelegate processItem = new TimeSwitchCommand.ProcessItemDelegate(ProcessItem);
-                enmCommands commandType = enmCommands.DemoLaunch;
+                enmCommands commandType = enmCommands.TimeSet;
                 CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, commandType, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, processItem, true);
 
                 SetTimeSwitchCommandDisplay();

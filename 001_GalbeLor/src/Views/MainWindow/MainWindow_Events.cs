@@ -329,7 +329,7 @@ namespace GalbeLor.Views.MainWindow
             // the list box.
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1)
             {
-                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroLocationType = Models.Enums.enmAstroLocationType.Location;
+                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroLocationType = Models.Enums.enmAstroLocationType.AstroZone;
                 // The order matters here. The country is set first so changeStateList can fill the
                 // states for it, and only then can the saved state be selected.
                 cmbCountry.Text = currentToolBoxTimeSwitch.Location.Country;
@@ -370,7 +370,7 @@ namespace GalbeLor.Views.MainWindow
             }
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1)
             {
-                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroLocationType = Models.Enums.enmAstroLocationType.LatLong;
+                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroLocationType = Models.Enums.enmAstroLocationType.CustomLL;
             }
         }
 

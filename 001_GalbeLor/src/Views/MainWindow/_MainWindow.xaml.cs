@@ -2,8 +2,6 @@ using GalbeLor.Basics;
 using GalbeLor.BL;
 using GalbeLor.Models;
 using GalbeLor.Models.Constants;
-using GalbeLor.Models.Interfaces;
-using GalbeLor.Models.Output;
 using GalbeLor.Models.Settings.State;
 using System;
 using System.Collections.Generic;
@@ -246,10 +244,10 @@ namespace GalbeLor.Views.MainWindow
         /// switch, its SolarInfo and its events are all converted to 12-hour form.
         /// </summary>
         private void rdBtn12hr_Checked(object sender, RoutedEventArgs e) {
-            TelnoniaState.CurrentSettings.TimeFormat = Basics.Enums.enmTimeFormat.enm12hr;
+            TelnoniaState.CurrentSettings.TimeFormat = Basics.Enums.enmTimeFormat.Hour12;
             DateTime pcTime = GetTimeSwitchDateTime(quadaDorListBox1.SelectedTimeSwitch);
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.TimeFormat = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].TimeFormat = Basics.Enums.enmTimeFormat.enm12hr;
+                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.TimeFormat = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].TimeFormat = Basics.Enums.enmTimeFormat.Hour12;
                 // Stores "AM" or "PM" for the switch's current time.
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Time.AM = pcTime.ToString("tt");
                 ChangeTimeType();
@@ -266,10 +264,10 @@ namespace GalbeLor.Views.MainWindow
         /// The 24-hour counterpart: AM/PM is cleared and event hours are rewritten as two digits.
         /// </summary>
         private void rdBtn24hr_Checked(object sender, RoutedEventArgs e) {
-            TelnoniaState.CurrentSettings.TimeFormat = Basics.Enums.enmTimeFormat.enm24hr;
+            TelnoniaState.CurrentSettings.TimeFormat = Basics.Enums.enmTimeFormat.Hour24;
             DateTime pcTime = GetTimeSwitchDateTime(quadaDorListBox1.SelectedTimeSwitch);
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.TimeFormat = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].TimeFormat = Basics.Enums.enmTimeFormat.enm24hr;
+                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.TimeFormat = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].TimeFormat = Basics.Enums.enmTimeFormat.Hour24;
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Time.AM = "";
                 ChangeTimeType();
             }
@@ -288,7 +286,7 @@ namespace GalbeLor.Views.MainWindow
         private void ChangeTimeType() {
             List<TelnoniaEventHoliday> eventList = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].EventHolidayList.FindAll(x => x.GetType().Name == "TelnoniaEvent");
             foreach (TelnoniaEvent evt in eventList) {
-                if (evt.TimeType == Models.Enums.enmTimeType.enmTime) {
+                if (evt.TimeType == Models.Enums.enmTimeType.ChronoTime) {
                     // Converts the stored hour to 24-hour form. "3" PM gives 15, "12" AM gives 0,
                     // and "12" PM stays 12. An empty AM value is taken as already 24-hour. The ':'
                     // is stripped from the minute before parsing. Today's date is used only to
