@@ -2,7 +2,6 @@ using GalbeLor.BL;
 using GalbeLor.CustomControls;
 using GalbeLor.Models;
 using GalbeLor.Models.Enums;
-using GalbeLor.Models.Settings.State;
 using GalbeLor.Views.MainWindow;
 using GalbeLor.Views.MainWindow.Scale.DayView;
 using System;
@@ -96,7 +95,7 @@ namespace GalbeLor.PopUps
 
         private void lblCancel_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            (_main.FindName("grdPopUp") as Grid).Visibility = System.Windows.Visibility.Hidden;
+            (_main.FindName("grdPopUp") as Grid).Visibility = System.Windows.Visibility.Collapsed;
             // Detaches this dialog from its host by clearing the parent's Content.
             this.Parent.SetValue(ContentProperty, null);
         }
@@ -294,7 +293,7 @@ namespace GalbeLor.PopUps
                 (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).UserControl_Loaded(null, null);
             }
 
-            (_main.FindName("grdPopUp") as Grid).Visibility = Visibility.Hidden;
+            (_main.FindName("grdPopUp") as Grid).Visibility = Visibility.Collapsed;
             // Runs after the schedule change so the override control sees the updated zones.
             _main.updateExternalOverrideControl();
             this.Parent.SetValue(ContentProperty, null);
@@ -318,30 +317,38 @@ namespace GalbeLor.PopUps
         }
 
         /// <summary>
-        /// Checkbox N maps to CircuitList[N - 1], so the settings list must hold at least 16
-        /// circuits. The result keeps circuit order, and with nothing ticked it is empty rather
-        /// than null.
+        /// Checkbox N stands for the switch's circuit number N, as SetCircuits fills them. The
+        /// result keeps circuit order, and with nothing ticked it is empty rather than null.
         /// </summary>
         private CCircuitList GetCircuits()
         {
             CCircuitList list = new CCircuitList();
-            if (ckbCN01.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[0]);
-            if (ckbCN02.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[1]);
-            if (ckbCN03.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[2]);
-            if (ckbCN04.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[3]);
-            if (ckbCN05.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[4]);
-            if (ckbCN06.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[5]);
-            if (ckbCN07.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[6]);
-            if (ckbCN08.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[7]);
-            if (ckbCN09.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[8]);
-            if (ckbCN10.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[9]);
-            if (ckbCN11.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[10]);
-            if (ckbCN12.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[11]);
-            if (ckbCN13.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[12]);
-            if (ckbCN14.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[13]);
-            if (ckbCN15.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[14]);
-            if (ckbCN16.IsChecked == true) list.Add(TelnoniaState.CurrentSettings.CircuitList[15]);
+            if (ckbCN01.IsChecked == true) list.Add(CircuitNumbered(1));
+            if (ckbCN02.IsChecked == true) list.Add(CircuitNumbered(2));
+            if (ckbCN03.IsChecked == true) list.Add(CircuitNumbered(3));
+            if (ckbCN04.IsChecked == true) list.Add(CircuitNumbered(4));
+            if (ckbCN05.IsChecked == true) list.Add(CircuitNumbered(5));
+            if (ckbCN06.IsChecked == true) list.Add(CircuitNumbered(6));
+            if (ckbCN07.IsChecked == true) list.Add(CircuitNumbered(7));
+            if (ckbCN08.IsChecked == true) list.Add(CircuitNumbered(8));
+            if (ckbCN09.IsChecked == true) list.Add(CircuitNumbered(9));
+            if (ckbCN10.IsChecked == true) list.Add(CircuitNumbered(10));
+            if (ckbCN11.IsChecked == true) list.Add(CircuitNumbered(11));
+            if (ckbCN12.IsChecked == true) list.Add(CircuitNumbered(12));
+            if (ckbCN13.IsChecked == true) list.Add(CircuitNumbered(13));
+            if (ckbCN14.IsChecked == true) list.Add(CircuitNumbered(14));
+            if (ckbCN15.IsChecked == true) list.Add(CircuitNumbered(15));
+            if (ckbCN16.IsChecked == true) list.Add(CircuitNumbered(16));
             return list;
+        }
+
+        private TelnoniaCircuit CircuitNumbered(int circuitNumber)
+        {
+            foreach (TelnoniaCircuit c in _main.CurrentTimeSwitch.Circuits)
+            {
+                if (c.CircuitNumber == circuitNumber) return c;
+            }
+            return null;
         }
 
         private void SetCircuits(TelnoniaTimeSwitch its)

@@ -50,11 +50,11 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
                     ((CustomControls.CircuitControl)grdScroller.Children[i])._set_status();
                 }
                 if (this.grdScroller.Children[i] is CustomControls.ZoneControl) {
-                    // Disabled circuits are always reset to Idle; for enabled ones the selection
-                    // state is written back to itself.
+                    // Disabled circuits are always reset to Unselected, as the week view does; for
+                    // enabled ones the selection state is written back to itself.
                     foreach (Models.TelnoniaCircuit item in ((CustomControls.ZoneControl)grdScroller.Children[i]).ControlContent.Circuits) {
-                        if (item.State == Models.Enums.enmEnableDisable.DISABLE) {
-                            item.SelectionState = Models.Enums.enmSelection.Idle;
+                        if (item.State == Models.Enums.enmEnableDisable.Disable) {
+                            item.SelectionState = Models.Enums.enmSelection.Unselected;
                         } else {
                             item.SelectionState = item.SelectionState;
                         }
@@ -91,9 +91,9 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
         public void SetLocalSystemTime(DateTime dt)
         {
             Double minutes = 0.00;
-            // Matches the 148-wide left column in the XAML, so the red line is positioned from the
-            // left edge of the control.
-            double mar = 148d;
+            // The 148-wide left column in the XAML plus the sun-light control's 9 px margin before
+            // its hour columns, so the red line is positioned from the left edge of the control.
+            double mar = 148d + 9d;
             // The sun-light control names its columns hr1..hr24, so hour 0 maps to "hr1" and hour
             // 23 to "hr24".
             int hour = dt.Hour + 1;
@@ -132,7 +132,7 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
             // color, and otherwise the background is white.
             if (IsHoliday && value != null)
             {
-                if (value.HolidayState == Models.Enums.enmEnableDisable.ENABLE)
+                if (value.HolidayState == Models.Enums.enmEnableDisable.Enable)
                     grdRight.Background = TelnoniaState.AppSettings.HolidayBackColor;
                 else
                     grdRight.Background = TelnoniaState.AppSettings.HolidayDisabledBackColor;

@@ -2,8 +2,6 @@ using GalbeLor.Common;
 using GalbeLor.CustomControls;
 using GalbeLor.Models;
 using GalbeLor.Models.Settings.State;
-using QuadaDor.Basics;
-using NLog;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -11,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
+using Enums = GalbeLor.Models.Enums;
 
 namespace GalbeLor.Views.MainWindow.Scale.WeekView
 {
@@ -56,7 +55,7 @@ namespace GalbeLor.Views.MainWindow.Scale.WeekView
                     foreach (var z in ((grdScroller.Children[i] as ZoneControl).ControlContent.Circuits))
                     {
 
-                        if (z.State == Enums.enmEnableDisable.Disabled)
+                        if (z.State == Enums.enmEnableDisable.Disable)
                         {
 
                             z.SelectionState = Enums.enmSelection.Unselected;
@@ -284,7 +283,7 @@ namespace GalbeLor.Views.MainWindow.Scale.WeekView
 
                     if (!isAtLeastOneHolidayEnabled)
                     {
-                        isAtLeastOneHolidayEnabled = enabledAndHoliday && (h.HolidayState == Enums.enmEnableDisable.Enabled);
+                        isAtLeastOneHolidayEnabled = enabledAndHoliday && (h.HolidayState == Enums.enmEnableDisable.Enable);
                     }
                 });
 
