@@ -48,7 +48,7 @@ namespace GalbeLor.CustomControls
                 if (hld.HolidayDates.Any(hdt => hdt.Day == dt.Day && hdt.Month == dt.Month))
                 {
                     isHoliday = true;
-                    isHolidayEnabled = hld.HolidayState == enmEnableDisable.Enabled;
+                    isHolidayEnabled = hld.HolidayState == enmEnableDisable.Enable;
                 }
 
                 // Stops at the first enabled holiday for this date; until then a later matching
@@ -119,8 +119,8 @@ namespace GalbeLor.CustomControls
                 if (lbl1.Content == "")
                 {
                     lbl1.Cursor = Cursors.Hand;
-                    // In the first slot, a carry-over interval shows the event even when the
-                    // holiday rules would hide it. The second slot's check has no such override.
+                    // A carry-over interval shows the event even when the holiday rules would hide
+                    // it.
                     if (((isHoliday && isHolidayEnabled && evnt.DuringHoliday == enmYesNo.Yes) ||
                         ((!isHoliday || !isHolidayEnabled || evnt.IsPulseON) &&
                         (evnt.DuringHoliday == enmYesNo.No)))  || HasCarryOverInterval)
@@ -161,7 +161,7 @@ namespace GalbeLor.CustomControls
                     lbl2.Cursor = Cursors.Hand;
                     if (((isHoliday && isHolidayEnabled && evnt.DuringHoliday == enmYesNo.Yes) ||
                         ((!isHoliday || !isHolidayEnabled || evnt.IsPulseON) &&
-                        (evnt.DuringHoliday == enmYesNo.No))))
+                        (evnt.DuringHoliday == enmYesNo.No))) || HasCarryOverInterval)
                     {
                         if (evnt.IsPulseON)
                         {
@@ -199,11 +199,11 @@ namespace GalbeLor.CustomControls
             // colours.
             if (isHoliday && evt.DuringHoliday == enmYesNo.Yes)
             {
-                label.Foreground = evntState == enmEnableDisable.Enabled ? evntEnabledDuringHld : evntDisabledDuringHld;
+                label.Foreground = evntState == enmEnableDisable.Enable ? evntEnabledDuringHld : evntDisabledDuringHld;
             }
             else
             {
-                label.Foreground = evntState == enmEnableDisable.Enabled ? evntDefault : evntDisabled;
+                label.Foreground = evntState == enmEnableDisable.Enable ? evntDefault : evntDisabled;
             }
 
             // Astronomical lockout overrides every other colour.
@@ -222,7 +222,7 @@ namespace GalbeLor.CustomControls
                 if (hld.IsDayHoliday(dt))
                 {
                     // Only an enabled holiday that the event lists by name counts.
-                    if (hld.HolidayState == enmEnableDisable.Enabled && evnt.Holidays.Any(ihld => hld.Name == ihld.Name))
+                    if (hld.HolidayState == enmEnableDisable.Enable && evnt.Holidays.Any(ihld => hld.Name == ihld.Name))
                     {
                         retVal = true;
                         break;
