@@ -42,6 +42,9 @@ namespace GalbeLor.PopUps
         public EventSetup(MainWindow main, List<TelnoniaHoliday> holidays)
         {
             InitializeComponent();
+            // The fields are named in this file's XAML scope, so they are moved into the frame here.
+            grdRoot.Children.Remove(grdMain);
+            ppContainer.PpContent = grdMain;
 
             this.main = main;
             this.holidays = new List<TelnoniaHoliday>(holidays);

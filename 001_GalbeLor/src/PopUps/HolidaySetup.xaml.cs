@@ -91,10 +91,15 @@ namespace GalbeLor.PopUps
         }
 
         /// <summary>
-        /// The relative fields start on the first Monday of January, one day long.
+        /// Puts the fields in the frame and fills the lists. The relative fields start on the
+        /// first Monday of January, one day long.
         /// </summary>
         private void FillLists()
         {
+            // The fields are named in this file's XAML scope, so they are moved into the frame here.
+            grdRoot.Children.Remove(grdMain);
+            ppContainer.PpContent = grdMain;
+
             PopUpHelper.Fill(cmbStartMonth, SpecificDate.Month);
             PopUpHelper.Fill(cmbEndMonth, SpecificDate.Month);
             cmbStartMonth.SelectionChanged += (s, e) => PopUpHelper.FillMonthDays(cmbStartDay, cmbStartMonth);

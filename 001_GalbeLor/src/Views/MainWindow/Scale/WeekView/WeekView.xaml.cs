@@ -240,6 +240,7 @@ namespace GalbeLor.Views.MainWindow.Scale.WeekView
                 default:
                     break;
             }
+            weekTimeSunLightControl1.WeekStart = weekStart;
         }
 
         internal void ClearHolidays()
