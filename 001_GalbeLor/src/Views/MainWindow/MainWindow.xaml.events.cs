@@ -169,6 +169,8 @@ namespace GalbeLor.Views.MainWindow
                                 // on the time switch.
                                 tsc = new TimeSwitchCommand(CurrentTimeSwitch, commandType, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, processItem, true);
                                 InitializeCircuitCommand(tsc);
+                                if (commandType == enmCommands.FirmwareWrite)
+                                    tsc.Filename = firmwareFilename;
                                 CurrentTimeSwitch.Command = tsc;
                                 SetTimeSwitchCommandDisplay();
                             }
