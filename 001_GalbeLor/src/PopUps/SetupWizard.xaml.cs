@@ -14,11 +14,6 @@ namespace GalbeLor.PopUps
     /// </summary>
     public partial class SetupWizard : UserControl
     {
-        /// <summary>
-        /// The switch has one output per bit of its 16-bit circuit mask.
-        /// </summary>
-        private const int MaxCircuits = 16;
-
         public delegate void OnCloseEvent();
         /// <summary>
         /// Called when the wizard closes, saved or cancelled.
@@ -51,7 +46,7 @@ namespace GalbeLor.PopUps
             tbxSubnetMask.Text = ts.SubnetMask;
             tbxDefaultGateway.Text = ts.DefaultGateway;
             tbxPort.Text = ts.Port;
-            PopUpHelper.Fill(cmbCircuits, 1, MaxCircuits, "0");
+            PopUpHelper.Fill(cmbCircuits, 1, MainWindow.MAX_CIRCUITS, "0");
             cmbCircuits.SelectedItem = Math.Max(1, ts.InUseCircuitCount).ToString();
         }
 
@@ -152,9 +147,10 @@ namespace GalbeLor.PopUps
         }
 
         /// <summary>
-        /// The name must be one no other switch has. The circuits in use are set through
-        /// MainWindow.CircuitInUse, as a switch's own report sets them; that runs on the
-        /// dispatcher, so the switch list is refreshed or the new switch selected after it.
+        /// The name must be one no other switch has. The circuits 1 to the chosen number are in
+        /// use. MainWindow.CircuitInUse then does the rest of what a switch's own report does
+        /// (the external overrides); it runs on the dispatcher, so the switch list is refreshed or
+        /// the new switch selected after it.
         /// </summary>
         private void lblSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -184,7 +180,10 @@ namespace GalbeLor.PopUps
                 timeSwitch.SubnetMask = tbxSubnetMask.Text;
                 timeSwitch.DefaultGateway = tbxDefaultGateway.Text;
                 timeSwitch.Port = tbxPort.Text;
-                main.CircuitInUse((ushort)((1 << Convert.ToInt32(cmbCircuits.SelectedItem)) - 1), index);
+                int count = Convert.ToInt32(cmbCircuits.SelectedItem);
+                foreach (TelnoniaCircuit circuit in timeSwitch.Circuits)
+                    circuit.IsInUse = circuit.CircuitNumber <= count;
+                main.CircuitInUse((ushort)((1 << count) - 1), index);
             }
 
             if (editMode)
