@@ -355,7 +355,7 @@ namespace GalbeLor.PopUps
             List<string> checkedHolidays = holidayListControl.CheckedHolidays;
             ev.Holidays = new CHolidayList(holidays.FindAll(h => checkedHolidays.Contains(h.Name)));
             ev.DuringHoliday = ev.Holidays.Count > 0 ? enmYesNo.Yes : enmYesNo.No;
-            ev.IsAllHolidayEvent = ev.Holidays.Count > 0 && ev.Holidays.Count == holidays.Count;
+            ev.IsAllHolidayEvent = ev.Holidays.Count > 0 && holidayListControl.AllHolidays;
             ev.SolarInfo = ts.SolarInfo;
 
             if (editMode)
