@@ -22,6 +22,7 @@ namespace GalbeLor.PopUps
 
         private TelnoniaTimeSwitch timeSwitch;
         private bool editMode;
+        private string shownCircuitCount;
 
         /// <summary>
         /// Sets up a time switch's name, network settings and circuits. With edit the switch is
@@ -47,7 +48,8 @@ namespace GalbeLor.PopUps
             tbxDefaultGateway.Text = ts.DefaultGateway;
             tbxPort.Text = ts.Port;
             PopUpHelper.Fill(cmbCircuits, 1, MainWindow.MAX_CIRCUITS, "0");
-            cmbCircuits.SelectedItem = Math.Max(1, ts.InUseCircuitCount).ToString();
+            shownCircuitCount = Math.Max(1, ts.InUseCircuitCount).ToString();
+            cmbCircuits.SelectedItem = shownCircuitCount;
         }
 
         /// <summary>
@@ -67,7 +69,7 @@ namespace GalbeLor.PopUps
         /// </summary>
         private static void SetDefaults(TelnoniaTimeSwitch ts)
         {
-            if (string.IsNullOrEmpty(ts.Name)) ts.Name = "TIMESWITCH" + (PopUpHelper.Main.AllTimeSwitches.Count + 1).ToString();
+            if (string.IsNullOrEmpty(ts.Name)) ts.Name = "SWITCH " + (PopUpHelper.Main.AllTimeSwitches.Count + 1).ToString();
             if (string.IsNullOrEmpty(ts.IPAddress)) ts.IPAddress = "127.0.0.1";
             if (string.IsNullOrEmpty(ts.SubnetMask)) ts.SubnetMask = "255.255.255.0";
             if (string.IsNullOrEmpty(ts.DefaultGateway)) ts.DefaultGateway = "127.0.0.1";
@@ -180,10 +182,14 @@ namespace GalbeLor.PopUps
                 timeSwitch.SubnetMask = tbxSubnetMask.Text;
                 timeSwitch.DefaultGateway = tbxDefaultGateway.Text;
                 timeSwitch.Port = tbxPort.Text;
-                int count = Convert.ToInt32(cmbCircuits.SelectedItem);
-                foreach (TelnoniaCircuit circuit in timeSwitch.Circuits)
-                    circuit.IsInUse = circuit.CircuitNumber <= count;
-                main.CircuitInUse((ushort)((1 << count) - 1), index);
+                // An edited switch keeps the circuits its own report set unless the number is changed.
+                if (!editMode || (string)cmbCircuits.SelectedItem != shownCircuitCount)
+                {
+                    int count = Convert.ToInt32(cmbCircuits.SelectedItem);
+                    foreach (TelnoniaCircuit circuit in timeSwitch.Circuits)
+                        circuit.IsInUse = circuit.CircuitNumber <= count;
+                    main.CircuitInUse((ushort)((1 << count) - 1), index);
+                }
             }
 
             if (editMode)
