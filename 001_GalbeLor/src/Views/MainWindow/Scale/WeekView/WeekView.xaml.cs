@@ -181,6 +181,8 @@ namespace GalbeLor.Views.MainWindow.Scale.WeekView
                 }
                 foreach (TelnoniaCircuit circuit in mainwindow.CurrentTimeSwitch.Circuits)
                 {
+                    // As in the day view, only circuits in use get a row.
+                    if (!circuit.IsInUse) continue;
                     // Each row gets fresh handlers because the list is rebuilt from scratch every
                     // time.
                     CircuitControl circuitControl = new CircuitControl(true);
