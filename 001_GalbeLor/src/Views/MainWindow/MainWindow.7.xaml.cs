@@ -30,8 +30,7 @@ namespace GalbeLor.Views.MainWindow
 
         /// <summary>
         /// Progress of a command. It comes from the UI thread and from the command's worker, so it
-        /// is shown through the dispatcher. "555555" says the device's answer is in; a command that
-        /// has ended has its results taken over.
+        /// is shown through the dispatcher; a command that has ended has its results taken over.
         /// </summary>
         public void ProcessItem(string item, int i, TimeSwitchCommand c)
         {
@@ -47,20 +46,23 @@ namespace GalbeLor.Views.MainWindow
                     if (!string.IsNullOrEmpty(c.Error))
                         SetErrorDisplay(c.Error);
                 }
-                if (item == "555555" || finished)
-                    ApplyCommandResult(c);
                 if (finished)
+                {
+                    ApplyCommandResult(c);
                     SetTimeSwitchCommandDisplay();
+                }
             }));
         }
 
         /// <summary>
-        /// Takes over what a command brought from the device into its switch: the firmware
-        /// version, and after a read the read program with its circuits and event log.
+        /// Takes over what an ended command brought from the device: the firmware version (with
+        /// the latest one when a check found another), and after a read the read switch, which
+        /// the session has put in place of the old one. The list is then rebuilt and the selection
+        /// shown again, so the toolbox, the scales and the event log show the read program.
         /// </summary>
         private void ApplyCommandResult(TimeSwitchCommand c)
         {
-            TelnoniaTimeSwitch timeSwitch = AllTimeSwitches.FirstOrDefault(ts => ts.Command == c);
+            TelnoniaTimeSwitch timeSwitch = AllTimeSwitches.FirstOrDefault(ts => ts.Command == c || ts == c.TimeSwitch);
             if (timeSwitch == null)
                 return;
 
@@ -76,19 +78,20 @@ namespace GalbeLor.Views.MainWindow
                 timeSwitch.FWRVersion = c.Version;
                 if (timeSwitch == currentToolBoxTimeSwitch)
                 {
-                    string latest = DataLog.CurrentVersion(Product);
-                    lblFirmwareVersion.Content = (latest == "unknown" || latest == c.Version) ? c.Version : c.Version + " (latest " + latest + ")";
+                    string latest = c.VersionInfo;
+                    lblFirmwareVersion.Content = (string.IsNullOrEmpty(latest) || latest == "unknown" || latest == c.Version) ? c.Version : c.Version + " (latest " + latest + ")";
                 }
             }
 
-            if (c._command == enmCommands.Read && timeSwitch == CurrentTimeSwitch)
+            if (c._command == enmCommands.Read && timeSwitch.Command != c)
             {
-                DayView_DirtyBit = true;
-                CurrentToolBoxTimeSwitch = timeSwitch;
-                CurrentTimeSwitch = timeSwitch;
-                showEventLogFromCurrentTimeSwitch(timeSwitch);
-                UpdateEventHolidayList();
-                RefreshScales();
+                timeSwitch.Command = c;
+                int index = AllTimeSwitches.IndexOf(timeSwitch);
+                if (index < ExistingDayViews.Count)
+                    ExistingDayViews[index].UserControl_is_PreLoaded = false;
+                if (!IsValidTSName(AllTimeSwitches, timeSwitch, timeSwitch))
+                    editATimeSwitch(timeSwitch);
+                quadaDorListBox1.UpdateContent();
             }
         }
 
