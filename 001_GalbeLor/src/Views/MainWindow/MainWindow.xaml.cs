@@ -41,7 +41,7 @@ namespace GalbeLor.Views.MainWindow
                     MVFPreInitForTSChange();
 
                     // The 12/24 hour setting in shared settings depends only on whether the
-                    // switch's Time.AM string is empty. An empty or null AM gives h24. The radio
+                    // switch's Time.AM string is empty. An empty or null AM gives Hour24. The radio
                     // buttons further down follow the switch's own TimeFormat instead.
                     TelnoniaState.CurrentSettings.TimeFormat = string.IsNullOrEmpty(currentToolBoxTimeSwitch.Time.AM)
                         ? Enums.enmTimeFormat.Hour24 : Enums.enmTimeFormat.Hour12;
