@@ -319,8 +319,7 @@ namespace GalbeLor.BL
 
         /// <summary>
         /// Rebuilds each loaded switch's event/holiday list from the saved EventList and EventHList,
-        /// and points the references of its zones, events and overrides at the switch's own
-        /// circuits, zones and holidays again (the XML holds copies of them).
+        /// and relinks it (the XML holds copies of the circuits, zones and holidays).
         /// </summary>
         private static void MergeEventHolidayLists(TelnoniaTimeSwitches loaded)
         {
@@ -331,14 +330,22 @@ namespace GalbeLor.BL
                 // interleaved order it had before saving.
                 ts.EventHolidayList.AddRange(ts.EventList);
                 ts.EventHolidayList.AddRange(ts.EventHList);
-
-                ts.Zones.ReplaceByKey(ts.Circuits);
-                ts.EventHolidayList.ReplaceByKey(ts.Circuits);
-                ts.EventHolidayList.ReplaceByKey(ts.Zones);
-                ts.EventHolidayList.ReplaceByKey(ts.GetAllHolidays());
-                ts.ExternalOverrides.ReplaceByKey(ts.Circuits);
-                ts.ExternalOverrides.ReplaceByKey(ts.Zones);
+                RelinkReferences(ts);
             }
+        }
+
+        /// <summary>
+        /// Points the circuits, zones and holidays that the switch's zones, events and overrides
+        /// refer to at the switch's own objects with the same ids.
+        /// </summary>
+        internal static void RelinkReferences(TelnoniaTimeSwitch ts)
+        {
+            ts.Zones.ReplaceByKey(ts.Circuits);
+            ts.EventHolidayList.ReplaceByKey(ts.Circuits);
+            ts.EventHolidayList.ReplaceByKey(ts.Zones);
+            ts.EventHolidayList.ReplaceByKey(ts.GetAllHolidays());
+            ts.ExternalOverrides.ReplaceByKey(ts.Circuits);
+            ts.ExternalOverrides.ReplaceByKey(ts.Zones);
         }
 
         /// <summary>

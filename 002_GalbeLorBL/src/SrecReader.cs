@@ -100,12 +100,7 @@ namespace GalbeLor.BL
             ts.EventHolidayList.AddRange(holidays);
 
             // The records name circuits, zones and holidays by number; point them at the switch's own.
-            ts.Zones.ReplaceByKey(ts.Circuits);
-            ts.ExternalOverrides.ReplaceByKey(ts.Circuits);
-            ts.ExternalOverrides.ReplaceByKey(ts.Zones);
-            ts.EventHolidayList.ReplaceByKey(ts.Circuits);
-            ts.EventHolidayList.ReplaceByKey(ts.Zones);
-            ts.EventHolidayList.ReplaceByKey(ts.GetAllHolidays());
+            DataManager.RelinkReferences(ts);
             foreach (TelnoniaEvent telnoniaEvent in events)
                 telnoniaEvent.DuringHoliday = telnoniaEvent.Holidays.Count > 0 ? enmYesNo.Yes : enmYesNo.No;
 
@@ -127,8 +122,8 @@ namespace GalbeLor.BL
             ReadDSTDate(record, TelnoniaSRecord.RAddressOfSystem_DSTStart_, ts.DSTStartDate);
             ReadDSTDate(record, TelnoniaSRecord.RAddressOfSystem_DSTEnd_, ts.DSTEndDate);
 
-            ts.AstroAdjustment.SunRise = SunTime(Number(record, TelnoniaSRecord.RAddressOfSystem_AstroDawn, 4));
-            ts.AstroAdjustment.SunSet = SunTime(Number(record, TelnoniaSRecord.RAddressOfSystem_AstroDusk, 4));
+            ts.AstroAdjustment.SunRise = new TelnoniaTime(DateTime.MinValue.AddSeconds(Number(record, TelnoniaSRecord.RAddressOfSystem_AstroDawn, 4)), enmTimeFormat.Hour24);
+            ts.AstroAdjustment.SunSet = new TelnoniaTime(DateTime.MinValue.AddSeconds(Number(record, TelnoniaSRecord.RAddressOfSystem_AstroDusk, 4)), enmTimeFormat.Hour24);
             int dawnOffset = (sbyte)Byte(record, TelnoniaSRecord.RAddressOfSystem_AstroDawnOfs);
             int duskOffset = (sbyte)Byte(record, TelnoniaSRecord.RAddressOfSystem_AstroDuskOfs);
             ts.AstroAdjustment.CorrectionSunRise = dawnOffset > 0 ? "After (+)" : dawnOffset < 0 ? "Before (-)" : "---";
@@ -289,14 +284,6 @@ namespace GalbeLor.BL
             if (month == 0) return "Year";
             if (month == 13) return "Month";
             return Item(SpecificDate.Month, month - 1);
-        }
-
-        /// <summary>
-        /// A sun time stored as seconds since midnight, as the sunrise/sunset fields hold it.
-        /// </summary>
-        private static TelnoniaTime SunTime(int seconds)
-        {
-            return new TelnoniaTime { Hour = (seconds / 3600).ToString("D2"), Minute = (seconds / 60 % 60).ToString("D2") };
         }
 
         /// <summary>
