@@ -250,7 +250,7 @@ namespace GalbeLor.BL
                 case enmCommands.ChechFirmware:
                     SetState(sessionstates.connecting, 0);
                     _version = ConfigQuery().Item3;
-                    _version_info = LatestVersion();
+                    _version_info = DataLog.CurrentVersion(enmProducts.Titan.ToString());
                     return sessionstates.read_completed;
                 case enmCommands.RemoteControl:
                     return RemoteControl();
@@ -392,16 +392,6 @@ namespace GalbeLor.BL
         {
             byte[] config = Request(EthernetConstants.MessageTypes.ETHERNET_MSGTYPE_CONFIG_QUERY, EthernetConstants.Sequences.SEQUENCE_MSGTYPE_HELLO, new byte[0], EthernetConstants.MessageTypes.ETHERNET_MSGTYPE_CONFIG_QUERY);
             return Tuple.Create(BitConverter.ToUInt16(config, 0), BitConverter.ToUInt16(config, 2), Encoding.ASCII.GetString(config, 4, config.Length - 4).Split('\0')[0]);
-        }
-
-        /// <summary>
-        /// The newest firmware version the version-control file names. It reads the application
-        /// settings, whose brushes need WPF, so it stays in a method of its own; CurrentVersion
-        /// gives "unknown" when it cannot read them.
-        /// </summary>
-        private static string LatestVersion()
-        {
-            return DataLog.CurrentVersion(enmProducts.Titan.ToString());
         }
 
         /// <summary>
