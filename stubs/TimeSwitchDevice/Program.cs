@@ -1,5 +1,5 @@
 // Stand-in for the time switch device, not the device's firmware: the command line that starts a
-// TimeSwitchDevice on 127.0.0.1, prints its port and runs until Ctrl+C or until stdin closes.
+// TimeSwitchDevice on 127.0.0.1, prints its port and runs until it is stopped (Ctrl+C).
 //     mono stubs/TimeSwitchDevice/bin/Debug/net48/TimeSwitchDevice.exe --port 52300 [--nvd file.nvd] [--password X] [--version 1.00]
 // --port 0 takes a free port.
 using System;
@@ -48,15 +48,10 @@ namespace GalbeLor.Stubs
                 }
             }
 
-            using (var device = new TimeSwitchDevice(port, nvdPath, password, version))
-            {
-                device.Start();
-                Console.WriteLine("TimeSwitchDevice listening on 127.0.0.1:" + device.Port);
-                var stop = new ManualResetEvent(false);
-                Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-                new Thread(() => { while (Console.In.ReadLine() != null) { } stop.Set(); }) { IsBackground = true }.Start();
-                stop.WaitOne();
-            }
+            var device = new TimeSwitchDevice(port, nvdPath, password, version);
+            device.Start();
+            Console.WriteLine("TimeSwitchDevice listening on 127.0.0.1:" + device.Port);
+            Thread.Sleep(Timeout.Infinite);
             return 0;
         }
     }

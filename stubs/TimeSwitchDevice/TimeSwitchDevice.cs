@@ -103,11 +103,6 @@ namespace GalbeLor.Stubs
         public string Version { get; private set; }
 
         /// <summary>
-        /// Relay mask for RELAY_QUERY (bit n = circuit n+1 on); all off at start.
-        /// </summary>
-        public ushort Relays { get; set; }
-
-        /// <summary>
         /// The device clock: the PC clock until a TIMESET, then running on from the set time.
         /// </summary>
         public DateTime Clock
@@ -260,7 +255,7 @@ namespace GalbeLor.Stubs
                 case EthernetConstants.MessageTypes.ETHERNET_MSGTYPE_NAMEQUERY:
                     return Reply(connection, type, sequence, Concat(Name(), new[] { (byte)(password != null ? 1 : 0) }));
                 case EthernetConstants.MessageTypes.ETHERNET_MSGTYPE_CONNECT:
-                    if (sessionOwner != null && (sessionOwner == connection || IsOpen(sessionOwner.Client)))
+                    if (sessionOwner != null && sessionOwner != connection)
                         return Nack(connection, NackBusy);
                     if (password != null && !PasswordMatches(payload))
                         return Nack(connection, NackPassword);
@@ -299,7 +294,8 @@ namespace GalbeLor.Stubs
                     return Reply(connection, type, sequence, Concat(BitConverter.GetBytes((ushort)now.Year),
                         new[] { (byte)now.Month, (byte)now.Day, (byte)now.Hour, (byte)now.Minute, (byte)now.Second, (byte)now.DayOfWeek }));
                 case EthernetConstants.MessageTypes.ETHERNET_MSGTYPE_RELAY_QUERY:
-                    return Reply(connection, type, sequence, BitConverter.GetBytes(Relays));
+                    // No schedule engine switches the relays, so every circuit stays off.
+                    return Reply(connection, type, sequence, new byte[2]);
                 case EthernetConstants.MessageTypes.ETHERNET_MSGTYPE_DISCONNECT:
                     bool reboot = payload.Length == 1 && payload[0] == 1;
                     bool updated = connection.Session == EthernetConstants.SessionTypes.LAN_REMOTE_UPDATE && connection.StoredFirmware;
@@ -383,25 +379,6 @@ namespace GalbeLor.Stubs
                 if (payload[i] != expected[i])
                     return false;
             return true;
-        }
-
-        /// <summary>
-        /// A connection whose peer has closed reads as ready with nothing to read.
-        /// </summary>
-        private static bool IsOpen(TcpClient client)
-        {
-            try
-            {
-                return !(client.Client.Poll(0, SelectMode.SelectRead) && client.Client.Available == 0);
-            }
-            catch (ObjectDisposedException)
-            {
-                return false;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
         }
 
         private void LoadNvd(string path)
