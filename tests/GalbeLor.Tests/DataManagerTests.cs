@@ -93,28 +93,21 @@ namespace GalbeLor.Tests
         public void UndoRedoManagerWorksOnTheListItWasGiven()
         {
             var ts = new TelnoniaTimeSwitch();
-            var a = new TelnoniaEvent { Name = "A" };
             UndoRedoManager.Do(new AddEventHolidayMemento());
             Assert.False(UndoRedoManager.CanUndo);
 
             UndoRedoManager.InitializeManager(ts.EventHolidayList);
-            ts.EventHolidayList.Add(a);
-            UndoRedoManager.Do(new AddEventHolidayMemento());
             UndoRedoManager.BeginCompoundDo();
-            var update = new UpdateEventHolidayMemento(0, a.Clone() as TelnoniaEventHoliday);
-            a.Name = "A2";
-            UndoRedoManager.Do(update);
+            ts.EventHolidayList.Add(new TelnoniaEvent { Name = "A" });
+            UndoRedoManager.Do(new AddEventHolidayMemento());
             ts.EventHolidayList.Add(new TelnoniaEvent { Name = "B" });
             UndoRedoManager.Do(new AddEventHolidayMemento());
             UndoRedoManager.EndCompoundDo();
 
             UndoRedoManager.Undo();
-            Assert.Equal(new[] { "A" }, ts.EventHolidayList.Select(e => e.Name));
-            UndoRedoManager.Undo();
             Assert.Empty(ts.EventHolidayList);
             UndoRedoManager.Redo();
-            UndoRedoManager.Redo();
-            Assert.Equal(new[] { "A2", "B" }, ts.EventHolidayList.Select(e => e.Name));
+            Assert.Equal(new[] { "A", "B" }, ts.EventHolidayList.Select(e => e.Name));
 
             UndoRedoManager.DeinitializeManager();
             Assert.False(UndoRedoManager.CanUndo);

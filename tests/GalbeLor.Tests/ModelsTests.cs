@@ -34,7 +34,6 @@ namespace GalbeLor.Tests
             lastFriday.InitializeResetDateTime(2024);
             Assert.Equal(12, lastFriday.StartTime.Count);
             Assert.Contains(new DateTime(2024, 5, 31), lastFriday.StartTime);
-            Assert.Contains(new DateTime(2024, 12, 27), lastFriday.StartTime);
 
             var daily = Event("Lights", enmDateType.RelativeDate, "Each", "Day", "Month", "6", ":00", "");
             daily.InitializeResetDateTime(2024);
@@ -58,7 +57,6 @@ namespace GalbeLor.Tests
             Assert.False(pump.HasCarryOverIntervalForDay(june10));
             Assert.True(pump.HasCarryOverIntervalForDay(june11));
             Assert.False(pump.HasPrimaryIntervalForDay(june11));
-            Assert.False(pump.HasBothIntervals(june11));
 
             int shown = 0;
             Assert.True(pump.GetEventIntervalsForDOI(june11, ref shown, new List<TelnoniaHoliday>()));

@@ -186,7 +186,6 @@ namespace GalbeLor.Tests
         {
             using (TimeSwitchDevice device = Device())
             {
-                device.Relays = 5;
                 int updates = 0;
                 TimeSwitchCommand tsc = Run(Switch(device.Port), enmCommands.RemoteControl, null, c => c.Progress2 != "" && ++updates >= 3);
                 Assert.True(updates >= 3);

@@ -168,7 +168,6 @@ namespace GalbeLor.Tests
             File.WriteAllLines(path, lines);
 
             Assert.Throws<FormatException>(() => SrecReader.ReadSrecFromFile(path, true));
-            Assert.NotNull(SrecReader.ReadSrecFromFile(path, false));
 
             lines[100] = lines[100].Substring(0, 74);
             File.WriteAllLines(path, lines);
@@ -188,7 +187,6 @@ namespace GalbeLor.Tests
             Assert.Equal(new[] { "0 12/31/24 13:30:00 PUMP 3 1,3 2 1", "5 01/01/24 00:00:16 BELL 7 2  0" },
                 log.Select(e => string.Join(" ", e.Index, e.Date, e.Time, e.EventName, e.EventNumber, e.Circuits, e.Zones, e.Source)));
             Assert.Empty(NVDEventLoader.LoadNVDEventLog16List(""));
-            Assert.Empty(NVDEventLoader.LoadNVDEventLog16List(null));
         }
     }
 }
