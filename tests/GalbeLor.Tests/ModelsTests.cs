@@ -178,6 +178,12 @@ namespace GalbeLor.Tests
             list.Add(new TelnoniaHoliday());
             Assert.Equal(99, list.FindAllTelnoniaHolidays().Count);
             Assert.Equal(0, list.VerifyList());
+
+            // A circuit with a number in use takes that circuit's slot, so the slots stay in order.
+            CCircuitList circuits = new TelnoniaTimeSwitch().Circuits;
+            var circuit3 = new TelnoniaCircuit("CIRCUIT 3", 3);
+            circuits.Add(circuit3);
+            Assert.Same(circuit3, circuits[2]);
         }
 
         [Fact]
@@ -219,8 +225,8 @@ namespace GalbeLor.Tests
             Assert.Equal(new[] { "A2", "B" }, ts.EventHolidayList.Select(e => e.Name));
             history.Redo();
             Assert.Empty(ts.EventHolidayList);
-            Assert.False(history.CanRedo);
-            Assert.True(history.CanUndo);
+            history.Undo();
+            Assert.Equal(new[] { "A2", "B" }, ts.EventHolidayList.Select(e => e.Name));
         }
     }
 }
