@@ -26,20 +26,15 @@ namespace GalbeLor.Models
             AstroLockout = enmYesNo.No;
             Date = new TelnoniaDate();
             Time = new TelnoniaTime();
-            DSTStartDate = new TelnoniaDate("", "Second", "March", "");
-            DSTEndDate = new TelnoniaDate("", "First", "November", "");
-            CurrentTimeZone = new TelnoniaTimeZone();
             Location = new TelnoniaLocation();
-            CustomLocation = new TelnoniaCustomLocation();
-            AstroAdjustment = new TelnoniaAstroAdjustment();
-            SolarInfo = new TelnoniaSolarZone
-            {
-                AstroAdjustment = AstroAdjustment,
-                CustomLocation = CustomLocation,
-                CurrentTimeZone = CurrentTimeZone,
-                DSTStartDate = DSTStartDate,
-                DSTEndDate = DSTEndDate
-            };
+            // The sun calculation shares the switch's own location, time zone, DST rule and
+            // adjustment.
+            SolarInfo = new TelnoniaSolarZone();
+            DSTStartDate = SolarInfo.DSTStartDate;
+            DSTEndDate = SolarInfo.DSTEndDate;
+            CurrentTimeZone = SolarInfo.CurrentTimeZone;
+            CustomLocation = SolarInfo.CustomLocation;
+            AstroAdjustment = SolarInfo.AstroAdjustment;
             IPAddress = "127.0.0.1";
             SubnetMask = "255.255.255.0";
             DefaultGateway = "127.0.0.1";

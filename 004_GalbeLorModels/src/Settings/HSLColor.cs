@@ -17,12 +17,7 @@ namespace GalbeLor.Models.Settings
         public double Luminosity
         {
             get { return luminosity * Scale; }
-            set { luminosity = Clamp(value / Scale); }
-        }
-
-        private static double Clamp(double value)
-        {
-            return Math.Max(0.0, Math.Min(1.0, value));
+            set { luminosity = value / Scale; }
         }
 
         public static explicit operator HSLColor(System.Drawing.Color color)
