@@ -107,7 +107,7 @@ namespace GalbeLor.BL
             {
                 if (command == enmCommands.Write)
                     image = SrecWriter.GenerateSrecBody(timeSwitch);
-                Connect(command == enmCommands.FirmwareInstall ? EthernetConstants.SessionTypes.LAN_REMOTE_COPY : SessionType(command));
+                Connect(SessionType(command));
             }
             catch (Exception ex)
             {
@@ -131,6 +131,8 @@ namespace GalbeLor.BL
                     return EthernetConstants.SessionTypes.LAN_REMOTE_CONTROL;
                 case enmCommands.Read:
                 case enmCommands.Write:
+                case enmCommands.FirmwareInstall:
+                    // A firmware install begins with the backup of the memory.
                     return EthernetConstants.SessionTypes.LAN_REMOTE_COPY;
                 case enmCommands.NVDRestore:
                     return EthernetConstants.SessionTypes.LAN_REMOTE_RESTORE;
