@@ -355,14 +355,15 @@ namespace GalbeLor.Views.MainWindow
         }
 
         /// <summary>
-        /// Fills the day view's holiday list with the holidays of the shown day.
+        /// Fills the event and holiday list, and the day view's holiday list with the holidays of
+        /// the shown day.
         /// </summary>
         private void ShowDayHolidays()
         {
             DateTime day = TelnoniaState.CurrentSettings.CurrentDate;
             PrepareHolidaysForYearInterest();
             List<TelnoniaHoliday> holidays = CurrentTimeSwitch.GetAllHolidays();
-            TelnoniaState.CurrentSettings.HolidayList = holidays;
+            UpdateEventHolidayList();
             dayView.GetHolidays(holidays, day.Year, day.Month, day.Day);
         }
 
