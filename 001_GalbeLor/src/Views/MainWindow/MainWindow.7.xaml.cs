@@ -208,6 +208,9 @@ namespace GalbeLor.Views.MainWindow
             TimeSwitchCommand tsc = new TimeSwitchCommand(CurrentTimeSwitch, enmCommands.ChechFirmware, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, new TimeSwitchCommand.ProcessItemDelegate(ProcessItem), true);
             InitializeCircuitCommand(tsc);
             CurrentTimeSwitch.Command = tsc;
+            // A check that could not connect has ended already and sends no further progress.
+            if (!tsc.Active)
+                ApplyCommandResult(tsc);
             SetTimeSwitchCommandDisplay();
         }
 
