@@ -899,7 +899,7 @@ namespace GalbeLor.Views.MainWindow
         }
 
         /// <summary>
-        /// Starts a demo-launch command only when no command is attached or the attached one is no
+        /// Starts a TimeSet command only when no command is attached or the attached one is no
         /// longer active.
         /// </summary>
         private void SetPresentationTime()
