@@ -58,15 +58,13 @@ namespace GalbeLor.PopUps
         /// is filled in from the one given (a range selected in the month or year view).
         /// </summary>
         public HolidaySetup(int index, bool edit, TelnoniaHoliday holiday)
+            : this(false)
         {
-            InitializeComponent();
-            FillLists();
-
             this.index = index;
             editMode = edit;
-            temp = edit ? holiday : new TelnoniaHoliday();
             if (edit)
             {
+                temp = holiday;
                 ppContainer.Header = holiday.Name;
                 ppContainer.BtnDeleteVisible = Visibility.Visible;
             }
@@ -196,7 +194,7 @@ namespace GalbeLor.PopUps
                 ts.EventHolidayList[index] = holiday;
                 update.UpdatedEventHolidayMemento(holiday);
                 UndoRedoManager.Do(update);
-                ts.EventHolidayList.ReplaceByKey(new CHolidayList(ts.GetAllHolidays()));
+                ts.EventHolidayList.ReplaceByKey(ts.GetAllHolidays());
             }
             else
             {
@@ -204,7 +202,6 @@ namespace GalbeLor.PopUps
                 UndoRedoManager.Do(new AddEventHolidayMemento());
             }
             holiday.InitializeResetDateTime(TelnoniaState.CurrentSettings.CurrentDate.Year);
-            temp = holiday;
             TelnoniaState.CurrentSettings.HolidayList = ts.GetAllHolidays();
 
             if (fromEventSetup)
