@@ -53,8 +53,8 @@ namespace GalbeLor.PopUps
         }
 
         /// <summary>
-        /// Gives a switch read from an .nvd file what the wizard gives a new one: the settings the
-        /// file lacks and a name no other switch has, asked for when the file's name is taken.
+        /// Gives a switch read from an .nvd file what the wizard gives a new one: a name when the
+        /// file has none, and one no other switch has, asked for when the file's name is taken.
         /// </summary>
         public static void NVDFileSetupTS(TelnoniaTimeSwitch ts)
         {
@@ -65,15 +65,12 @@ namespace GalbeLor.PopUps
         }
 
         /// <summary>
-        /// Fills what is blank with the values MainWindow shows while no switch is selected.
+        /// A switch without a name is given one; the network settings already have the defaults
+        /// of TelnoniaTimeSwitch.
         /// </summary>
         private static void SetDefaults(TelnoniaTimeSwitch ts)
         {
             if (string.IsNullOrEmpty(ts.Name)) ts.Name = "SWITCH " + (PopUpHelper.Main.AllTimeSwitches.Count + 1).ToString();
-            if (string.IsNullOrEmpty(ts.IPAddress)) ts.IPAddress = "127.0.0.1";
-            if (string.IsNullOrEmpty(ts.SubnetMask)) ts.SubnetMask = "255.255.255.0";
-            if (string.IsNullOrEmpty(ts.DefaultGateway)) ts.DefaultGateway = "127.0.0.1";
-            if (string.IsNullOrEmpty(ts.Port)) ts.Port = "52300";
         }
 
         private void Label_MouseEnter(object sender, MouseEventArgs e)
@@ -189,6 +186,9 @@ namespace GalbeLor.PopUps
                     foreach (TelnoniaCircuit circuit in timeSwitch.Circuits)
                         circuit.IsInUse = circuit.CircuitNumber <= count;
                     main.CircuitInUse((ushort)((1 << count) - 1), index);
+                    // The edited switch is the current one: its day view builds its rows again.
+                    if (editMode)
+                        main.DayView_DirtyBit = true;
                 }
             }
 
