@@ -136,12 +136,12 @@ namespace GalbeLor.CustomControls
 
         /// <summary>
         /// A row (the sender, a CircuitControl) asks to take its circuit out of the zone:
-        /// ShowConfirmation is raised with that row as sender and a RoutedEventArgs whose
-        /// OriginalSource is the zone's circuit. On yes the host calls the row's RemoveFromZone.
+        /// ShowConfirmation is raised with that row as sender. On yes the host calls the row's
+        /// RemoveFromZone.
         /// </summary>
         public void s_ShowConfirmation(object sender, EventArgs e)
         {
-            ShowConfirmation?.Invoke(sender, new RoutedEventArgs(null, ZoneCircuit((sender as CircuitControl).ControlContent)));
+            ShowConfirmation?.Invoke(sender, e);
         }
 
         public void tmp_OnSizeChanged(object sender, EventArgs e)

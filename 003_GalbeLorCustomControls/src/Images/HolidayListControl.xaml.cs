@@ -146,14 +146,6 @@ namespace GalbeLor.CustomControls.Images
         }
 
         /// <summary>
-        /// True while NON-HOLIDAY is ticked.
-        /// </summary>
-        public bool NonHoliday
-        {
-            get { return nonHolidayChecked; }
-        }
-
-        /// <summary>
         /// The names of the holidays ticked on screen, in list order.
         /// </summary>
         public List<string> CheckedHolidays
