@@ -209,7 +209,11 @@ namespace GalbeLor.BL
             telnoniaEvent.DateType = (flags & 0x10) != 0 ? enmDateType.SpecificDate : enmDateType.RelativeDate;
 
             if (telnoniaEvent.TimeType == enmTimeType.ChronoTime)
+            {
                 telnoniaEvent.Time = new TelnoniaTime(DateTime.MinValue.AddSeconds(Number(record, TelnoniaSRecord.RAddressOfEvent_FixedTime, 4)), timeFormat);
+                // Clock minutes are kept as the event editor's time box shows them (":MM").
+                telnoniaEvent.Time.Minute = ":" + telnoniaEvent.Time.Minute;
+            }
             else
             {
                 int offset = (sbyte)Byte(record, TelnoniaSRecord.RAddressOfEvent_AstroOfsMins);
@@ -234,6 +238,9 @@ namespace GalbeLor.BL
             uint activation = TelnoniaSRecord.RAddressOfEvent_ActivationSetting_;
             telnoniaEvent.Pulse = Byte(record, activation) == 2 ? enmPulse.PulseOn : enmPulse.FixedOn;
             telnoniaEvent.CircuitBehaviorTime = Duration(record, activation);
+            // The pulse's minutes and seconds too, as its time boxes show them (":MM", ":SS").
+            telnoniaEvent.CircuitBehaviorTime.Minute = Convert.ToInt32(telnoniaEvent.CircuitBehaviorTime.Minute).ToString(":00");
+            telnoniaEvent.CircuitBehaviorTime.Second = Convert.ToInt32(telnoniaEvent.CircuitBehaviorTime.Second).ToString(":00");
             return telnoniaEvent;
         }
 

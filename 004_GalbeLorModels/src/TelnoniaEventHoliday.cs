@@ -103,6 +103,10 @@ namespace GalbeLor.Models
                 newObj.Time = obj.Time.Clone() as TelnoniaTime;
                 newObj.TimeType = obj.TimeType;
                 newObj.Zones = obj.Zones;
+                // The copy keeps the event's memory slot and its sun data, so an undo that puts it
+                // back restores the same event with the same astro times.
+                newObj.SRecord_NumId_ = obj.SRecord_NumId_;
+                newObj.SolarInfo = obj.SolarInfo;
                 // This runs after every property is copied, so the reset dates are built from the
                 // copied times.
                 newObj.InitializeResetDateTime(year);

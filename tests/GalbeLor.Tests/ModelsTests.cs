@@ -210,6 +210,7 @@ namespace GalbeLor.Tests
             history.Do(update);
             history.Undo();
             Assert.Equal("A", ts.EventHolidayList[0].Name);
+            Assert.Equal(a.SRecord_NumId_, ((TelnoniaEvent)ts.EventHolidayList[0]).SRecord_NumId_);
             history.Redo();
             Assert.Same(a, ts.EventHolidayList[0]);
 

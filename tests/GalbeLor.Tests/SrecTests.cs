@@ -26,7 +26,7 @@ namespace GalbeLor.Tests
 
         private static string Time(TelnoniaTime time)
         {
-            return time.Hour + ":" + time.Minute + ":" + time.Second;
+            return string.Join(" ", time.Hour, time.Minute, time.Second);
         }
 
         [Fact]
@@ -112,7 +112,7 @@ namespace GalbeLor.Tests
             Assert.Equal(new[] { true, false, true }, read.Circuits.Take(3).Select(c => c.IsInUse));
             Assert.Equal(enmEnableDisable.Disable, read.Circuits[2].State);
             Assert.Equal(enmPulse.PulseOn, read.Circuits[2].ManualActivationMode);
-            Assert.Equal("0:2:30", Time(read.Circuits[2].PulseOn));
+            Assert.Equal("0 2 30", Time(read.Circuits[2].PulseOn));
             TelnoniaZone readYard = Assert.Single(read.Zones);
             Assert.Equal("Yard", readYard.Name);
             Assert.Equal(new[] { read.Circuits[0], read.Circuits[2] }, readYard.Circuits);
@@ -123,7 +123,7 @@ namespace GalbeLor.Tests
                 : string.Join(" ", h.Name, h.StartDate.Day, h.StartDate.Week, h.StartDate.Month, h.Length, h.HolidayState)));
 
             CEventList events = read.GetAllEvents();
-            Assert.Equal(new[] { "Open 15 March 1:30:00 PM Enable On FixedOn", "Dusk Last Friday Month Sunset Before 30 Disable Off PulseOn 1:15:0" }, new[]
+            Assert.Equal(new[] { "Open 15 March 1 :30 00 PM Enable On FixedOn", "Dusk Last Friday Month Sunset Before 30 Disable Off PulseOn 1 :15 :00" }, new[]
             {
                 string.Join(" ", events[0].Name, events[0].Date.Day, events[0].Date.Month, Time(events[0].Time), events[0].Time.AM, events[0].EventState, events[0].CircuitBehavior, events[0].Pulse),
                 string.Join(" ", events[1].Name, events[1].Date.Day, events[1].Date.Week, events[1].Date.Month, events[1].Time.TimeType, events[1].Time.Adjustment, events[1].Time.Minute,
@@ -138,7 +138,7 @@ namespace GalbeLor.Tests
 
             Assert.Equal(8, read.ExternalOverrides.Count);
             TelnoniaExternalOverride readPulse = read.ExternalOverrides[0], readFixed = read.ExternalOverrides[1];
-            Assert.Equal(new object[] { enmPulse.PulseOn, enmOverrideType.Maintained, "0:5:0", enmPulse.FixedOn, enmOverrideType.Momentary, null },
+            Assert.Equal(new object[] { enmPulse.PulseOn, enmOverrideType.Maintained, "0 5 0", enmPulse.FixedOn, enmOverrideType.Momentary, null },
                 new object[] { readPulse.ActivationMode, readPulse.OverrideType, Time(readPulse.PulseOn), readFixed.ActivationMode, readFixed.OverrideType, readFixed.PulseOn });
             Assert.Same(read.Circuits[2], Assert.Single(readPulse.Circuits));
             Assert.Same(readYard, Assert.Single(readPulse.Zones));
