@@ -255,7 +255,7 @@ namespace GalbeLor.Views.MainWindow
 					lblHeader = { Content = "Time Switch Name Conflict" },
 					lblDuplicateError = { Content = "Unique time switch name required", Visibility = Visibility.Visible },
 					icnDuplicateError = { Visibility = Visibility.Visible },
-					OnClose = new SetupWizard.OnCloseEvent(delegate { }),
+					OnClose = new SetupWizard.OnCloseEvent(OnPopupClosed),
 				};
 				ccPopUp.Content = popup;
 				return null;

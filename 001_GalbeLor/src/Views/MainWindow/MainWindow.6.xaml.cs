@@ -623,6 +623,9 @@ namespace GalbeLor.Views.MainWindow
         /// </summary>
         private void ShowUndoRedoResult()
         {
+            // A holiday put back by undo or redo is another object than the one its events hold.
+            if (CurrentTimeSwitch != null)
+                CurrentTimeSwitch.EventHolidayList.ReplaceByKey(CurrentTimeSwitch.GetAllHolidays());
             UpdateEventHolidayList();
             RefreshScales();
         }
