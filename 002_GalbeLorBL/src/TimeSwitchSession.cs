@@ -157,7 +157,7 @@ namespace GalbeLor.BL
                 _password_status = name[11] == 1 ? "PASSWORD REQUIRED" : "NO PASSWORD";
             }
             byte[] password = new byte[11];
-            string text = _timeswitch.EthernetPassword ?? "";
+            string text = _timeswitch.Password ?? "";
             Encoding.ASCII.GetBytes(text, 0, Math.Min(text.Length, password.Length), password, 0);
             sessionType = type;
             try
@@ -309,7 +309,7 @@ namespace GalbeLor.BL
             TelnoniaTimeSwitch previous = _timeswitch;
             read.IPAddress = previous.IPAddress;
             read.Port = previous.Port;
-            read.EthernetPassword = previous.EthernetPassword;
+            read.Password = previous.Password;
             _timeswitch = read;
             int index = _alltimeswitches.IndexOf(previous);
             if (index < 0)

@@ -22,7 +22,6 @@ namespace GalbeLor.Models
             Name = string.Empty;
             Password = string.Empty;
             PasswordED = enmEnableDisable.Disable;
-            EthernetPassword = string.Empty;
             AstroLockout = enmYesNo.No;
             Date = new TelnoniaDate();
             Time = new TelnoniaTime();
@@ -56,14 +55,10 @@ namespace GalbeLor.Models
 
         public string Name { get; set; }
         /// <summary>
-        /// The password of the switch's keypad.
+        /// The switch's password, asked for at its keypad and on an Ethernet connection.
         /// </summary>
         public string Password { get; set; }
         public enmEnableDisable PasswordED { get; set; }
-        /// <summary>
-        /// The password the switch asks for on an Ethernet connection.
-        /// </summary>
-        public string EthernetPassword { get; set; }
         public enmTimeFormat TimeFormat { get; set; }
         public enmYesNo AutoDST { get; set; }
         public enmYesNo AstroLockout { get; set; }

@@ -200,7 +200,7 @@ namespace GalbeLor.Tests
             using (TimeSwitchDevice device = Device("secret", "3.21"))
             {
                 TelnoniaTimeSwitch ts = Switch(device.Port);
-                ts.EthernetPassword = "secret";
+                ts.Password = "secret";
                 TimeSwitchCommand tsc = Run(ts, enmCommands.ChechFirmware);
                 Assert.Equal("CHECKING FIRMWARE COMPLETED", tsc.Status);
                 Assert.Equal("3.21", tsc.Version);
@@ -255,7 +255,7 @@ namespace GalbeLor.Tests
             using (TimeSwitchDevice device = Device("secret"))
             {
                 TelnoniaTimeSwitch ts = Switch(device.Port);
-                ts.EthernetPassword = "guess";
+                ts.Password = "guess";
                 TimeSwitchCommand tsc = Run(ts, enmCommands.Read);
                 Assert.False(tsc.Active);
                 Assert.Equal("READING FROM TS CANCELED", tsc.Status);

@@ -708,8 +708,8 @@ namespace GalbeLor.Views.MainWindow
         }
         private void SaveAs()
         {
-            // A switch with no circuits is rejected before any dialog opens.
-            if (CurrentTimeSwitch.Circuits.Count > 0)
+            // No switch, or a switch with no circuits, is rejected before any dialog opens.
+            if (CurrentTimeSwitch != null && CurrentTimeSwitch.Circuits.Count > 0)
             {
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.Filter = "Time Switch Programs|*.NVD;";

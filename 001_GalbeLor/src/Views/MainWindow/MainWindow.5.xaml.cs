@@ -203,9 +203,9 @@ namespace GalbeLor.Views.MainWindow
 
 		private void EditCurrentTimeSwitch(bool isCancelEnabled)
 		{
-			// Editing is blocked while a command is attached to the switch. The wizard receives
+			// Editing is blocked while a command on the switch is still active. The wizard receives
 			// the live switch object rather than a separate copy.
-			if (currentTimeSwitch != null && currentTimeSwitch.Command == null)
+			if (currentTimeSwitch != null && (currentTimeSwitch.Command == null || !((TimeSwitchCommand)currentTimeSwitch.Command).Active))
 			{
 				grdPopUp.Visibility = Visibility.Visible;
 				TelnoniaTimeSwitch copy = currentTimeSwitch;

@@ -164,10 +164,22 @@ namespace GalbeLor.Views.MainWindow
             }
         }
 
+        private int currentTimeSwitchIndex = -1;
         /// <summary>
-        /// Index of CurrentTimeSwitch in AllTimeSwitches, -1 when there is none.
+        /// Index of CurrentTimeSwitch in AllTimeSwitches, -1 when there is none. Setting it to a
+        /// switch's index makes that switch CurrentTimeSwitch at once, so the toolbox handlers that
+        /// run when the switch is shown write into it.
         /// </summary>
-        public int CurrentTimeSwitchIndex { get; set; } = -1;
+        public int CurrentTimeSwitchIndex
+        {
+            get { return currentTimeSwitchIndex; }
+            set
+            {
+                currentTimeSwitchIndex = value;
+                if (value >= 0 && value < AllTimeSwitches.Count)
+                    CurrentTimeSwitch = AllTimeSwitches[value];
+            }
+        }
 
         /// <summary>
         /// Set after a setting that moves sunrise, sunset or the outputs changed. The shown scale
@@ -245,10 +257,10 @@ namespace GalbeLor.Views.MainWindow
         {
             string folder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "GalbeLor");
             string path = Path.Combine(folder, TelnoniaState.AppSettings.AppLastEnvironment ?? string.Empty);
-            if (string.IsNullOrEmpty(TelnoniaState.AppSettings.AppLastEnvironment) || !File.Exists(path))
-                path = Path.Combine(folder, "TimeSwitches.xml");
-            if (File.Exists(path))
+            if (!string.IsNullOrEmpty(TelnoniaState.AppSettings.AppLastEnvironment) && File.Exists(path))
                 LoadEnvironment(path);
+            else
+                LoadEnvironment(DataManager.LoadTimeSwitches());
         }
 
         /// <summary>

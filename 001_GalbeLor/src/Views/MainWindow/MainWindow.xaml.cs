@@ -93,6 +93,8 @@ namespace GalbeLor.Views.MainWindow
                     // "52300", the same value written to the port box when no switch is selected.
                     // Any other spelling of the port leaves it unticked.
                     ckbDefaultPort.IsChecked = currentToolBoxTimeSwitch.Port == "52300";
+                    // Also when the box keeps its state and its handlers do not run.
+                    tbxPort.IsEnabled = ckbDefaultPort.IsChecked != true;
                     txtIPaddress.Text = currentToolBoxTimeSwitch.IPAddress;
                     txtSubnetMask.Text = currentToolBoxTimeSwitch.SubnetMask;
                     txtDefaultGateway.Text = currentToolBoxTimeSwitch.DefaultGateway;
@@ -213,15 +215,15 @@ namespace GalbeLor.Views.MainWindow
                             cmbQuadrant.SelectedIndex = 0;
 
                         // For city-based locations with no custom coordinates, where Latitude is
-                        // "0" or empty, the coordinates are taken from the latitude and longitude
-                        // boxes as they are now. The switch's own values overwrite those boxes
-                        // right after.
+                        // "0" or empty, the coordinates are taken from the switch's location
+                        // (the boxes are empty when no switch was shown before). The switch's own
+                        // values overwrite those boxes right after.
                         if (currentToolBoxTimeSwitch.AstroLocationType == GalbeLor.Models.Enums.enmAstroLocationType.AstroZone)
                             if (currentToolBoxTimeSwitch.CustomLocation.Latitude == "0" ||
                                 string.IsNullOrEmpty(currentToolBoxTimeSwitch.CustomLocation.Latitude))
                             {
-                                currentToolBoxTimeSwitch.CustomLocation.Latitude = txtBxLatitude.Text;
-                                currentToolBoxTimeSwitch.CustomLocation.Longitude = txtBxLongitude.Text;
+                                currentToolBoxTimeSwitch.CustomLocation.Latitude = currentToolBoxTimeSwitch.Location.Latitude;
+                                currentToolBoxTimeSwitch.CustomLocation.Longitude = currentToolBoxTimeSwitch.Location.Longitude;
                                 currentToolBoxTimeSwitch.SolarInfo.CustomLocation = currentToolBoxTimeSwitch.CustomLocation;
                             }
                     }
@@ -243,7 +245,7 @@ namespace GalbeLor.Views.MainWindow
 
                         // Password enabled but none stored: only the new, confirm and save
                         // controls are usable. Once a password exists, only Edit is usable.
-                        if (currentToolBoxTimeSwitch.Password == null)
+                        if (string.IsNullOrEmpty(currentToolBoxTimeSwitch.Password))
                         {
                             tbEditPswrd.IsEnabled = false;
                             imgEditPassword.Opacity = 0.5;

@@ -44,7 +44,7 @@ namespace GalbeLor.Views.MainWindow
             // with ask4Password false once the password is accepted.
             if (!(command == "imgActionDisconnect" || ask4Password==false))
             {
-                PopUps.EnterPassword ep = new PopUps.EnterPassword(sender, e, CurrentTimeSwitch.EthernetPassword);
+                PopUps.EnterPassword ep = new PopUps.EnterPassword(sender, e, CurrentTimeSwitch.Password);
                 ccPopUp.Content = ep;
             }
             else
@@ -528,6 +528,9 @@ namespace GalbeLor.Views.MainWindow
             saveFile.Filter = "TimeSwitch Environments|*.xml;";
             saveFile.Title = "Save TimeSwitch Environment";
             saveFile.DefaultExt = ".xml";
+            // Opens in the folder the environment menu lists.
+            saveFile.InitialDirectory = TelnoniaState.AppSettings.AppDocDirectory + "\\GalbeLor";
+            Directory.CreateDirectory(saveFile.InitialDirectory);
 
             // After saving, the file is checked in the menu. It is added as a new item only when
             // no existing item has the same path.
@@ -626,7 +629,11 @@ namespace GalbeLor.Views.MainWindow
         /// </summary>
         private TelnoniaTimeSwitches LoadEnvironment(String path)
         {
-            TelnoniaTimeSwitches tss = DataManager.LoadEnvironment(path, true);
+            return LoadEnvironment(DataManager.LoadEnvironment(path, true));
+        }
+
+        private TelnoniaTimeSwitches LoadEnvironment(TelnoniaTimeSwitches tss)
+        {
             if (tss != null && tss.Count > 0)
             {
                 AllTimeSwitches.Clear();

@@ -476,6 +476,7 @@ namespace GalbeLor.Views.MainWindow
         private void lblEditPassword_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             lblOldPassword.Visibility = System.Windows.Visibility.Visible;
+            pbOldPassword.IsEnabled = true;
             lblNewPassword.Visibility = System.Windows.Visibility.Visible;
             pbNewPassword.IsEnabled = true;
             lblConfirmPassword.Visibility = System.Windows.Visibility.Visible;
@@ -487,14 +488,14 @@ namespace GalbeLor.Views.MainWindow
         }
 
         /// <summary>
-        /// Assumes a time switch is selected, because the selected index is used directly. A null
+        /// Assumes a time switch is selected, because the selected index is used directly. An empty
         /// stored password means one is being set for the first time, so no old password is asked
         /// for.
         /// </summary>
         private void lblSavePassword_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
 
-            if (AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Password != null)
+            if (!string.IsNullOrEmpty(AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Password))
             {
                 // The checks run in this order: old password entered, old password correct, new
                 // entered, confirm entered, then match. The first one that fails sets the message
@@ -534,6 +535,7 @@ namespace GalbeLor.Views.MainWindow
                         // On success all three boxes are cleared and locked until Edit is clicked
                         // again.
                         AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Password = pbNewPassword.Password;
+                        tbUnitPassword.Text = pbUnitPassword.Password = pbNewPassword.Password;
                         lblPasswordError.Visibility = System.Windows.Visibility.Visible;
                         lblPasswordError.Content = "Successfully!";
                         pbOldPassword.Password = "";
@@ -579,6 +581,7 @@ namespace GalbeLor.Views.MainWindow
                     // After the first password is set, Edit becomes available so it can be changed
                     // later.
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Password = pbNewPassword.Password;
+                    tbUnitPassword.Text = pbUnitPassword.Password = pbNewPassword.Password;
                     lblPasswordError.Visibility = System.Windows.Visibility.Visible;
                     lblPasswordError.Content = "Successfully!";
                     pbNewPassword.Password = "";
@@ -613,11 +616,11 @@ namespace GalbeLor.Views.MainWindow
 
         /// <summary>
         /// Writes straight to the saved path only when the switch has circuits and that file still
-        /// exists. In every other case, including no circuits, it goes through SaveAs.
+        /// exists. In every other case, including no switch or no circuits, it goes through SaveAs.
         /// </summary>
         private void Save()
         {
-            if (CurrentTimeSwitch.Circuits.Count > 0
+            if (CurrentTimeSwitch != null && CurrentTimeSwitch.Circuits.Count > 0
                     && !String.IsNullOrEmpty(CurrentTimeSwitch.SavedFilePath)
                     && System.IO.File.Exists(CurrentTimeSwitch.SavedFilePath))
             {
