@@ -265,6 +265,11 @@ namespace GalbeLor.CustomControls
             to.AM = from.AM;
         }
 
+        private static bool SameTime(TelnoniaTime a, TelnoniaTime b)
+        {
+            return a.Hour == b.Hour && a.Minute == b.Minute && a.Second == b.Second && a.AM == b.AM;
+        }
+
         #endregion
 
         #region Event Handlers
@@ -316,14 +321,16 @@ namespace GalbeLor.CustomControls
 
         /// <summary>
         /// The shift is over (at once, or after the host confirmed it): the event's dates are rebuilt
-        /// from its new time, then the hosts record it and redraw.
+        /// from its new time, then the hosts record it and redraw. Args are null when time and pulse
+        /// are as before the drag, so a plain click records no step.
         /// </summary>
         private void EventControl_OnTimeShiftEnd(EventControl eventControl)
         {
             TelnoniaEvent evnt = eventControl.ControlContent;
             evnt.InitializeResetDateTime(TelnoniaState.CurrentSettings.CurrentDate.Year);
 
-            OnTimeShiftEnd?.Invoke(evnt, EventArgs.Empty);
+            bool moved = !SameTime(timeBeforeShift, evnt.Time) || !SameTime(pulseBeforeShift, evnt.CircuitBehaviorTime);
+            OnTimeShiftEnd?.Invoke(evnt, moved ? EventArgs.Empty : null);
             OnSizeChanged?.Invoke(evnt, EventArgs.Empty);
         }
 

@@ -228,6 +228,22 @@ namespace GalbeLor.Tests
             Assert.Empty(ts.EventHolidayList);
             history.Undo();
             Assert.Equal(new[] { "A2", "B" }, ts.EventHolidayList.Select(e => e.Name));
+
+            // A delete is one step: undo puts the entry back at its index, redo removes it again.
+            ts.EventHolidayList.Add(new TelnoniaEvent { Name = "C" });
+            history.Do(new AddEventHolidayMemento());
+            ts.EventHolidayList.RemoveAt(1);
+            history.Do(new RemoveEventHolidayMemento(1, b));
+            history.Undo();
+            Assert.Equal(new[] { "A2", "B", "C" }, ts.EventHolidayList.Select(e => e.Name));
+            while (history.CanUndo)
+                history.Undo();
+            Assert.Empty(ts.EventHolidayList);
+            while (history.CanRedo)
+                history.Redo();
+            Assert.Equal(new[] { "A2", "C" }, ts.EventHolidayList.Select(e => e.Name));
+            history.Undo();
+            Assert.Equal(new[] { "A2", "B", "C" }, ts.EventHolidayList.Select(e => e.Name));
         }
     }
 }

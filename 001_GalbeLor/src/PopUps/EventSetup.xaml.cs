@@ -52,7 +52,8 @@ namespace GalbeLor.PopUps
             FillLists();
 
             temp = new TelnoniaEvent();
-            defaultName = "EVENT" + (main.CurrentTimeSwitch.GetAllEvents().Count + 1).ToString();
+            CEventList events = main.CurrentTimeSwitch.GetAllEvents();
+            defaultName = "EVENT" + Enumerable.Range(1, events.Count + 1).First(n => !events.Exists(ev => ev.Name == "EVENT" + n));
             tbxEventName.Text = defaultName;
             DateTime date = TelnoniaState.CurrentSettings.CurrentDate;
             cmbMonth.SelectedItem = SpecificDate.Month[date.Month - 1];

@@ -71,6 +71,7 @@ namespace GalbeLor.PopUps
         /// </summary>
         private void lblSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            tbxCircuitName_LostFocus(null, null);
             TelnoniaTimeSwitch ts = PopUpHelper.Main.CurrentTimeSwitch;
             foreach (TelnoniaCircuit c in ts.Circuits)
             {

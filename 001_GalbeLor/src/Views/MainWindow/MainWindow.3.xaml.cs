@@ -14,6 +14,7 @@ using GalbeLor.Basics.Enums;
 using GalbeLor.Models.Settings.State;
 using GalbeLor.PopUps;
 using GalbeLor.Models.Enums;
+using GalbeLor.Models.UndoRedo;
 using System.ComponentModel;
 using System.Collections.Generic;
 using GalbeLor.Views.MainWindow.Scale.WeekView;
@@ -209,6 +210,7 @@ namespace GalbeLor.Views.MainWindow
 
 
             CurrentTimeSwitch.EventHolidayList.RemoveAt(indexToDelete);
+            UndoRedoManager.Do(new RemoveEventHolidayMemento(indexToDelete, sender as TelnoniaEventHoliday));
             UpdateEventHolidayList();
 
             // Update holiday events on the events screen
@@ -257,6 +259,7 @@ namespace GalbeLor.Views.MainWindow
             DayView_DirtyBit = true;
 
             CurrentTimeSwitch.EventHolidayList.RemoveAt(indexToDelete);
+            UndoRedoManager.Do(new RemoveEventHolidayMemento(indexToDelete, sender as TelnoniaEventHoliday));
 
             UpdateEventHolidayList();
             RefreshScales();

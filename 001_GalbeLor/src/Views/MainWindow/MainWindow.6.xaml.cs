@@ -608,12 +608,16 @@ namespace GalbeLor.Views.MainWindow
 
         private void Undo_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (IsPopupActive)
+                return;
             UndoRedoManager.Undo();
             ShowUndoRedoResult();
         }
 
         private void Redo_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (IsPopupActive)
+                return;
             UndoRedoManager.Redo();
             ShowUndoRedoResult();
         }

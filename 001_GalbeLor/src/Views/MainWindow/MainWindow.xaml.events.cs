@@ -243,7 +243,8 @@ namespace GalbeLor.Views.MainWindow
                 // count. For example, going from 1 to 3 adds "CIRCUIT 2" and "CIRCUIT 3".
                 for (int x = originalCircuitCount + 1; x <= inUseCircuitCount; x++)
                 {
-                    its.Circuits.Add(new TelnoniaCircuit("CIRCUIT " + x.ToString(), x));
+                    if (!its.Circuits.Peek((uint)(x - 1)))
+                        its.Circuits.Add(new TelnoniaCircuit("CIRCUIT " + x.ToString(), x));
                 }
             }
 
