@@ -75,6 +75,9 @@ namespace GalbeLor.BL
                 ts.Circuits.Add(ReadCircuit(Record(body, TelnoniaSRecord.AddressOfCircuitsEEPROM1, TelnoniaSRecord.SizeOfCircuit, slot), slot));
             for (int slot = 0; slot < 8; slot++)
                 ts.ExternalOverrides.Add(ReadExternalOverride(Record(body, TelnoniaSRecord.AddressOfExtInOverridesEEPROM1, TelnoniaSRecord.SizeOfExtInOverride, slot), slot));
+            // With up to 2 circuits in use the switch has 2 override inputs, else 8 (as SetCircuitsInUse sizes the list).
+            foreach (TelnoniaExternalOverride externalOverride in ts.ExternalOverrides.Skip(ts.InUseCircuitCount <= 2 ? 2 : 8))
+                externalOverride.InUse = false;
             for (int slot = 0; slot < 16; slot++)
             {
                 TelnoniaZone zone = ReadZone(Record(body, TelnoniaSRecord.AddressOfZonesEEPROM1, TelnoniaSRecord.SizeOfZone, slot), slot);

@@ -849,7 +849,13 @@ namespace GalbeLor.BL
         {
             // The time is stored as seconds since midnight in 8 hex digits before
             // StringByteReflect is applied. For example, 06:30 gives 23400, which is 0x00005B68.
-            return StringByteReflect(IntegerToHex(Convert.ToInt16(astroAdjustment.Hour) * 3600 + Convert.ToInt16(astroAdjustment.Minute) * 60, 8).ToString());
+            // A 12-hour time is made 24-hour as CodeEvent does: 12 AM is 0 and 1 PM is 13.
+            int hour = Convert.ToInt16(astroAdjustment.Hour);
+            if (astroAdjustment.AM == "PM" && hour != 12)
+                hour += 12;
+            else if (astroAdjustment.AM == "AM" && hour == 12)
+                hour = 0;
+            return StringByteReflect(IntegerToHex(hour * 3600 + Convert.ToInt16(astroAdjustment.Minute) * 60, 8).ToString());
         }
 
         private static string AstroAdjustmentShiftToHex(string adjustNumber, string belowAbove)

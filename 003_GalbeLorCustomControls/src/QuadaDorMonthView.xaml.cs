@@ -204,8 +204,7 @@ namespace GalbeLor.CustomControls
         private void mnui_Copy(object sender, MouseButtonEventArgs e)
         {
             this.copyBuffer = this.eventTemp;
-            // OnCopy is raised with no null check, so a handler must be attached before Copy is
-            // used. The copied event is passed as the sender.
+            // The copied event is passed as the sender; the host (MonthView) keeps it.
             this.OnCopy(this.copyBuffer, null);
         }
 

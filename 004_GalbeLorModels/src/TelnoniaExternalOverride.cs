@@ -16,6 +16,7 @@ namespace GalbeLor.Models
             SRecord_NumId_ = -1;
             Circuits = new CCircuitList();
             Zones = new CZoneList();
+            InUse = true;
         }
 
         public int ExternalOverrideNumber { get; set; }
@@ -30,11 +31,8 @@ namespace GalbeLor.Models
         public CZoneList Zones { get; set; }
 
         /// <summary>
-        /// True when the override forces at least one circuit or zone.
+        /// True when the switch has this override input; the Overrides tab shows only these.
         /// </summary>
-        public bool InUse
-        {
-            get { return Circuits.Count + Zones.Count > 0; }
-        }
+        public bool InUse { get; set; }
     }
 }

@@ -44,8 +44,8 @@ namespace GalbeLor.Tests
             ts.AstroLocationType = enmAstroLocationType.CustomLL;
             ts.CustomLocation.Latitude = "40.5";
             ts.CustomLocation.Longitude = "-82.3";
-            ts.AstroAdjustment.SunRise = new TelnoniaTime { Hour = "06", Minute = "30" };
-            ts.AstroAdjustment.SunSet = new TelnoniaTime { Hour = "19", Minute = "45" };
+            ts.AstroAdjustment.SunRise = new TelnoniaTime { Hour = "6", Minute = "30", AM = "AM" };
+            ts.AstroAdjustment.SunSet = new TelnoniaTime { Hour = "7", Minute = "45", AM = "PM" };
             ts.AstroAdjustment.CorrectionSunRise = "Before (-)";
             ts.AstroAdjustment.AdjustSunRise = "15";
             ts.AstroAdjustment.CorrectionSunSet = "After (+)";

@@ -534,6 +534,7 @@ namespace GalbeLor.Views.MainWindow
                 if (ExistingDayViews.Count == 0)
                 {
                     dayView = new DayView();
+                    dayView.mW = this;
                     dayView.ClickOnHolidayName += dayview_ClickOnHolidayName;
                     dayView.NextDay += dayView_NextDay;
                     dayView.dayTimeSunLightControl1.Sunrise = CurrentTimeSwitch.SolarInfo.Sunrise;
@@ -564,6 +565,7 @@ namespace GalbeLor.Views.MainWindow
                 if (ExistingDayViews.Count <= CurrentTimeSwitchIndex)
                 {
                     dayView = new DayView();
+                    dayView.mW = this;
                     dayView.ClickOnHolidayName += dayview_ClickOnHolidayName;
                     dayView.NextDay += dayView_NextDay;
                     dayView.OnCircuitEdit += dayView_OnCircuitEdit;

@@ -680,9 +680,7 @@ namespace GalbeLor.Views.MainWindow
         }
 
         /// <summary>
-        /// Copies the chosen firmware image to the target and then writes the current switch
-        /// program into that copy. File.Copy throws if the target already exists, and nothing
-        /// catches it here.
+        /// Copies the chosen firmware image to the target, replacing a file already there.
         /// </summary>
         private void FirmwareSaveAs(string file)
         {
@@ -700,10 +698,8 @@ namespace GalbeLor.Views.MainWindow
 
                 saveFileDialog = null;
 
-                File.Copy(file, filename);
-                // Must run after File.Copy, since it writes into the freshly copied file.
-                SrecWriter.WriteSrecToFile(CurrentTimeSwitch, filename);
-                CurrentTimeSwitch.SavedFilePath = filename;
+                File.Copy(file, filename, true);
+                // The firmware is saved as it is; the switch's program is not written into it.
             }
         }
         private void SaveAs()

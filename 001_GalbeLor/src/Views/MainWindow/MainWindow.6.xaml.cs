@@ -259,6 +259,7 @@ namespace GalbeLor.Views.MainWindow
             foreach (TelnoniaTimeSwitch timeSwitch in timeSwitches)
             {
                 DayView view = new DayView();
+                view.mW = this;
                 view.ClickOnHolidayName += dayview_ClickOnHolidayName;
                 view.NextDay += dayView_NextDay;
                 view.OnCircuitEdit += dayView_OnCircuitEdit;
@@ -378,10 +379,9 @@ namespace GalbeLor.Views.MainWindow
         }
 
         /// <summary>
-        /// Puts the events that run on the shown day on the day view's rows: a circuit row gets
-        /// the events that name its circuit, the rows of a zone the events that name the zone. As
-        /// in the month view, holiday events run only on their enabled holidays and the others
-        /// only on days without one.
+        /// Puts the events that run on the shown day on the day view's rows, chosen as the month
+        /// view chooses them (GetEventsforSpecificDayAndCircuitList): a circuit row gets the events
+        /// that name its circuit, the rows of a zone the events that reach them through the zone.
         /// </summary>
         private void ShowDayEvents()
         {
@@ -389,11 +389,8 @@ namespace GalbeLor.Views.MainWindow
                 return;
 
             DateTime day = TelnoniaState.CurrentSettings.CurrentDate;
-            List<TelnoniaHoliday> holidays = CurrentTimeSwitch.GetAllHolidays();
             UpdateEventHolidaysDateTimes(day.Year);
-            List<TelnoniaEvent> events = GetEventsOfDay(day, holidays).FindAll(evnt =>
-                evnt.IsHolidayORNonHolidayEventForGivenDate(TelnoniaHoliday.HolidayPriorityStatusOnDayOfInterest(day,
-                    evnt.DuringHoliday == Basics.Enums.enmYesNo.Yes ? evnt.Holidays : holidays)));
+            List<TelnoniaEventRenderingInfo> events = GetEventsforSpecificDayAndCircuitList(day, CurrentTimeSwitch.GetAllEvents(), CurrentTimeSwitch.Circuits.ToList());
 
             foreach (UIElement row in dayView.grdScroller.Children)
             {
@@ -425,12 +422,12 @@ namespace GalbeLor.Views.MainWindow
             // Clears the circuit rows, zone rows included.
             foreach (UIElement row in weekView.grdScroller.Children)
             {
-                foreach (CircuitControl circuitRow in EventsOfRow(row, new List<TelnoniaEvent>()).Keys)
+                foreach (CircuitControl circuitRow in EventsOfRow(row, new List<TelnoniaEventRenderingInfo>()).Keys)
                     circuitRow.ClearEvents();
             }
             for (DateTime day = weekView.weekStart.Date; day <= weekView.weekEnd.Date; day = day.AddDays(1))
             {
-                List<TelnoniaEvent> events = GetEventsOfDay(day, holidays);
+                List<TelnoniaEventRenderingInfo> events = GetEventsforSpecificDayAndCircuitList(day, CurrentTimeSwitch.GetAllEvents(), CurrentTimeSwitch.Circuits.ToList());
                 foreach (UIElement row in weekView.grdScroller.Children)
                 {
                     foreach (KeyValuePair<CircuitControl, List<TelnoniaEvent>> rowEvents in EventsOfRow(row, events))
@@ -440,32 +437,24 @@ namespace GalbeLor.Views.MainWindow
         }
 
         /// <summary>
-        /// The events of the current switch with an occurrence on the day.
-        /// </summary>
-        private List<TelnoniaEvent> GetEventsOfDay(DateTime day, List<TelnoniaHoliday> holidays)
-        {
-            int numEvent = 0;
-            return CurrentTimeSwitch.GetAllEvents().FindAll(evnt => evnt.GetEventIntervalsForDOI(day, ref numEvent, holidays));
-        }
-
-        /// <summary>
         /// The circuit rows of a scale row, each with its events: a circuit row takes the events
-        /// that name its circuit, and every row of a zone the events that name the zone.
+        /// that name its circuit, and each row of a zone the events that reach its circuit through
+        /// the zone.
         /// </summary>
-        private static Dictionary<CircuitControl, List<TelnoniaEvent>> EventsOfRow(UIElement row, List<TelnoniaEvent> events)
+        private static Dictionary<CircuitControl, List<TelnoniaEvent>> EventsOfRow(UIElement row, List<TelnoniaEventRenderingInfo> events)
         {
             Dictionary<CircuitControl, List<TelnoniaEvent>> rows = new Dictionary<CircuitControl, List<TelnoniaEvent>>();
             if (row is CircuitControl)
             {
                 int number = (row as CircuitControl).ControlContent.CircuitNumber;
-                rows.Add(row as CircuitControl, events.FindAll(evnt => evnt.Circuits.Any(c => c.CircuitNumber == number)));
+                rows.Add(row as CircuitControl, events.FindAll(info => info.mIsCircuit && info.mCircuits[0].CircuitNumber == number).ConvertAll(info => info.mEvent));
             }
             else if (row is ZoneControl)
             {
                 string zone = (row as ZoneControl).ControlContent.Name;
-                List<TelnoniaEvent> zoneEvents = events.FindAll(evnt => evnt.Zones.Any(z => z.Name == zone));
+                List<TelnoniaEventRenderingInfo> zoneEvents = events.FindAll(info => !info.mIsCircuit && info.mZone.Name == zone);
                 foreach (CircuitControl circuitRow in (row as ZoneControl).CircuitsList)
-                    rows.Add(circuitRow, zoneEvents);
+                    rows.Add(circuitRow, zoneEvents.FindAll(info => info.mCircuits[0].CircuitNumber == circuitRow.ControlContent.CircuitNumber).ConvertAll(info => info.mEvent));
             }
             return rows;
         }

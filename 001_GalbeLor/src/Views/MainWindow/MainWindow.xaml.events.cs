@@ -285,6 +285,8 @@ namespace GalbeLor.Views.MainWindow
                     its.ExternalOverrides.RemoveAt(ii - 1);
                 }
             }
+            // Every override left in the list is an input the switch has.
+            its.ExternalOverrides.ForEach(ovr => ovr.InUse = true);
 
             currentToolBoxTimeSwitch=its;
         }

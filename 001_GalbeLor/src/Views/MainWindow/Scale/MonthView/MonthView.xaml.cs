@@ -42,6 +42,10 @@ namespace GalbeLor.Views.MainWindow.Scale.MonthView
         /// True while the left button is held down over the days to select a range.
         /// </summary>
         public bool selectedon = false;
+        /// <summary>
+        /// The event last copied with a cell's Copy menu item.
+        /// </summary>
+        public TelnoniaEvent CopiedEvent;
 
         private QuadaDorMonthView[] cells = new QuadaDorMonthView[CellCount];
         private DateTime[] cellDates = new DateTime[CellCount];
@@ -62,6 +66,7 @@ namespace GalbeLor.Views.MainWindow.Scale.MonthView
                 cell.DoubleClick += cell_DoubleClick;
                 cell.ClickOnEventName += cell_ClickOnName;
                 cell.ClickOnHolidayName += cell_ClickOnName;
+                cell.OnCopy += cell_OnCopy;
                 cell.PreviewMouseLeftButtonDown += cell_PreviewMouseLeftButtonDown;
                 cell.MouseEnter += cell_MouseEnter;
                 cell.PreviewMouseLeftButtonUp += cell_PreviewMouseLeftButtonUp;
@@ -176,7 +181,7 @@ namespace GalbeLor.Views.MainWindow.Scale.MonthView
             if (info.mEvent.EventState == enmEnableDisable.Disable)
                 return TelnoniaState.AppSettings.EventDisabledForeColor;
 
-            switch (info.mFilterApplied)
+            switch (info.mEvent.EventFilter)
             {
                 case enmEventFilter.EventActiveDuringHoliday:
                     return TelnoniaState.AppSettings.EventActiveDuringHolidayForeColor;
@@ -185,7 +190,7 @@ namespace GalbeLor.Views.MainWindow.Scale.MonthView
                 case enmEventFilter.EventDisabled:
                     return TelnoniaState.AppSettings.EventDisabledForeColor;
                 case enmEventFilter.AstroLockout:
-                    return TelnoniaState.AppSettings.EventAstroLockoutForeColor;
+                    return TelnoniaState.AppSettings.AstroLockoutBackColor;
                 default:
                     return info.mDay.Date < DateTime.Today ? TelnoniaState.AppSettings.EventInPastForeColor : TelnoniaState.AppSettings.EventInFutureForeColor;
             }
@@ -279,6 +284,14 @@ namespace GalbeLor.Views.MainWindow.Scale.MonthView
         private void cell_ClickOnName(object sender, EventArgs e)
         {
             Parent.FindAncestor<MainWindow>().eventHolidayContainerControl1_EditItem(sender, e);
+        }
+
+        /// <summary>
+        /// Copy on an event name; the cell passes the copied event as the sender.
+        /// </summary>
+        private void cell_OnCopy(object sender, EventArgs e)
+        {
+            CopiedEvent = sender as TelnoniaEvent;
         }
 
         /// <summary>
