@@ -412,6 +412,9 @@ namespace GalbeLor.Views.MainWindow
                     rowEvents.Value.ForEach(rowEvents.Key.AddEvent);
                 }
             }
+            // The lockout step leaves the raw sun times of the day it checked; as after the month
+            // view, they are worked out again for the current date.
+            CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
         }
 
         public void ReShowDayEvents()
@@ -446,6 +449,7 @@ namespace GalbeLor.Views.MainWindow
                         rowEvents.Value.ForEach(evnt => rowEvents.Key.AddWeekEvent(evnt, day));
                 }
             }
+            CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using GalbeLor.Models;
 using GalbeLor.Models.Settings.State;
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -84,9 +85,9 @@ namespace GalbeLor.Views.MainWindow
                     lblCheckForUpdates.Opacity = 1.0;
                     lblCheckForUpdates.Foreground = new SolidColorBrush(Colors.Black);
 
-                    // IndexOf returns -1 when StaggerTime is not among the combo items, which
+                    // No item matches when StaggerTime is not among the combo items, which
                     // leaves the stagger box with no selection.
-                    cmbStagger.SelectedIndex = cmbStagger.Items.IndexOf(currentToolBoxTimeSwitch.StaggerTime);
+                    cmbStagger.SelectedItem = cmbStagger.Items.Cast<ComboBoxItem>().FirstOrDefault(item => (string)item.Content == currentToolBoxTimeSwitch.StaggerTime);
 
                     tbxPort.Text = currentToolBoxTimeSwitch.Port;
                     // The default-port box is ticked only when the stored port text is exactly

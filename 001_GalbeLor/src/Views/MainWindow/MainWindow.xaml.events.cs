@@ -531,9 +531,9 @@ namespace GalbeLor.Views.MainWindow
             saveFile.Filter = "TimeSwitch Environments|*.xml;";
             saveFile.Title = "Save TimeSwitch Environment";
             saveFile.DefaultExt = ".xml";
-            // Opens in the folder the environment menu lists.
-            saveFile.InitialDirectory = TelnoniaState.AppSettings.AppDocDirectory + "\\GalbeLor";
-            Directory.CreateDirectory(saveFile.InitialDirectory);
+            // Opens in the folder the environment menu lists, while the documents folder is there.
+            if (Directory.Exists(TelnoniaState.AppSettings.AppDocDirectory))
+                saveFile.InitialDirectory = Directory.CreateDirectory(TelnoniaState.AppSettings.AppDocDirectory + "\\GalbeLor").FullName;
 
             // After saving, the file is checked in the menu. It is added as a new item only when
             // no existing item has the same path.
