@@ -20,13 +20,15 @@ namespace GalbeLor.Basics
        {
             SolarLocation = solarLocation;
             CurrentDate = currentDate;
-            // DST start and end are resolved here for currentDate's year only; later updates reuse
-            // this engine.
+            // DST start and end are resolved here for currentDate's year; an update in another year
+            // builds a new engine for that year.
             engine = new SolarEventsCalculationEngine(double.Parse(solarLocation.CustomLocation.Latitude, NumberStyles.Float, new CultureInfo("en-US")), double.Parse(solarLocation.CustomLocation.Longitude, NumberStyles.Float, new CultureInfo("en-US")), Constants.RelativeDate.GetAbsoluteDate(solarLocation.DSTStartDate, currentDate.Year), Constants.RelativeDate.GetAbsoluteDate(solarLocation.DSTEndDate, currentDate.Year), solarLocation.AutoDST == Enums.enmYesNo.Yes, solarLocation.CurrentTimeZone.TimeZone);
        }
 
         public void UpdateDawnDusk( DateTime currentDate)
         {
+            if (currentDate.Year != CurrentDate.Year)
+                engine = new SoralEventsCalculation(SolarLocation, currentDate).engine;
             CurrentDate = currentDate;
             // CurrentDate is set first because the engine call and the dates below read it.
             SolarEventsCalculationEngine.CalculateDawnDuskResult result = engine.CalculateDawnDusk(CurrentDate);
