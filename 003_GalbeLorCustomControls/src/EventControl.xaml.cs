@@ -337,7 +337,7 @@ namespace GalbeLor.CustomControls
 
         private void UserControl_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (controlCaptured)
+            if (controlCaptured || leftShiftCaptured || rightShiftCaptured)
             {
                 // The drag ends with either a confirm request or a final shift event, never both.
                 // The flags are cleared afterwards in either case.
@@ -464,7 +464,8 @@ namespace GalbeLor.CustomControls
                     {
                         // we will send the drag distance back up to the container
                         // which will decide if it will let us time shift on off times
-                        double dragWidth = this.ActualWidth + dX;
+                        // (the right handle widens the bar when dragged right, dX < 0)
+                        double dragWidth = rightShiftCaptured ? this.ActualWidth - dX : this.ActualWidth + dX;
 
                         // This guards the left edge for both handles, although the right handle
                         // changes only Margin.Right.
