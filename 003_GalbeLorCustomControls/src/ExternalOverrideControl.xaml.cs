@@ -119,7 +119,10 @@ namespace GalbeLor.CustomControls
 
             // Without a selected time switch, the zone and circuit boxes are left as they were.
             if (TelnoniaState.CurrentSettings.CurrentToolBoxTimeSwitch == null)
+            {
+                this.inInstallExternalOverrideControl = false;
                 return;
+            }
 
             // All 16 boxes are hidden first, so boxes beyond the switch's circuit count stay
             // hidden. In the next loop a circuit is shown only when it is in use.
@@ -372,6 +375,10 @@ namespace GalbeLor.CustomControls
 
             string chkName = ((CheckBox)sender).Name;
 
+            // Nothing can be added when no time switch is selected.
+            if (TelnoniaState.CurrentSettings.CurrentToolBoxTimeSwitch == null)
+                return;
+
             int znNum;
             // "ckbZN" is five characters, so the number starts at index 5. A six-character name
             // has a one-digit number ("ckbZN7" gives 7), and a longer one has two digits
@@ -425,6 +432,9 @@ namespace GalbeLor.CustomControls
                 return;
 
             string chkName = ((CheckBox)sender).Name;
+
+            if (TelnoniaState.CurrentSettings.CurrentToolBoxTimeSwitch == null)
+                return;
 
             int cktNum;
             // Same name parsing as the zone boxes, with "ckbCN" as the five-character prefix.
