@@ -75,7 +75,7 @@ namespace GalbeLor.CustomControls
             // control type.
             QuadaDorListBox integratedTimeSwitch = obj as QuadaDorListBox;
             
-            for (int i = 0; i < integratedTimeSwitch.timeSwitches.Count; i++)
+            for (int i = 0; i < integratedTimeSwitch.TimeSwitches.Count; i++)
             {
                 // Matching is by reference, not by Equals, so a copy of a switch with the same
                 // data selects nothing. If no row matches, the selection stays where it was, but
@@ -112,14 +112,10 @@ namespace GalbeLor.CustomControls
 
                 /// Dynamically generate the UI to match each Time Switch so that they can be manipulated dynamically.
                 int number = 1;
-                // Null entries get no row, but number still advances, so the numbers in row names
-                // follow positions in the collection.
+                // A null entry gets an empty row, so row i always shows timeSwitches[i].
                 foreach (TelnoniaTimeSwitch timeSwitch in timeSwitches)
                 {                                                         
-                    if (null != timeSwitch)
-                    {
-                        itemstyle(number, timeSwitch.Name);
-                    }
+                    itemstyle(number, null != timeSwitch ? timeSwitch.Name : "");
                     number++;
                 }
 
@@ -162,7 +158,7 @@ namespace GalbeLor.CustomControls
                 int number = 1;
                 foreach (var timeSwitch in timeSwitches)
                 {
-                    itemstyle(number, timeSwitch.Name);
+                    itemstyle(number, null != timeSwitch ? timeSwitch.Name : "");
                     number++;
                 }
 
@@ -451,7 +447,7 @@ namespace GalbeLor.CustomControls
             if (lstTimeSwitch.SelectedIndex != -1)
             {
                 (((lstTimeSwitch.Items[lstTimeSwitch.SelectedIndex] as System.Windows.Controls.Grid).Children[0]) as System.Windows.Controls.Image).Visibility = Visibility.Visible;
-                (((lstTimeSwitch.Items[lstTimeSwitch.SelectedIndex] as System.Windows.Controls.Grid).Children[0]) as System.Windows.Controls.Image).Visibility = Visibility.Collapsed;
+                _set_status();
 
                 (((lstTimeSwitch.Items[lstTimeSwitch.SelectedIndex] as System.Windows.Controls.Grid).Children[2]) as System.Windows.Controls.Image).IsEnabled = true;
                 (((lstTimeSwitch.Items[lstTimeSwitch.SelectedIndex] as System.Windows.Controls.Grid).Children[2]) as System.Windows.Controls.Image).Visibility = Visibility.Visible;
