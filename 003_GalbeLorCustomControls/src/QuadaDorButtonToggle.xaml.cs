@@ -125,7 +125,8 @@ namespace GalbeLor.CustomControls
             if (this.DataContext is TelnoniaCircuit && this.DataContext != Circuit)
             {
                 Circuit = this.DataContext as TelnoniaCircuit;
-
+                // Paints the state now that Circuit is the data context.
+                UpdateButtonState();
             }
             else
             {

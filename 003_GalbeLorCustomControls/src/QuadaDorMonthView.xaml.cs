@@ -205,7 +205,8 @@ namespace GalbeLor.CustomControls
         {
             this.copyBuffer = this.eventTemp;
             // The copied event is passed as the sender; the host (MonthView) keeps it.
-            this.OnCopy(this.copyBuffer, null);
+            if (this.OnCopy != null)
+                this.OnCopy(this.copyBuffer, null);
         }
 
         private void mnui_Paste(object sender, MouseButtonEventArgs e)
@@ -276,8 +277,7 @@ namespace GalbeLor.CustomControls
             if (e.ChangedButton == MouseButton.Left && e.ClickCount == 2)
             {
                 // No event is raised unless DoubleClick has a handler, including the holiday and
-                // event clicks. ClickOnHolidayName and ClickOnEventName are then called with no
-                // null check.
+                // event clicks; those two are raised only when they have a handler as well.
                 if (DoubleClick != null)
                 {
                     /** Is a event/holiday is clicked then get the corresspoind label, 
@@ -292,7 +292,8 @@ namespace GalbeLor.CustomControls
                         {
                             if (holidaylist[i].Name == ((Label)sender).Content)
                             {
-                                ClickOnHolidayName(holidaylist[i], new EventArgs());
+                                if (ClickOnHolidayName != null)
+                                    ClickOnHolidayName(holidaylist[i], new EventArgs());
                                 isHoliday = true;
                                 break;
                             }
@@ -304,7 +305,8 @@ namespace GalbeLor.CustomControls
                             {
                                 if (eventslist[i].Name == ((Label)sender).Content)
                                 {
-                                    ClickOnEventName(eventslist[i], new EventArgs());
+                                    if (ClickOnEventName != null)
+                                        ClickOnEventName(eventslist[i], new EventArgs());
                                     break;
                                 }
 
