@@ -83,8 +83,8 @@ namespace GalbeLor.CustomControls
             double extraSpace = 0;
             int gap = 9;
             int nextHour = value.Hour + 1;
-            if (nextHour == 24)
-                nextHour = 0;
+            if (nextHour == 0)
+                nextHour = 24;
 
             try
             {
