@@ -468,9 +468,8 @@ namespace GalbeLor.Views.MainWindow
 
                 if (CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunRise.Contains("---"))
                 {
-                    // A "---" direction clears the time to 00:00 instead of keeping the raw
-                    // sunrise.
-                    tsSunrise = TimeSpan.Zero;
+                    // A "---" direction applies no adjustment and keeps the raw sunrise.
+                    tsAdjustSunrise = TimeSpan.Zero;
                 }
                 else
                     tsSunrise = CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunRise.Contains("(+)") ? tsSunrise + tsAdjustSunrise : tsSunrise - tsAdjustSunrise;
@@ -508,7 +507,7 @@ namespace GalbeLor.Views.MainWindow
 
                 if (CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunSet.Contains("---"))
                 {
-                    tsSunrise = TimeSpan.Zero;
+                    tsAdjustSunrise = TimeSpan.Zero;
                 }
                 else
                     tsSunrise = CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunSet.Contains("(+)") ? tsSunrise + tsAdjustSunrise : tsSunrise - tsAdjustSunrise;

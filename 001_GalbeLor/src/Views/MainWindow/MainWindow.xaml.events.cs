@@ -546,6 +546,7 @@ namespace GalbeLor.Views.MainWindow
                 mi.Header = saveFile.FileName.Replace(Path.GetDirectoryName(saveFile.FileName), "").Replace(".xml", "").Trim("\\".ToCharArray());
                 mi.Header = mi.Header.ToString().Replace("_", "__");
                 mi.IsCheckable = true;
+                mi.IsChecked = true;
                 mi.Click += Environment_Menu_Click;
 
                 foreach (MenuItem item in EnvironmentMenu.Items)
@@ -716,7 +717,7 @@ namespace GalbeLor.Views.MainWindow
         {
             tbxPort.Background = new SolidColorBrush(Color.FromRgb(230, 231, 232));
             int temp_port = 0;
-            if (String.IsNullOrEmpty(tbxPort.Text) || int.TryParse(tbxPort.Text, out temp_port) == false || temp_port > 65535)
+            if (String.IsNullOrEmpty(tbxPort.Text) || int.TryParse(tbxPort.Text, out temp_port) == false || temp_port == 0 || temp_port > 65535)
             {
                 if (temp_port == 0)
                 {
@@ -878,7 +879,7 @@ namespace GalbeLor.Views.MainWindow
                         dt.ToString("HH")
                         : dt.ToString(" h").Replace(" ", "");
                     item.Time.Minute = dt.Minute.ToString();
-                    item.Time.AM = String.IsNullOrEmpty(item.Time.AM) ? String.Empty : dt.ToString("tt");
+                    item.Time.AM = String.IsNullOrEmpty(item.Time.AM) ? String.Empty : dt.ToString("tt", System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -920,6 +921,8 @@ namespace GalbeLor.Views.MainWindow
 
                 DisplayConnectionStarter();
 
+                if (CurrentTimeSwitch.Command != null)
+                    ((TimeSwitchCommand)CurrentTimeSwitch.Command).Dispose();
                 TimeSwitchCommand.ProcessItemDelegate processItem = new TimeSwitchCommand.ProcessItemDelegate(ProcessItem);
                 enmCommands commandType = enmCommands.TimeSet;
                 CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, commandType, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, processItem, true);

@@ -106,14 +106,15 @@ namespace GalbeLor.Views.MainWindow
                 if (!string.IsNullOrEmpty(lat)) {
                     double latDouble;
                     if (double.TryParse(lat, NumberStyles.Float, new CultureInfo("en-US"), out latDouble)) {
-                        // Values above 65.0 are shown as 65. For example, typing 70 redisplays
-                        // "65".
+                        // Values above 65.0 are shown and stored as 65. For example, typing 70
+                        // redisplays "65".
                         if (latDouble > 65.0) {
                             latDouble = 65.0;
+                            lat = latDouble.ToString(new CultureInfo("en-US"));
                             // The handler is detached while the box is rewritten. Otherwise
                             // setting Text would raise TextChanged again and re-enter this method.
                             txtBxLatitude.TextChanged -= txtLatitude_TextChanged;
-                            txtBxLatitude.Text = latDouble.ToString();
+                            txtBxLatitude.Text = lat;
                             txtBxLatitude.TextChanged += txtLatitude_TextChanged;
                         }
                     }
@@ -175,10 +176,11 @@ namespace GalbeLor.Views.MainWindow
                     if (double.TryParse(lat, NumberStyles.Float, new CultureInfo("en-US"), out latDouble)) {
                         if (latDouble > 177.5) {
                             latDouble = 177.5;
+                            lat = latDouble.ToString(new CultureInfo("en-US"));
                             // Detached for the same reason as in the latitude handler: rewriting
                             // Text would otherwise re-trigger this handler.
                             txtBxLongitude.TextChanged -= txtLongitude_TextChanged;
-                            txtBxLongitude.Text = latDouble.ToString();
+                            txtBxLongitude.Text = lat;
                             txtBxLongitude.TextChanged += txtLongitude_TextChanged;
                         }
                     }
@@ -249,7 +251,7 @@ namespace GalbeLor.Views.MainWindow
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.TimeFormat = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].TimeFormat = Basics.Enums.enmTimeFormat.Hour12;
                 // Stores "AM" or "PM" for the switch's current time.
-                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Time.AM = pcTime.ToString("tt");
+                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Time.AM = pcTime.ToString("tt", CultureInfo.InvariantCulture);
                 ChangeTimeType();
             }
             // Runs even when no switch is selected.
@@ -300,7 +302,7 @@ namespace GalbeLor.Views.MainWindow
                         // The " h" format gives the hour without a leading zero but with a leading
                         // space. For example, 15:00 becomes " 3" with "PM".
                         evt.Time.Hour = tsCurr.ToString(" h");
-                        evt.Time.AM = tsCurr.ToString("tt");
+                        evt.Time.AM = tsCurr.ToString("tt", CultureInfo.InvariantCulture);
                     }
                     else {
                         evt.Time.Hour = tsCurr.ToString("HH");
