@@ -103,8 +103,6 @@ namespace GalbeLor.PopUps
         private void lblSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
 
-            _main.DayView_DirtyBit = true;
-
             // Names are compared exactly, so case and spaces count. The first clash shows the
             // error and stops the save before anything is changed.
             foreach (TelnoniaZone z in _main.CurrentTimeSwitch.Zones)
@@ -131,6 +129,8 @@ namespace GalbeLor.PopUps
                 }
             }
 
+            _main.DayView_DirtyBit = true;
+
             // The name, mode and circuits are written to tmpZone only after the duplicate check
             // has passed.
             tmpZone.Name = tbxZoneName.Text;
@@ -148,7 +148,10 @@ namespace GalbeLor.PopUps
 
             if (_main.Scalel1.Content is DayView)
             {
+                // Removed first so a view that already has the main window's handler keeps one.
+                (_main.Scalel1.Content as DayView).OnCircuitEdit -= _main.dayView_OnCircuitEdit;
                 (_main.Scalel1.Content as DayView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
+                (_main.Scalel1.Content as DayView).OnZoneEdit -= _main.dayView_OnZoneEdit;
                 (_main.Scalel1.Content as DayView).OnZoneEdit += _main.dayView_OnZoneEdit;
                 // Time-shift and drag-and-drop handlers are wired only for the day view. The week
                 // view gets only the confirmation handler.
@@ -160,7 +163,9 @@ namespace GalbeLor.PopUps
             }
             else if (_main.Scalel1.Content is Views.MainWindow.Scale.WeekView.WeekView)
             {
+                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnCircuitEdit -= _main.dayView_OnCircuitEdit;
                 (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
+                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnZoneEdit -= _main.dayView_OnZoneEdit;
                 (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnZoneEdit += _main.dayView_OnZoneEdit;
                 tmpzc.ShowConfirmation += (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).zone_ShowConfirmation;
 

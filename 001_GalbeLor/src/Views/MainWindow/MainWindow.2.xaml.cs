@@ -42,7 +42,7 @@ namespace GalbeLor.Views.MainWindow
 
             Debug.WriteLine("imgDayScale_MouseLeftButtonDown -> " + (sender as Image).Name);
 
-            imgDayScaleBg.Visibility = Visibility.Visible;
+            imgDayScaleBg.Visibility = Visibility.Hidden;
             imgWeekScaleBg.Visibility = Visibility.Hidden;
             imgMonthScaleBg.Visibility = Visibility.Hidden;
             imgYearScaleBg.Visibility = Visibility.Hidden;
@@ -119,12 +119,17 @@ namespace GalbeLor.Views.MainWindow
             try
             {
                 btnNewZone.Visibility = Visibility.Visible;
-                // Handlers are added each time this method runs and none are removed here, so
-                // calling it again attaches them again.
+                // Each handler is removed before it is added, so calling this again leaves it
+                // attached once.
+                weekView.OnCircuitEdit -= dayView_OnCircuitEdit;
                 weekView.OnCircuitEdit += dayView_OnCircuitEdit;
+                weekView.ShowConfirmation -= dayView_ShowConfirmation;
                 weekView.ShowConfirmation += dayView_ShowConfirmation;
+                weekView.OnZoneEdit -= dayView_OnZoneEdit;
                 weekView.OnZoneEdit += dayView_OnZoneEdit;
+                weekView.OnZoneDelete -= dayView_OnZoneDelete;
                 weekView.OnZoneDelete += dayView_OnZoneDelete;
+                weekView.OnEventEdit -= eventHolidayContainerControl1_EditItem;
                 weekView.OnEventEdit += eventHolidayContainerControl1_EditItem;
                 ShowWeekEvents();
                 Previous.ToolTip = "Previous Week";
@@ -178,8 +183,9 @@ namespace GalbeLor.Views.MainWindow
                 grdCircuitsToShow.Visibility = Visibility.Visible;
                 UpdateCircuitsCheckBoxes();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _log.Error("ShowMonthScale_MouseLeftButtonDown: " + ex.GetBaseException());
                 SetScaleContent();
             }
         }
@@ -269,8 +275,8 @@ namespace GalbeLor.Views.MainWindow
             List<TelnoniaCircuit> selectedCircuits)
         {
             // CurrentDate is changed on each pass of the day loop because the per-day calculations
-            // read it; it is put back afterwards and sunrise and sunset are recalculated so later
-            // views use the restored date. An exception inside the loop would skip that restore.
+            // read it; it is put back afterwards, also when the loop throws, and sunrise and sunset
+            // are recalculated so later views use the restored date.
             DateTime dCurrentDateBackup = TelnoniaState.CurrentSettings.CurrentDate;
 
             //Create a list of what zones each circuit belongs to (NOTE: Zones CANNOT be on more than one circuit at the same time)
@@ -303,17 +309,23 @@ namespace GalbeLor.Views.MainWindow
             int i = 0;
             // i is the zero-based day index within the range and is passed to the month view as
             // the cell position.
-            for (DateTime dt = monthStart; dt <= monthEnd; dt = dt.AddDays(1), i++)
+            try
             {
-                TelnoniaState.CurrentSettings.CurrentDate = dt;
+                for (DateTime dt = monthStart; dt <= monthEnd; dt = dt.AddDays(1), i++)
                 {
-                    List<TelnoniaEventRenderingInfo> temp_e = GetEventsforSpecificDayAndCircuitList(dt, EventsList, selectedCircuits);
+                    TelnoniaState.CurrentSettings.CurrentDate = dt;
+                    {
+                        List<TelnoniaEventRenderingInfo> temp_e = GetEventsforSpecificDayAndCircuitList(dt, EventsList, selectedCircuits);
 
-                    monthView.RenderEventsForDay(temp_e, i);
+                        monthView.RenderEventsForDay(temp_e, i);
+                    }
                 }
             }
-            TelnoniaState.CurrentSettings.CurrentDate = dCurrentDateBackup;
-            CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
+            finally
+            {
+                TelnoniaState.CurrentSettings.CurrentDate = dCurrentDateBackup;
+                CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
+            }
         }
 
         private List<TelnoniaEventRenderingInfo> GetEventsforSpecificDayAndCircuitList(
@@ -343,9 +355,8 @@ namespace GalbeLor.Views.MainWindow
                             TelnoniaCircuit zoneCircuitFound = null;
                             TelnoniaZone zoneFound = null;
                             circuitFound = ntmEvent.Circuits.ToList().Find(c => c.CircuitNumber == crct.CircuitNumber);
-                            // When the event does not name this circuit directly, only the first
-                            // enabled zone on the event is checked; if that zone lacks the
-                            // circuit, later zones are never looked at.
+                            // When the event does not name this circuit directly, its enabled
+                            // zones are searched until one holds the circuit.
                             if (circuitFound == null)
                             {
                                 foreach (TelnoniaZone zn in ntmEvent.Zones)
@@ -356,7 +367,8 @@ namespace GalbeLor.Views.MainWindow
                                     {
                                         zoneCircuitFound = zn.Circuits.ToList().Find(c => c.CircuitNumber == crct.CircuitNumber);
                                         zoneFound = zn;
-                                        break;
+                                        if (zoneCircuitFound != null)
+                                            break;
                                     }
                                 }
                             }
@@ -466,9 +478,9 @@ namespace GalbeLor.Views.MainWindow
 
 
                 // Each astro event is compared with every chrono event, so the cost is astro count
-                // times chrono count for each rendered day. Setting EventFilter changes the shared
-                // event objects themselves, and because only filters 1 and 3 are selected, an
-                // event already moved to Event_Filter_6 is not picked up again on later days.
+                // times chrono count for each rendered day. Setting EventFilter marks the shared
+                // event objects for this day only: GetEventIntervalsForDOI above sets each event's
+                // filter afresh for every day before this step reads it.
                 AstroList.ForEach(a =>
                 {
                     // Each of the three times is clipped through AdjustAstroTimeWithClipping so
@@ -493,10 +505,10 @@ namespace GalbeLor.Views.MainWindow
                     ChronoList.ForEach(s =>
                     {
                         int num = Convert.ToInt32(s.Time.Hour);
-                        // Only PM hours below 12 gain 12, so "12" PM stays 12:00 and "12" AM also
-                        // stays 12 rather than becoming 0; Convert.ToInt32 throws on a non-numeric
-                        // hour or minute.
+                        // Only PM hours below 12 gain 12, so "12" PM stays 12:00, and "12" AM
+                        // becomes 0; Convert.ToInt32 throws on a non-numeric hour or minute.
                         if (s.Time.AM.ToUpper() == "PM") if (num < 12) num += 12;
+                        if (s.Time.AM.ToUpper() == "AM" && num == 12) num = 0;
 
                         TimeSpan timeOfEvent = new TimeSpan(num,
                             Convert.ToInt32(s.Time.Minute.Replace(":", "")), 0);

@@ -453,7 +453,7 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
         public event EventHandler OnCircuitDuplicateError;
         public void circuit_OnCircuitDuplicateError(object sender, EventArgs e)
         {
-            ShowConfirmation.Invoke(sender, e);
+            OnCircuitDuplicateError?.Invoke(sender, e);
         }
 
         public void ShowListOfHolidays(Object sender)
