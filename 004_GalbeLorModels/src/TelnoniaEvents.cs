@@ -232,7 +232,8 @@ namespace GalbeLor.Models
 
         /// <summary>
         /// Returns the number of duplicate-id entries across the event and holiday sublists. Each
-        /// sublist is checked on its own, so the same number in both kinds is not counted.
+        /// sublist is checked on its own, so the same number in both kinds is not counted. The
+        /// sublists are plain copies, so no entry is dropped or renumbered on the way.
         /// </summary>
         public int VerifyList()
         {
@@ -241,15 +242,15 @@ namespace GalbeLor.Models
 
             returnVal = Count;
 
-            CEventList tempCEventList = FindAllTelnoniaEvents();
+            CEventList tempCEventList = new CEventList(FindAll(x => x.GetType() == typeof(TelnoniaEvent)).ConvertAll(x => (TelnoniaEvent)x));
             if (tempCEventList != null)
                 innerEInstances = tempCEventList.VerifyList();
 
-            CHolidayList tempCHolidayList = FindAllTelnoniaHolidays();
+            CHolidayList tempCHolidayList = new CHolidayList(FindAll(x => x.GetType() == typeof(TelnoniaHoliday)).ConvertAll(x => (TelnoniaHoliday)x));
             if (tempCHolidayList != null)
                 innerHInstances = tempCHolidayList.VerifyList();
 
-            Debug.Assert(returnVal == (innerEInstances + innerHInstances), "An entry in the EH List that was neither E nor H: " + returnVal.ToString() + ", " + innerEInstances.ToString() + ", " + innerHInstances.ToString());
+            Debug.Assert(returnVal == (tempCEventList.Count + tempCHolidayList.Count), "An entry in the EH List that was neither E nor H: " + returnVal.ToString() + ", " + innerEInstances.ToString() + ", " + innerHInstances.ToString());
 
             return (innerEInstances + innerHInstances);
         }

@@ -484,7 +484,8 @@ namespace GalbeLor.Models
 					day = int.Parse(StartDate.Day.Remove(StartDate.Day.Length - 2, 2));
 					// Finds the first Saturday and the first Sunday of the year and moves each
 					// forward by (n-1) weeks. The loop stops at the first Sunday, and a Sunday
-					// that moves past year end is dropped.
+					// that moves past year end is dropped. When 1 January is a Sunday, the first
+					// weekend's Saturday lies in the year before, so only later weekends get one.
 					while (startDate.Year == YearOfInterest)
 					{
 						if (startDate.DayOfWeek == DayOfWeek.Saturday)
@@ -494,6 +495,11 @@ namespace GalbeLor.Models
 						}
 						else if (startDate.DayOfWeek == DayOfWeek.Sunday)
 						{
+							if (startDate.Day == 1 && day > 1)
+							{
+								days.Add(startDate.AddDays((day - 1) * 7 - 1).Day);
+								mons.Add(startDate.AddDays((day - 1) * 7 - 1).Month);
+							}
 							if (startDate.AddDays((day - 1) * 7).Year == YearOfInterest)
 							{	
 								days.Add(startDate.AddDays((day - 1) * 7).Day);
@@ -606,7 +612,7 @@ namespace GalbeLor.Models
 					{
 						// For week 1, the start list gets every day from 1 January to the first
 						// Saturday. For a later week n, it gets the 7 days that start (n-2) weeks
-						// after the first Sunday.
+						// after the first Sunday after 1 January, which begins week 2.
 						if (day == 1)
 						{
 							if (startDate.DayOfWeek == DayOfWeek.Saturday)
@@ -618,7 +624,7 @@ namespace GalbeLor.Models
 						}
 						else
 						{
-							if (startDate.DayOfWeek == DayOfWeek.Sunday)
+							if (startDate.DayOfWeek == DayOfWeek.Sunday && startDate.DayOfYear > 1)
 							{
 								for (int d = 0; d < 7; d++)
 								{
@@ -978,14 +984,14 @@ namespace GalbeLor.Models
 					}
 				}
 			}
-			// These branches have already added full dates to result. Every other rule joins each
-			// collected month with each collected day.
+			// These branches have already added full dates to result. Every other rule pairs each
+			// collected day with the month collected for it; the last week's days all take December.
 			if (StartDate.Day == "Each" || (StartDate.Week == "Week" &&StartDate.Day!="Last"))
 			{ /* nothing*/ }
 			else
 			{
-				foreach (int mon in mons)
-					foreach (int d in days) result.Add(new DateTime(YearOfInterest, mon, d, hour, minute, second));
+				for (int i = 0; i < days.Count; i++)
+					result.Add(new DateTime(YearOfInterest, mons[Math.Min(i, mons.Count - 1)], days[i], hour, minute, second));
 			}			
 		}
 
@@ -1043,14 +1049,13 @@ namespace GalbeLor.Models
 							{
 								//do nothing
 							}
-							else
+							else if (startDate.AddDays((day - 1) * 7).Month == month)
 								days.Add(startDate.AddDays((day - 1) * 7).Day);
 						}
 						else if (startDate.DayOfWeek == DayOfWeek.Sunday)
 						{
-							// Drops the nth weekend Sunday when it passes month end. The Saturday
-							// added just before it is not checked and can move into the next
-							// month, where it is then filtered by day number.
+							// Drops the nth weekend Sunday when it passes month end, as the
+							// Saturday above is dropped.
 							if (startDate.AddDays((day - 1) * 7).Month == month)	// this condition is added for sixth saturday
 								days.Add(startDate.AddDays((day - 1) * 7).Day);
 							break;

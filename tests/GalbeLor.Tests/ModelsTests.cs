@@ -155,6 +155,24 @@ namespace GalbeLor.Tests
         }
 
         [Fact]
+        public void WeekendAndWeekRulesGiveTheirOwnDays()
+        {
+            List<DateTime> days(string day, string week, string month, int year)
+            {
+                var holiday = new TelnoniaHoliday("Rule", new TelnoniaDate(day, week, month, ""), "1 day");
+                holiday.InitializeResetDateTime(year);
+                return holiday.HolidayDates;
+            }
+            // 2015: the 5th weekend is Saturday 31 January and Sunday 1 February.
+            Assert.Equal(new[] { new DateTime(2015, 1, 31), new DateTime(2015, 2, 1) }, days("5th", "Weekend", "Year", 2015));
+            // 2023 starts on a Sunday: its first weekend began on 31 December 2022.
+            Assert.Equal(new[] { new DateTime(2023, 1, 7), new DateTime(2023, 1, 8) }, days("2nd", "Weekend", "Year", 2023));
+            Assert.Equal(new DateTime(2023, 1, 8), days("2nd", "Week", "Year", 2023)[0]);
+            // February 2023 has four weekends.
+            Assert.Empty(days("5th", "Weekend", "February", 2023));
+        }
+
+        [Fact]
         public void EventsAndHolidaysGetTheFirstFreeIdOfTheirOwnKind()
         {
             var list = new CEventHolidayList();
@@ -184,6 +202,18 @@ namespace GalbeLor.Tests
             var circuit3 = new TelnoniaCircuit("CIRCUIT 3", 3);
             circuits.Add(circuit3);
             Assert.Same(circuit3, circuits[2]);
+        }
+
+        [Fact]
+        public void VerifyListCountsEntriesThatShareAnId()
+        {
+            var list = new CEventHolidayList();
+            list.Add(new TelnoniaEvent { SRecord_NumId_ = 5 });
+            list.Add(new TelnoniaEvent { SRecord_NumId_ = 5 });
+            list.Add(new TelnoniaHoliday { SRecord_NumId_ = 3 });
+            list.Add(new TelnoniaHoliday { SRecord_NumId_ = 3 });
+            list.Add(new TelnoniaHoliday { SRecord_NumId_ = 4 });
+            Assert.Equal(4, list.VerifyList());
         }
 
         [Fact]
