@@ -68,7 +68,7 @@ namespace GalbeLor.Models.Constants
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.SE, Latitude = 53.4, Longitude = 138 });
                     // Alaska uses TimeZone 6. Its longitudes run up to 170.5, which is the widest
                     // range in the table.
-                    _Location.Add(new TelnoniaLocation() { Country = "USA States", State = "Alaska", N = 243, S = 197, E = 176, W = 241, QuadrantList = 213, TimeZone = 6, stateLongLat = stateLongLat });
+                    _Location.Add(new TelnoniaLocation() { Country = "USA States", State = "Alaska", N = 243, S = 197, E = 176, W = 241, QuadrantList = 221, TimeZone = 6, stateLongLat = stateLongLat });
 
                     stateLongLat = new List<structStateLatLong>();
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.C, Latitude = 34, Longitude = 112 });
@@ -152,14 +152,14 @@ namespace GalbeLor.Models.Constants
 
                     stateLongLat = new List<structStateLatLong>();
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.C, Latitude = 31, Longitude = 83.5 });
-                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.NW, Latitude = 32.6, Longitude = 82 });
+                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.NW, Latitude = 32.6, Longitude = 85 });
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.N, Latitude = 32.6, Longitude = 83.5 });
-                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.W, Latitude = 31, Longitude = 82 });
-                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.E, Latitude = 31, Longitude = 85 });
-                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.SW, Latitude = 29.6, Longitude = 82 });
+                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.W, Latitude = 31, Longitude = 85 });
+                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.E, Latitude = 31, Longitude = 82 });
+                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.SW, Latitude = 29.6, Longitude = 85 });
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.S, Latitude = 29.6, Longitude = 83.5 });
-                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.SE, Latitude = 29.6, Longitude = 85 });
-                    _Location.Add(new TelnoniaLocation() { Country = "USA States", State = "Georgia", N = 93, S = 78, E = 70, W = 64, QuadrantList = 223, TimeZone = 2, stateLongLat = stateLongLat });
+                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.SE, Latitude = 29.6, Longitude = 82 });
+                    _Location.Add(new TelnoniaLocation() { Country = "USA States", State = "Georgia", N = 93, S = 78, E = 64, W = 70, QuadrantList = 223, TimeZone = 2, stateLongLat = stateLongLat });
 
                     // Hawaii has three points, uses TimeZone 7 and has QuadrantList 129.
                     stateLongLat = new List<structStateLatLong>();
@@ -513,7 +513,7 @@ namespace GalbeLor.Models.Constants
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.W, Latitude = 39.4, Longitude = 113 });
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.E, Latitude = 39.4, Longitude = 110 });
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.SW, Latitude = 37.8, Longitude = 113 });
-                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.S, Latitude = 37.8, Longitude = 111 });
+                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.S, Latitude = 37.8, Longitude = 111.5 });
                     stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.SE, Latitude = 37.8, Longitude = 110 });
                     _Location.Add(new TelnoniaLocation() { Country = "USA States", State = "Utah", N = 136, S = 119, E = 120, W = 126, QuadrantList = 255, TimeZone = 4, stateLongLat = stateLongLat });
 
