@@ -137,7 +137,7 @@ namespace GalbeLor.Models.Constants
                     _Location.Add(new TelnoniaLocation() { Country = "USA States", State = "DC", N = 125, S = 125, E = 54, W = 54, QuadrantList = 0, TimeZone = 2, stateLongLat = stateLongLat });
 
                     stateLongLat = new List<structStateLatLong>();
-                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.C, Latitude = 41.2, Longitude = 72 });
+                    stateLongLat.Add(new structStateLatLong() { stateSection = enmStateSection.C, Latitude = 39, Longitude = 75.5 });
                     // Same pattern as the row above: QuadrantList 0 with a centre point only.
                     _Location.Add(new TelnoniaLocation() { Country = "USA States", State = "Delaware", N = 128, S = 123, E = 50, W = 51, QuadrantList = 0, TimeZone = 2, stateLongLat = stateLongLat });
 
