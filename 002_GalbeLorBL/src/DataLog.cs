@@ -71,7 +71,7 @@ namespace GalbeLor.BL
             int matches = 0;
             for (int i = 0; i < bytes.Length; i++)
             {
-                if (bytes[i] == pattern[0] && (i + pattern.Length < bytes.Length))
+                if (bytes[i] == pattern[0] && (i + pattern.Length <= bytes.Length))
                 {
                     for (int j = 1; j < pattern.Length; j++)
                     {
@@ -79,7 +79,7 @@ namespace GalbeLor.BL
                         if (j == pattern.Length - 1)
                         {
                             matches++;
-                            i = i + pattern.Length;
+                            i = i + pattern.Length - 1;
                         }
                     }
                 }

@@ -277,6 +277,13 @@ namespace GalbeLor.Tests
         }
 
         [Fact]
+        public void ABreakPatternIsCountedAtTheEndOfTheBuffer()
+        {
+            byte[] pattern = { 0x7E, 0x2A, 0x23, 0x7E };
+            Assert.Equal(1, DataLog.BytePatternMatches(new byte[] { 0x00 }.Concat(pattern).ToArray(), pattern));
+        }
+
+        [Fact]
         public void CancellingAReadLeavesTheSwitchAsItWas()
         {
             using (TimeSwitchDevice device = Device())
