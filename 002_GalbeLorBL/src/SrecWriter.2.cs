@@ -64,10 +64,9 @@ namespace GalbeLor.BL
             // 00011111, which is "1F".
             dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(temporaryString));
             
-            // Each name character becomes two hex digits written from position 2. Here the name is
-            // neither padded nor cut, so it must fit before the time field at position 24. That
-            // allows 11 characters, and longer names overwrite the fields that follow.
-            dataEncoded = dataEncoded.Remove(2, StringToHex(telnoniaEvent.Name).Length).Insert(2, StringToHex(telnoniaEvent.Name));
+            // Each name character becomes two hex digits written from position 2. The name is
+            // padded or cut to 11 characters, so it ends before the time field at position 24.
+            dataEncoded = dataEncoded.Remove(2, 22).Insert(2, NameToHex(telnoniaEvent.Name, 11));
 
             //Set time parameters
             
@@ -377,9 +376,9 @@ namespace GalbeLor.BL
 
             dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(temporaryString));
 
-            // The zone name is written unpadded from position 2, so it must fit before the circuit
-            // mask at position 24.
-            dataEncoded = dataEncoded.Remove(2, StringToHex(telnoniaZone.Name).Length).Insert(2, StringToHex(telnoniaZone.Name));
+            // The zone name is padded or cut to 11 characters from position 2, so it ends before
+            // the circuit mask at position 24.
+            dataEncoded = dataEncoded.Remove(2, 22).Insert(2, NameToHex(telnoniaZone.Name, 11));
             
 
             string circuitList = "0000000000000000"; //representing 16 circuits in the list, position 1 represents circuit #1 in event (int bits MS->LS)
@@ -443,7 +442,7 @@ namespace GalbeLor.BL
             }
             dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(temporaryString));
 
-            dataEncoded = dataEncoded.Remove(2, StringToHex(telnoniaHoliday.Name).Length).Insert(2, StringToHex(telnoniaHoliday.Name));
+            dataEncoded = dataEncoded.Remove(2, 22).Insert(2, NameToHex(telnoniaHoliday.Name, 11));
             
             if (telnoniaHoliday.DateType == Models.Enums.enmDateType.SpecificDate)
             {   //inactive holidays have zero values in fields (xx)_151_(xx) but valid hex digits

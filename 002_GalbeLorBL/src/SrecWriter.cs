@@ -605,15 +605,15 @@ namespace GalbeLor.BL
             //version of hex uses A-F, This version uses bytes 0x30 - 0x9A
 
             int len = theName.Length;
-            // Shorter names are padded with NUL characters up to dstLen. Longer names are not cut,
-            // so their hex is longer than dstLen * 2 characters.
+            // Shorter names are padded with NUL characters up to dstLen, and longer names are cut
+            // to dstLen characters.
             for (; len < dstLen; len++)
             {
                 theName += "\0"; // (char)0x00;
             }
 
             theNameInHex = "";
-            foreach (var a in theName)
+            foreach (var a in theName.Substring(0, dstLen))
             {
                 int b = a;
                 // Each character becomes its code in at least two hex digits. For example, "AB"
@@ -837,7 +837,7 @@ namespace GalbeLor.BL
                 case "North": qadrantInHex = 7; break;
                 case "North West": qadrantInHex = 8; break;
                 default: qadrantInHex = 0;
-                    Debug.Assert(true, "Astro Quadrant invalid"); 
+                    Debug.Assert(false, "Astro Quadrant invalid"); 
                     break;
             }
 

@@ -21,7 +21,7 @@ namespace GalbeLor.BL
         /// S-record text writes each byte as two hex characters, so every size and offset in this
         /// class counts characters, not bytes. Example: an 11-byte name takes 22 characters. The
         /// product wraps without error for inputs above 0x7FFFFFFF in the default unchecked
-        /// context; the largest input used here is 262144.
+        /// context; the largest input used here is 262107.
         /// </summary>
         public static uint sizeOfInSRecord(uint theByteSize)
         {
@@ -354,7 +354,7 @@ namespace GalbeLor.BL
         public static readonly uint AddressOfReserved2EEPROM2 = AddressOfResetLogEEPROM2 + SizeOfResetLogEEPROM2;
         public static readonly uint AddressOfPgmCntlEEPROM2 = AddressOfReserved2EEPROM2 + SizeOfReserved2EEPROM2;
 
-        public static int AddressOfStaggerTime = 251770;
+        public static int AddressOfStaggerTime = 251768;
 
         /// <summary>
         /// Reports a mismatch on the console and returns false instead of throwing. The caller can
@@ -374,12 +374,12 @@ namespace GalbeLor.BL
         private static bool TestSizeOfRowsAndRemainder(string srecObjectName, uint numActual, uint rowCntExpected, uint remCntExpected)
         {
             // A row is 32 bytes, which is 64 characters, so numActual must be given in characters.
-            // The row count keeps only whole rows, and the remainder is what is left over, also in
-            // characters. Example: Events EEPROM1 is 250880 characters, giving 3920 rows and
-            // nothing left over.
+            // The row count keeps only whole rows, and the remainder is what is left over, in
+            // bytes. Example: Events EEPROM1 is 250880 characters, giving 3920 rows and nothing
+            // left over.
             uint rowSizeElems = 32 * sizeOfInSRecord(1);
             uint rowCntActual = numActual / rowSizeElems;
-            uint remCntActual = numActual % rowSizeElems;
+            uint remCntActual = numActual % rowSizeElems / sizeOfInSRecord(1);
 
             bool isRowCountSame = (rowCntActual == rowCntExpected);
             bool isRemCountSame = (remCntActual == remCntExpected);
@@ -431,9 +431,9 @@ namespace GalbeLor.BL
                 pass = false;
             if (!TestSizeOfStructures("Holiday", SizeOfHoliday, sizeOfInSRecord(24)))
                 pass = false;
-            if (!TestSizeOfStructures("Log Record", SizeOfLogRecord, sizeOfInSRecord(24)))
+            if (!TestSizeOfStructures("Log Record", SizeOfLogRecord, sizeOfInSRecord(32)))
                 pass = false;
-            if (!TestSizeOfStructures("Reset Log Record", SizeOfResetLogRecord, sizeOfInSRecord(32)))
+            if (!TestSizeOfStructures("Reset Log Record", SizeOfResetLogRecord, sizeOfInSRecord(8)))
                 pass = false;
             if (!TestSizeOfStructures("PgmCntl", SizeOfPgmCntl, sizeOfInSRecord(37)))
                 pass = false;
@@ -467,7 +467,7 @@ namespace GalbeLor.BL
             if (!TestSizeOfRowsAndRemainder("Holidays EEPROM1", SizeOfHolidaysEEPROM1, 74, 8))
                 pass = false;
 
-            if (!TestSizeOfRowsAndRemainder("Reserved 1 EEPROM1", SizeOfReserved1EEPROM1, 50, 12))
+            if (!TestSizeOfRowsAndRemainder("Reserved 1 EEPROM1", SizeOfReserved1EEPROM1, 50, 24))
                 pass = false;
 
             if (!TestSizeOfRowsAndRemainder("Events EEPROM2", SizeOfEventsEEPROM2, 3080, 0))
@@ -488,12 +488,12 @@ namespace GalbeLor.BL
             uint sumEEPROM1 = SizeOfEventsEEPROM1 + SizeOfSystemEEPROM1 + SizeOfCircuitsEEPROM1 + SizeOfRemoteCircuitsEEPROM1 + SizeOfExtInOverridesEEPROM1 + SizeOfZonesEEPROM1 + SizeOfHolidaysEEPROM1 + SizeOfReserved1EEPROM1;
             uint sumEEPROM2 = SizeOfEventsEEPROM2 + SizeOfLogEEPROM2 + SizeOfResetLogEEPROM2 + SizeOfReserved_2 + SizeOfPgmCntl;
 
-            if (sumEEPROM1 != sizeOfInSRecord(262144))
+            if (sumEEPROM1 != sizeOfInSRecord(131072))
             {
                 pass = false;
                 Console.WriteLine("SizeOf EEPROM1 is {0} != 0x20000 * 2", sumEEPROM1);
             }
-            if (sumEEPROM2 != sizeOfInSRecord(262144))
+            if (sumEEPROM2 != sizeOfInSRecord(131072))
             {
                 pass = false;
                 Console.WriteLine("SizeOf EEPROM2 is {0} != 0x20000 * 2", sumEEPROM2);

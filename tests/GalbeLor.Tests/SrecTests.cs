@@ -160,6 +160,35 @@ namespace GalbeLor.Tests
         }
 
         [Fact]
+        public void NamesLongerThanTheirFieldsAreCutToElevenCharacters()
+        {
+            var ts = Switch(new DateTime(2024, 7, 1));
+            ts.Password = "LETMEIN12345";
+            ts.IPAddress = "10.1.2.3";
+            ts.Zones.Add(new TelnoniaZone { Name = "Floodlights at the gate", Circuits = new CCircuitList() });
+            ts.EventHolidayList.Add(new TelnoniaEvent { Name = "Floodlights on", Date = new TelnoniaDate("15", "", "March", "2024"), Time = new TelnoniaTime { Hour = "6", Minute = "30", AM = "PM" } });
+            ts.EventHolidayList.Add(new TelnoniaHoliday("Independence Day of the USA", new TelnoniaDate("4", "", "July", "2024"), new TelnoniaDate("4", "", "July", "2024")));
+
+            string body = SrecWriter.GenerateSrecBody(ts);
+            TelnoniaTimeSwitch read = SrecReader.FromBody(body);
+
+            Assert.Equal(new[] { "LETMEIN1234", "10.1.2.3", "Floodlights", "Floodlights", "Independenc" },
+                new[] { read.Password, read.IPAddress, read.Zones.Single().Name, read.GetAllEvents().Single().Name, read.GetAllHolidays().Single().Name });
+            // The first event's astro bytes stay blank: a clock event does not write them.
+            Assert.Equal("0000", body.Substring((int)TelnoniaSRecord.RAddressOfEvent_AstroType, 4));
+        }
+
+        [Fact]
+        public void TheLayoutPassesItsSelfTestAndPlacesTheStaggerTime()
+        {
+            Assert.True(TelnoniaSRecord.TestSizesAndAddresses());
+            var ts = Switch(new DateTime(2024, 7, 1));
+            ts.StaggerTime = "5 sec";
+            ts.AstroLockout = enmYesNo.Yes;
+            Assert.Equal("05", SrecWriter.GenerateSrecBody(ts).Substring(TelnoniaSRecord.AddressOfStaggerTime, 2));
+        }
+
+        [Fact]
         public void AMalformedNvdLineIsRefused()
         {
             string path = Write(Switch(new DateTime(2024, 1, 1)));
