@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows;
@@ -215,22 +214,25 @@ namespace GalbeLor.BL
         {
             SoapFormatter formatter = new SoapFormatter();
             //Serialize object to a text file
-            Stream stream2 = File.Open("C:\\datasoap.xml", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-            formatter.Serialize(stream2, toSave);
-            stream2.Close();
+            using (Stream stream2 = File.Open(path, FileMode.Create, FileAccess.ReadWrite))
+            {
+                formatter.Serialize(stream2, toSave);
+            }
 
             SoapFormatter formatter2 = new SoapFormatter();
-            Stream stream3 = File.Open("C:\\datasoap.xml", FileMode.Open, FileAccess.Read);
-            NameValueCollection h2 = (NameValueCollection)
-                                           formatter2.Deserialize(stream3);
-            stream3.Close();
+            using (Stream stream3 = File.Open(path, FileMode.Open, FileAccess.Read))
+            {
+                TelnoniaTimeSwitches h2 = (TelnoniaTimeSwitches)
+                                               formatter2.Deserialize(stream3);
+            }
         }
 
         /// <summary>
         /// Rebuilds EventList and EventHList on each switch from its mixed EventHolidayList,
-        /// changing toSave itself, then writes the result to path. Errors are logged, not rethrown.
+        /// changing toSave itself, then writes the result to path. Errors are logged, not rethrown,
+        /// and false is returned when the file was not written.
         /// </summary>
-        public static void SaveEnvironment(TelnoniaTimeSwitches toSave, String path)
+        public static bool SaveEnvironment(TelnoniaTimeSwitches toSave, String path)
         {
             try
             {
@@ -252,7 +254,9 @@ namespace GalbeLor.BL
                 DataLog.Log(ex.Message);
                 DataLog.Log(ex.StackTrace);
                 ShowDebugAlert(ex);
+                return false;
             }
+            return true;
         }
 
         /// <summary>
