@@ -52,7 +52,7 @@ namespace GalbeLor.BL
         /// <summary>
         /// Takes a file path; for example, "E:\fw\data.s19" yields "E:". Returns false only for a
         /// USB logical disk with that letter whose format is not exactly "FAT32". A drive not in
-        /// the USB list returns true.
+        /// the USB list, or any drive when the list cannot be read, returns true.
         /// </summary>
         public static bool IsDiskDriveFat32(String DiskDrive)
         {
@@ -60,7 +60,7 @@ namespace GalbeLor.BL
             String driveLetter = fullPath.Split(Path.VolumeSeparatorChar)[0] + ":";
             String[] disks = GetLogicalUsbDisks();
 
-            foreach (String disk in disks)
+            foreach (String disk in disks ?? new String[0])
             {
                 if (driveLetter == disk)
                 {

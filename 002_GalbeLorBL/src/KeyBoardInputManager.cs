@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -105,7 +106,7 @@ namespace GalbeLor.BL
             {
                 // These checks run in order. A point at offset 0 is caught before the double-point
                 // test, which keeps text[offset - 1] in range.
-                if (!DigitMaskFilter(text[offset]))// ignore everything but 0-9 and .
+                if (!text.Substring(offset, addedLength).All(DigitMaskFilter))// ignore everything but 0-9 and .
                 {
                     (sender as TextBox).Text = text.Remove(offset, addedLength);
                     (sender as TextBox).SelectionStart = (sender as TextBox).Text.Length;
@@ -176,7 +177,7 @@ namespace GalbeLor.BL
             }
             if (addedLength != 0)
             {
-                if (!(DigitMaskFilter(text[offset])))// ignore everything but 0-9 and .
+                if (!text.Substring(offset, addedLength).All(DigitMaskFilter))// ignore everything but 0-9 and .
                 {
                     (sender as TextBox).Text = text.Remove(offset, addedLength);
                     (sender as TextBox).SelectionStart = (sender as TextBox).Text.Length;
@@ -253,7 +254,7 @@ namespace GalbeLor.BL
                     string validIp = string.Empty;  // flush the check string of any previous values
                     foreach (var value in splitValues) // check each octet
                     {
-                        int val = Convert.ToInt16(value);                // if an octet begins with 0 remove     
+                        int val = value.Length == 0 ? 0 : Convert.ToInt16(value); // if an octet begins with 0 remove, an empty one is 0
                         validIp += val.ToString() + "."; // insert into a new check string without leading zeros
                     }
                     validIp = validIp.TrimEnd('.');
@@ -265,6 +266,8 @@ namespace GalbeLor.BL
                     }
                     break;
                 }
+                // More than three points can never make an address, so the text is left as it is.
+                if (dotCount > 3) break;
                 (sender as TextBox).Text = (sender as TextBox).Text.Insert((sender as TextBox).CaretIndex, ".");
                 (sender as TextBox).SelectionStart = (sender as TextBox).Text.Length;
             }
