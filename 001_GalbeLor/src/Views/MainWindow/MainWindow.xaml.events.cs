@@ -536,11 +536,16 @@ namespace GalbeLor.Views.MainWindow
                 saveFile.InitialDirectory = Directory.CreateDirectory(TelnoniaState.AppSettings.AppDocDirectory + "\\GalbeLor").FullName;
 
             // After saving, the file is checked in the menu. It is added as a new item only when
-            // no existing item has the same path.
+            // no existing item has the same path. A file that could not be written is reported
+            // and left out of the menu.
             if (saveFile.ShowDialog().GetValueOrDefault())
             {
                 bool found = false;
-                DataManager.SaveEnvironment(AllTimeSwitches, saveFile.FileName);
+                if (!DataManager.SaveEnvironment(AllTimeSwitches, saveFile.FileName))
+                {
+                    ShowErrorPopup("The environment could not be saved.");
+                    return;
+                }
                 MenuItem mi = new MenuItem();
                 mi.Tag = saveFile.FileName;
                 mi.Header = saveFile.FileName.Replace(Path.GetDirectoryName(saveFile.FileName), "").Replace(".xml", "").Trim("\\".ToCharArray());
