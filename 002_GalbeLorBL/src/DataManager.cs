@@ -214,7 +214,7 @@ namespace GalbeLor.BL
         {
             SoapFormatter formatter = new SoapFormatter();
             //Serialize object to a text file
-            using (Stream stream2 = File.Open(path, FileMode.Create, FileAccess.ReadWrite))
+            using (Stream stream2 = File.Open(path, FileMode.OpenOrCreate, FileAccess.ReadWrite))
             {
                 formatter.Serialize(stream2, toSave);
             }

@@ -605,15 +605,15 @@ namespace GalbeLor.BL
             //version of hex uses A-F, This version uses bytes 0x30 - 0x9A
 
             int len = theName.Length;
-            // Shorter names are padded with NUL characters up to dstLen, and longer names are cut
-            // to dstLen characters.
+            // Shorter names are padded with NUL characters up to dstLen. The hex is cut to dstLen
+            // * 2 digits, so longer names are cut and the field keeps its size.
             for (; len < dstLen; len++)
             {
                 theName += "\0"; // (char)0x00;
             }
 
             theNameInHex = "";
-            foreach (var a in theName.Substring(0, dstLen))
+            foreach (var a in theName)
             {
                 int b = a;
                 // Each character becomes its code in at least two hex digits. For example, "AB"
@@ -621,7 +621,7 @@ namespace GalbeLor.BL
                 theNameInHex += String.Format("{0:X2}", Convert.ToUInt32(b.ToString()));
             }
 
-            return theNameInHex;
+            return theNameInHex.Substring(0, dstLen * 2);
         }
 
         private static string PasswordEnableDisableToHex(enmEnableDisable passwordED)

@@ -21,7 +21,7 @@ namespace GalbeLor.BL
         /// S-record text writes each byte as two hex characters, so every size and offset in this
         /// class counts characters, not bytes. Example: an 11-byte name takes 22 characters. The
         /// product wraps without error for inputs above 0x7FFFFFFF in the default unchecked
-        /// context; the largest input used here is 262107.
+        /// context; the largest input used here is 262144.
         /// </summary>
         public static uint sizeOfInSRecord(uint theByteSize)
         {

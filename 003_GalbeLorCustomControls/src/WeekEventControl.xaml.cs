@@ -113,8 +113,8 @@ namespace GalbeLor.CustomControls
                 if (lbl1.Content.ToString().Length > 0 && lbl2.Content.ToString().Length > 0)
                     return;
                 // Keeps the same event from appearing twice on one day.
-                // Tag holds the bare name, since Content may carry an interval suffix.
-                if ((lbl1.Tag as string) == evnt.Name || (lbl2.Tag as string) == evnt.Name)
+                // Tag holds the event's own Name object, since Content may carry an interval suffix.
+                if (lbl1.Tag == (object)evnt.Name || lbl2.Tag == (object)evnt.Name)
                     return;
                 // The first slot is always filled before the second.
                 if (lbl1.Content == "")

@@ -205,6 +205,24 @@ namespace GalbeLor.Tests
         }
 
         [Fact]
+        public void StatePointsLieInsideTheirStatesGrid()
+        {
+            // The grid numbers give latitude (n + 70) / 5 and west longitude (n + 100) / 2.
+            foreach (string state in new[] { "Georgia", "Delaware" })
+            {
+                TelnoniaLocation location = Models.Constants.GeographyLocation.Location.Single(l => l.State == state);
+                foreach (var point in location.stateLongLat)
+                {
+                    Assert.InRange(point.Latitude, (location.S + 70) / 5.0, (location.N + 70) / 5.0);
+                    Assert.InRange(point.Longitude, (location.E + 100) / 2.0, (location.W + 100) / 2.0);
+                }
+                // The west point lies west of the east point (a larger west longitude).
+                if (location.QuadrantList != 0)
+                    Assert.True(location.stateLongLat.Single(l => l.stateSection == enmStateSection.W).Longitude > location.stateLongLat.Single(l => l.stateSection == enmStateSection.E).Longitude);
+            }
+        }
+
+        [Fact]
         public void VerifyListCountsEntriesThatShareAnId()
         {
             var list = new CEventHolidayList();

@@ -176,6 +176,9 @@ namespace GalbeLor.Tests
                 new[] { read.Password, read.IPAddress, read.Zones.Single().Name, read.GetAllEvents().Single().Name, read.GetAllHolidays().Single().Name });
             // The first event's astro bytes stay blank: a clock event does not write them.
             Assert.Equal("0000", body.Substring((int)TelnoniaSRecord.RAddressOfEvent_AstroType, 4));
+            // A character above U+00FF takes more than two hex digits; the field keeps its size.
+            ts.Zones[0].Name = "\u0141azienka";
+            Assert.Equal(body.Length, SrecWriter.GenerateSrecBody(ts).Length);
         }
 
         [Fact]
