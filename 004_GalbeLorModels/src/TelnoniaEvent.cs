@@ -160,7 +160,7 @@ namespace GalbeLor.Models
             days.InitializeResetDateTime(year);
 
             TelnoniaSolarZone sun = null;
-            SoralEventsCalculation calculation = null;
+            SolarEventsCalculation calculation = null;
             if (TimeType == enmTimeType.AstronomicTime && SolarInfo != null)
             {
                 sun = new TelnoniaSolarZone
@@ -172,7 +172,7 @@ namespace GalbeLor.Models
                     DSTEndDate = SolarInfo.DSTEndDate,
                     TimeFormat = SolarInfo.TimeFormat
                 };
-                calculation = new SoralEventsCalculation(sun, new DateTime(year, 1, 1));
+                calculation = new SolarEventsCalculation(sun, new DateTime(year, 1, 1));
             }
 
             foreach (DateTime day in days.StartTime)

@@ -41,7 +41,7 @@ namespace GalbeLor.Basics
         /// </summary>
         public void CalculateSunriseSunset(DateTime date)
         {
-            new SoralEventsCalculation(this, date).UpdateDawnDusk(date);
+            new SolarEventsCalculation(this, date).UpdateDawnDusk(date);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace GalbeLor.Tests
             Assert.Equal(2024, dst.EarliestSunrise.Year);
             Assert.Equal(6, dst.EarliestSunrise.Month);
             Assert.InRange(dst.LatestSunset.Month, 6, 7);
-            new SoralEventsCalculation(dst, day).CalculateLatestEarliest(new DateTime(2025, 1, 1));
+            new SolarEventsCalculation(dst, day).CalculateLatestEarliest(new DateTime(2025, 1, 1));
             Assert.Equal(2025, dst.EarliestSunrise.Year);
         }
 

@@ -7,7 +7,7 @@ namespace GalbeLor.Basics
    /// Writes sunrise, sunset and the year's extreme times into the given TelnoniaSolarZone, which
    /// it keeps and changes in place.
    /// </summary>
-   public class SoralEventsCalculation
+   public class SolarEventsCalculation
     {
 
         private SolarEventsCalculationEngine engine;
@@ -16,7 +16,7 @@ namespace GalbeLor.Basics
 
         private DateTime CurrentDate;
         
-     public SoralEventsCalculation(TelnoniaSolarZone solarLocation, DateTime currentDate)
+     public SolarEventsCalculation(TelnoniaSolarZone solarLocation, DateTime currentDate)
        {
             SolarLocation = solarLocation;
             CurrentDate = currentDate;
@@ -28,7 +28,7 @@ namespace GalbeLor.Basics
         public void UpdateDawnDusk( DateTime currentDate)
         {
             if (currentDate.Year != CurrentDate.Year)
-                engine = new SoralEventsCalculation(SolarLocation, currentDate).engine;
+                engine = new SolarEventsCalculation(SolarLocation, currentDate).engine;
             CurrentDate = currentDate;
             // CurrentDate is set first because the engine call and the dates below read it.
             SolarEventsCalculationEngine.CalculateDawnDuskResult result = engine.CalculateDawnDusk(CurrentDate);
@@ -43,7 +43,7 @@ namespace GalbeLor.Basics
 
         public void CalculateLatestEarliest()
         {
-            SolarEventsCalculationEngine.CalculateLatestEarliestResult result = engine.CalculateLatestEarliest(Convert.ToInt32(CurrentDate.Year));
+            SolarEventsCalculationEngine.CalculateLatestEarliestResult result = engine.CalculateLatestEarliest(CurrentDate.Year);
             SolarLocation.EarliestSunset = result.EarliestSunset;
             SolarLocation.LatestSunset = result.LatestSunset;
             SolarLocation.LatestSunrise = result.LatestSunrise;
