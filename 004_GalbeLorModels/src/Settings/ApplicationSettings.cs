@@ -203,13 +203,13 @@ namespace GalbeLor.Models.Settings
             gs3.Offset = 0.0;
 
             // Only this middle stop keeps the alpha of the input colour.
-            gs.Color = System.Windows.Media.Color.FromArgb((byte)colorToSet.A,
-                (byte)(colorToSet.R), (byte)(colorToSet.G), (byte)(colorToSet.B));
+            gs.Color = System.Windows.Media.Color.FromArgb(colorToSet.A,
+                colorToSet.R, colorToSet.G, colorToSet.B);
 
             // The three-argument FromArgb makes this colour fully opaque, so the lightened and
             // darkened stops are always opaque even when the input colour is translucent.
             System.Drawing.Color baseColor = System.Drawing.Color.FromArgb(
-                (int)colorToSet.R, (int)colorToSet.G, (int)colorToSet.B);
+                colorToSet.R, colorToSet.G, colorToSet.B);
 
             HSLColor hslColor = (HSLColor)baseColor;
 
@@ -228,9 +228,9 @@ namespace GalbeLor.Models.Settings
             System.Drawing.Color darkerColor = (System.Drawing.Color)darker;
 
             gs2.Color = System.Windows.Media.Color.FromArgb(
-                (byte)darkerColor.A, (byte)darkerColor.R, (byte)darkerColor.G, (byte)darkerColor.B);
+                darkerColor.A, darkerColor.R, darkerColor.G, darkerColor.B);
             gs3.Color = System.Windows.Media.Color.FromArgb(
-                (byte)whiterColor.A, (byte)whiterColor.R, (byte)whiterColor.G, (byte)whiterColor.B);
+                whiterColor.A, whiterColor.R, whiterColor.G, whiterColor.B);
 
             br.GradientStops.Add(gs);
             br.GradientStops.Add(gs2);
@@ -246,9 +246,8 @@ namespace GalbeLor.Models.Settings
         /// </summary>
         private static System.Windows.Media.Brush SetColor(System.Windows.Media.Color colorToSet)
         {
-            System.Windows.Media.LinearGradientBrush br = new System.Windows.Media.LinearGradientBrush(
-                colorToSet, colorToSet, (Double)0.0);
-            return br;
+            return new System.Windows.Media.LinearGradientBrush(
+                colorToSet, colorToSet, 0.0);
         }
         public System.Windows.Media.Brush CircuitInZoneBackColor
         {
@@ -386,7 +385,7 @@ namespace GalbeLor.Models.Settings
             }
             set { holidayBackColor = value; }
         }
-        public void SetHolidaBackColor(System.Windows.Media.Color colorToSet)
+        public void SetHolidayBackColor(System.Windows.Media.Color colorToSet)
         {
             holidayBackColor = SetGradient(colorToSet);
         }
@@ -403,7 +402,7 @@ namespace GalbeLor.Models.Settings
             }
             set { holidayDisabledBackColor = value; }
         }
-        public void SetDisabledHolidaBackColor(System.Windows.Media.Color colorToSet)
+        public void SetDisabledHolidayBackColor(System.Windows.Media.Color colorToSet)
         {
             holidayDisabledBackColor = SetGradient(colorToSet);
         }
@@ -499,10 +498,10 @@ namespace GalbeLor.Models.Settings
                     gs4.Offset = 0.0;
 
                     gs.Color = System.Windows.Media.Color.FromArgb(
-                        (byte)255, (byte)35, (byte)097, (byte)170);
+                        255, 35, 097, 170);
 
                     gs4.Color = System.Windows.Media.Color.FromArgb(
-                        (byte)255, (byte)189, (byte)220, (byte)245);
+                        255, 189, 220, 245);
                     
                     br.GradientStops.Add(gs);
                     br.GradientStops.Add(gs4);

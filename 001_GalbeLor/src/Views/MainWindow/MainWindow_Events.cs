@@ -175,10 +175,10 @@ namespace GalbeLor.Views.MainWindow
                                 Models.Settings.State.TelnoniaState.AppSettings.SetEventDuringHolidayDisabledBackColor(System.Windows.Media.Color.FromArgb(dlg.Color.A, dlg.Color.R, dlg.Color.G, dlg.Color.B));
                                 break;
                             case "mnuiHoliday":
-                                Models.Settings.State.TelnoniaState.AppSettings.SetHolidaBackColor(System.Windows.Media.Color.FromArgb(dlg.Color.A, dlg.Color.R, dlg.Color.G, dlg.Color.B));
+                                Models.Settings.State.TelnoniaState.AppSettings.SetHolidayBackColor(System.Windows.Media.Color.FromArgb(dlg.Color.A, dlg.Color.R, dlg.Color.G, dlg.Color.B));
                                 break;
                             case "mnuiHolidayDisable":
-                                Models.Settings.State.TelnoniaState.AppSettings.SetDisabledHolidaBackColor(System.Windows.Media.Color.FromArgb(dlg.Color.A, dlg.Color.R, dlg.Color.G, dlg.Color.B));
+                                Models.Settings.State.TelnoniaState.AppSettings.SetDisabledHolidayBackColor(System.Windows.Media.Color.FromArgb(dlg.Color.A, dlg.Color.R, dlg.Color.G, dlg.Color.B));
                                 break;
                             case "mnuiToday":
                                 Models.Settings.State.TelnoniaState.AppSettings.SetCurrentDayBackColor(System.Windows.Media.Color.FromArgb(dlg.Color.A, dlg.Color.R, dlg.Color.G, dlg.Color.B));
