@@ -133,12 +133,10 @@ namespace GalbeLor.Models
             if (StartTime.Count < 1) return 1;
             if (!(obj is TelnoniaEventHoliday)) return -1;
 
-            int ret;
             TelnoniaEventHoliday a = obj as TelnoniaEventHoliday;
             if (a == null || a.StartTime.Count < 1) return -1;
 
-            ret = this.StartTime[0].CompareTo(a.StartTime[0]);
-            return ret;
+            return this.StartTime[0].CompareTo(a.StartTime[0]);
         }
 
         public virtual void InitializeResetDateTime(int year) { }

@@ -38,13 +38,11 @@ namespace GalbeLor.Models
         {
             if (typeof(TelnoniaEvent) == theType)
             {
-                CEventList tempCEventList = FindAllTelnoniaEvents();
-                return tempCEventList.Find(key) as TelnoniaEventHoliday;
+                return FindAllTelnoniaEvents().Find(key);
             }
             else if (typeof(TelnoniaHoliday) == theType)
             {
-                CHolidayList tempCHolidayList = FindAllTelnoniaHolidays();
-                return tempCHolidayList.Find(key) as TelnoniaEventHoliday;
+                return FindAllTelnoniaHolidays().Find(key);
             }
             else
             {
@@ -154,25 +152,25 @@ namespace GalbeLor.Models
             CCircuitList newList;
             TelnoniaCircuit matchingTarget;
 
-            foreach (TelnoniaEvent eik in FindAllTelnoniaEvents ())
+            foreach (TelnoniaEvent ev in FindAllTelnoniaEvents ())
             {
                 newList = new CCircuitList();
-                foreach (TelnoniaCircuit windows in theSourceList)
+                foreach (TelnoniaCircuit sourceCircuit in theSourceList)
                 {
                     // A negative id becomes a large uint here, which is outside the key range, so
                     // Find returns null and that source entry never matches.
-                    matchingTarget = (TelnoniaCircuit)eik.Circuits.Find((uint) windows.SRecord_NumId_);
+                    matchingTarget = ev.Circuits.Find((uint) sourceCircuit.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
                         // Adding goes through CCircuitList.Add, so an entry with an in-range id
                         // replaces any earlier entry with the same id.
-                        newList.Add(windows);
+                        newList.Add(sourceCircuit);
                         forCount++;
                     }
                 }
                 // The event's previous list object is replaced rather than edited. Anyone holding
                 // the old list keeps the old references.
-                eik.Circuits = newList;
+                ev.Circuits = newList;
             }
 
             return forCount;
@@ -186,19 +184,19 @@ namespace GalbeLor.Models
             CZoneList newList;
             TelnoniaZone matchingTarget;
 
-            foreach (TelnoniaEvent eik in FindAllTelnoniaEvents())
+            foreach (TelnoniaEvent ev in FindAllTelnoniaEvents())
             {
                 newList = new CZoneList();
-                foreach (TelnoniaZone windows in theSourceList)
+                foreach (TelnoniaZone sourceZone in theSourceList)
                 {
-                    matchingTarget = eik.Zones.Find((uint) windows.SRecord_NumId_);
+                    matchingTarget = ev.Zones.Find((uint) sourceZone.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceZone);
                         forCount++;
                     }
                 }
-                eik.Zones = newList;
+                ev.Zones = newList;
             }
 
             return forCount;
@@ -212,19 +210,19 @@ namespace GalbeLor.Models
             CHolidayList newList;
             TelnoniaHoliday matchingTarget;
 
-            foreach (TelnoniaEvent eik in FindAllTelnoniaEvents())
+            foreach (TelnoniaEvent ev in FindAllTelnoniaEvents())
             {
                 newList = new CHolidayList();
-                foreach (TelnoniaHoliday windows in theSourceList)
+                foreach (TelnoniaHoliday sourceHoliday in theSourceList)
                 {
-                    matchingTarget = eik.Holidays.Find((uint) windows.SRecord_NumId_);
+                    matchingTarget = ev.Holidays.Find((uint) sourceHoliday.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceHoliday);
                         forCount++;
                     }
                 }
-                eik.Holidays = newList;
+                ev.Holidays = newList;
             }
 
             return forCount;
@@ -330,7 +328,7 @@ namespace GalbeLor.Models
         /// </summary>
         public CEventList(List<TelnoniaEventHoliday> x)
         {
-            foreach (TelnoniaEventHoliday i in (List<TelnoniaEventHoliday>)x)
+            foreach (TelnoniaEventHoliday i in x)
             {
                 Add((TelnoniaEvent)i);
             }
@@ -341,17 +339,14 @@ namespace GalbeLor.Models
         /// </summary>
         public TelnoniaEvent Find(uint key)
         {
-            TelnoniaEvent x, y;
+            TelnoniaEvent x;
 
             if (key >= key_End)
                 return null;
 
-            y = new TelnoniaEvent();
-            y.SRecord_NumId_ = (int)key;
-
             try
             {
-               x = this.Find(delegate(TelnoniaEvent eik) { return (int)key == eik.SRecord_NumId_; });
+               x = this.Find(delegate(TelnoniaEvent ev) { return (int)key == ev.SRecord_NumId_; });
             }
             catch (ArgumentNullException ane)
             {
@@ -406,9 +401,9 @@ namespace GalbeLor.Models
             }
             else
             {
-                TelnoniaEvent tempE = Find((uint)obj.SRecord_NumId_);
-                if (tempE != null)
-                    this.Remove(tempE);
+                TelnoniaEvent existing = Find((uint)obj.SRecord_NumId_);
+                if (existing != null)
+                    this.Remove(existing);
                 base.Add(obj);
             }
         }
@@ -419,19 +414,19 @@ namespace GalbeLor.Models
             CCircuitList newList;
             TelnoniaCircuit matchingTarget;
 
-            foreach (TelnoniaEvent eik in this)
+            foreach (TelnoniaEvent ev in this)
             {
                 newList = new CCircuitList();
-                foreach (TelnoniaCircuit windows in theSourceList)
+                foreach (TelnoniaCircuit sourceCircuit in theSourceList)
                 {
-                    matchingTarget = eik.Circuits.Find((uint)windows.SRecord_NumId_);
+                    matchingTarget = ev.Circuits.Find((uint)sourceCircuit.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceCircuit);
                         forCount++;
                     }
                 }
-                eik.Circuits = newList;
+                ev.Circuits = newList;
             }
 
             return forCount;
@@ -442,19 +437,19 @@ namespace GalbeLor.Models
             CZoneList newList;
             TelnoniaZone matchingTarget;
 
-            foreach (TelnoniaEvent eik in this)
+            foreach (TelnoniaEvent ev in this)
             {
                 newList = new CZoneList();
-                foreach (TelnoniaZone windows in theSourceList)
+                foreach (TelnoniaZone sourceZone in theSourceList)
                 {
-                    matchingTarget = eik.Zones.Find((uint) windows.SRecord_NumId_);
+                    matchingTarget = ev.Zones.Find((uint) sourceZone.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceZone);
                         forCount++;
                     }
                 }
-                eik.Zones = newList;
+                ev.Zones = newList;
             }
 
             return forCount;
@@ -465,19 +460,19 @@ namespace GalbeLor.Models
             CHolidayList newList;
             TelnoniaHoliday matchingTarget;
 
-            foreach (TelnoniaEvent eik in this)
+            foreach (TelnoniaEvent ev in this)
             {
                 newList = new CHolidayList();
-                foreach (TelnoniaHoliday windows in theSourceList)
+                foreach (TelnoniaHoliday sourceHoliday in theSourceList)
                 {
-                    matchingTarget = eik.Holidays.Find((uint)windows.SRecord_NumId_);
+                    matchingTarget = ev.Holidays.Find((uint)sourceHoliday.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceHoliday);
                         forCount++;
                     }
                 }
-                eik.Holidays = newList;
+                ev.Holidays = newList;
             }
 
             return forCount;
@@ -494,8 +489,8 @@ namespace GalbeLor.Models
 
             foreach (TelnoniaEvent x in this)
             {
-                firstInList = this.FindIndex(delegate(TelnoniaEvent eik) { return x.SRecord_NumId_ == eik.SRecord_NumId_; });
-                lastInList = this.FindLastIndex(delegate(TelnoniaEvent eik) { return x.SRecord_NumId_ == eik.SRecord_NumId_; });
+                firstInList = this.FindIndex(delegate(TelnoniaEvent ev) { return x.SRecord_NumId_ == ev.SRecord_NumId_; });
+                lastInList = this.FindLastIndex(delegate(TelnoniaEvent ev) { return x.SRecord_NumId_ == ev.SRecord_NumId_; });
                 if (firstInList != lastInList)
                     testInstances++;
             }
@@ -518,7 +513,7 @@ namespace GalbeLor.Models
         /// </summary>
         public CHolidayList(List<TelnoniaEventHoliday> x)
         {
-            foreach (TelnoniaEventHoliday i in (List<TelnoniaEventHoliday>)x)
+            foreach (TelnoniaEventHoliday i in x)
             {
                 Add(i as TelnoniaHoliday);
             }
@@ -540,7 +535,7 @@ namespace GalbeLor.Models
 
             try
             {
-                x = this.Find(delegate(TelnoniaHoliday eik) { return xArgument.SRecord_NumId_ == eik.SRecord_NumId_; });
+                x = this.Find(delegate(TelnoniaHoliday holiday) { return xArgument.SRecord_NumId_ == holiday.SRecord_NumId_; });
             }
             catch (ArgumentNullException ane)
             {
@@ -593,9 +588,9 @@ namespace GalbeLor.Models
             }
             else
             {
-                TelnoniaHoliday tempE = Find((uint)obj.SRecord_NumId_);
-                if (tempE != null)
-                    this.Remove(tempE);
+                TelnoniaHoliday existing = Find((uint)obj.SRecord_NumId_);
+                if (existing != null)
+                    this.Remove(existing);
                 base.Add(obj);
             }
         }
@@ -610,8 +605,8 @@ namespace GalbeLor.Models
 
             foreach (TelnoniaHoliday x in this)
             {
-                firstInList = this.FindIndex(delegate(TelnoniaHoliday eik) { return x.SRecord_NumId_ == eik.SRecord_NumId_; });
-                lastInList = this.FindLastIndex(delegate(TelnoniaHoliday eik) { return x.SRecord_NumId_ == eik.SRecord_NumId_; });
+                firstInList = this.FindIndex(delegate(TelnoniaHoliday holiday) { return x.SRecord_NumId_ == holiday.SRecord_NumId_; });
+                lastInList = this.FindLastIndex(delegate(TelnoniaHoliday holiday) { return x.SRecord_NumId_ == holiday.SRecord_NumId_; });
                 if (firstInList != lastInList)
                     testInstances++;
             }
@@ -688,7 +683,7 @@ namespace GalbeLor.Models
         /// </summary>
         public new void Add(TelnoniaZone obj)
         {
-            if ((obj.SRecord_NumId_ < 0 || obj.SRecord_NumId_ >= (long)(key_End)))
+            if ((obj.SRecord_NumId_ < 0 || obj.SRecord_NumId_ >= key_End))
             {
                 for (uint i = 0; i < key_End; ++i)
                 {
@@ -702,9 +697,9 @@ namespace GalbeLor.Models
             }
             else
             {
-                TelnoniaZone tempE = Find((uint)obj.SRecord_NumId_);
-                if (tempE != null)
-                    Remove(tempE);
+                TelnoniaZone existing = Find((uint)obj.SRecord_NumId_);
+                if (existing != null)
+                    Remove(existing);
                 base.Add(obj);
             }
         }
@@ -720,19 +715,19 @@ namespace GalbeLor.Models
             CCircuitList newList;
             TelnoniaCircuit matchingTarget;
 
-            foreach (TelnoniaZone eik in this)
+            foreach (TelnoniaZone zone in this)
             {
                 newList = new CCircuitList ();
-                foreach (TelnoniaCircuit windows in theSourceList)
+                foreach (TelnoniaCircuit sourceCircuit in theSourceList)
                 {
-                    matchingTarget = (TelnoniaCircuit)eik.Circuits.Find ((uint) windows.SRecord_NumId_);
+                    matchingTarget = zone.Circuits.Find ((uint) sourceCircuit.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceCircuit);
                         forCount++;
                     }
                 }
-                eik.Circuits = newList;
+                zone.Circuits = newList;
             }
             
             return forCount;
@@ -810,7 +805,7 @@ namespace GalbeLor.Models
 
             try
             {
-                x = this.ToList<TelnoniaCircuit>().Find(delegate(TelnoniaCircuit eik) { return xArgument.SRecord_NumId_ == eik.SRecord_NumId_; });
+                x = this.ToList<TelnoniaCircuit>().Find(delegate(TelnoniaCircuit circuit) { return xArgument.SRecord_NumId_ == circuit.SRecord_NumId_; });
             }
             catch (ArgumentNullException ane)
             {
@@ -845,7 +840,7 @@ namespace GalbeLor.Models
         /// </summary>
         public new void Add(TelnoniaCircuit obj)
         {
-            if ((obj.SRecord_NumId_ < 0 || obj.SRecord_NumId_ >= (uint)key_End))
+            if ((obj.SRecord_NumId_ < 0 || obj.SRecord_NumId_ >= key_End))
             {
                 for (uint i = 0; i < key_End; ++i)
                 {
@@ -859,9 +854,9 @@ namespace GalbeLor.Models
             }
             else
             {
-                TelnoniaCircuit tempE = Find((uint)obj.SRecord_NumId_);
-                if (tempE != null)
-                    this[IndexOf(tempE)] = obj;
+                TelnoniaCircuit existing = Find((uint)obj.SRecord_NumId_);
+                if (existing != null)
+                    this[IndexOf(existing)] = obj;
                 else
                     base.Add(obj);
             }
@@ -878,8 +873,8 @@ namespace GalbeLor.Models
 
             foreach (TelnoniaCircuit x in this)
             {
-                firstInList = this.ToList<TelnoniaCircuit>().FindIndex(delegate(TelnoniaCircuit eik) { return x.SRecord_NumId_ == eik.SRecord_NumId_; });
-                lastInList = this.ToList<TelnoniaCircuit>().FindLastIndex(delegate(TelnoniaCircuit eik) { return x.SRecord_NumId_ == eik.SRecord_NumId_; });
+                firstInList = this.ToList<TelnoniaCircuit>().FindIndex(delegate(TelnoniaCircuit circuit) { return x.SRecord_NumId_ == circuit.SRecord_NumId_; });
+                lastInList = this.ToList<TelnoniaCircuit>().FindLastIndex(delegate(TelnoniaCircuit circuit) { return x.SRecord_NumId_ == circuit.SRecord_NumId_; });
                 if (firstInList != lastInList)
                     testInstances++;
             }
@@ -901,19 +896,19 @@ namespace GalbeLor.Models
             CZoneList newList;
             TelnoniaZone matchingTarget;
 
-            foreach (TelnoniaExternalOverride eik in this)
+            foreach (TelnoniaExternalOverride externalOverride in this)
             {
                 newList = new CZoneList();
-                foreach (TelnoniaZone windows in theSourceList)
+                foreach (TelnoniaZone sourceZone in theSourceList)
                 {
-                    matchingTarget = eik.Zones.Find((uint)windows.SRecord_NumId_);
+                    matchingTarget = externalOverride.Zones.Find((uint)sourceZone.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceZone);
                         forCount++;
                     }
                 }
-                eik.Zones = newList;
+                externalOverride.Zones = newList;
             }
 
             return forCount;
@@ -928,19 +923,19 @@ namespace GalbeLor.Models
             CCircuitList newList;
             TelnoniaCircuit matchingTarget;
 
-            foreach (TelnoniaExternalOverride eik in this)
+            foreach (TelnoniaExternalOverride externalOverride in this)
             {
                 newList = new CCircuitList();
-                foreach (TelnoniaCircuit windows in theSourceList)
+                foreach (TelnoniaCircuit sourceCircuit in theSourceList)
                 {
-                    matchingTarget = eik.Circuits.Find((uint)windows.SRecord_NumId_);
+                    matchingTarget = externalOverride.Circuits.Find((uint)sourceCircuit.SRecord_NumId_);
                     if (matchingTarget != null)
                     {
-                        newList.Add(windows);
+                        newList.Add(sourceCircuit);
                         forCount++;
                     }
                 }
-                eik.Circuits = newList;
+                externalOverride.Circuits = newList;
             }
 
             return forCount;

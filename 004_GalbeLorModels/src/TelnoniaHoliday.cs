@@ -464,13 +464,13 @@ namespace GalbeLor.Models
 					}
 					else
 					{
-						for (int t_m = 1; t_m <= 12; t_m++)
+						for (int monthNumber = 1; monthNumber <= 12; monthNumber++)
 						{
-							DateTime st = new DateTime(YearOfInterest, t_m, 1);
+							DateTime st = new DateTime(YearOfInterest, monthNumber, 1);
 							int end = DateTime.DaysInMonth(st.Year, st.Month);
 							for (int d = 1; d <= end; d++)
 							{
-								result.Add(new DateTime(YearOfInterest, t_m, d, hour, minute, second));
+								result.Add(new DateTime(YearOfInterest, monthNumber, d, hour, minute, second));
 							}
 						}
 					}

@@ -21,8 +21,7 @@ namespace GalbeLor.Models.UndoRedo
         /// </summary>
         public override IMemento<EventHolidayPool> Restore(EventHolidayPool target)
         {
-            TelnoniaEventHoliday e = target[index];
-            IMemento<EventHolidayPool> restore = new RemoveEventHolidayMemento(index, e);
+            IMemento<EventHolidayPool> restore = new RemoveEventHolidayMemento(index, target[index]);
             target.RemoveAt(index);
             return restore;
         }
@@ -40,12 +39,11 @@ namespace GalbeLor.Models.UndoRedo
         }
 
         /// <summary>
-        /// The returned memento reinserts the entry captured at construction, not the one just read
-        /// from the list.
+        /// The returned memento reinserts the entry captured at construction, not the one the list
+        /// holds at index.
         /// </summary>
         public override IMemento<EventHolidayPool> Restore(EventHolidayPool target)
         {
-            TelnoniaEventHoliday e = target[index];
             IMemento<EventHolidayPool> restore = new RemoveEventHolidayMemento(index, inserted);
             target.RemoveAt(index);
             return restore;
