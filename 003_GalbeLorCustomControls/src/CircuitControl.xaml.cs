@@ -223,7 +223,7 @@ namespace GalbeLor.CustomControls
             double start = Math.Max(0, (startTime - day).TotalMinutes);
             double end = Math.Min(MinutesPerDay, (endTime - day).TotalMinutes);
             double left = start * width / MinutesPerDay;
-            double barWidth = eventControl.IsPulseEvent ? (end - start) * width / MinutesPerDay : eventControl.EventNaleActualWidth * CharWidth;
+            double barWidth = eventControl.IsPulseEvent ? (end - start) * width / MinutesPerDay : eventControl.EventNameLength * CharWidth;
 
             eventControl.Margin = new Thickness(left, 3, Math.Max(0, width - left - barWidth), 3);
         }

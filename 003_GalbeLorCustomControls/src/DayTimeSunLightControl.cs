@@ -94,12 +94,12 @@ namespace GalbeLor.CustomControls
 
                 // At 300 wide the scale is 282 after 9 px margins, so each column is 11.75. For
                 // 6:30, hr7 Offset is 70.5 and this adds 30*11.75/60 = 5.875, giving 76.375.
-                extraSpace = ((double)value.Minute * col.ActualWidth) / 60.0;
+                extraSpace = (value.Minute * col.ActualWidth) / 60.0;
 
                 // The gap matches the 9 px side margin of grdBottomContent, because the icon sits
                 // in grdTop, which has no margin. grdDayLight is already inside that margin and
                 // needs no gap.
-                imgSunrise.Margin = new Thickness(col.Offset + extraSpace + (double)gap, imgSunrise.Margin.Top, imgSunrise.Margin.Right, imgSunrise.Margin.Bottom);
+                imgSunrise.Margin = new Thickness(col.Offset + extraSpace + gap, imgSunrise.Margin.Top, imgSunrise.Margin.Right, imgSunrise.Margin.Bottom);
                 // Only the left margin changes here; SetSunset owns the right one, so the two
                 // calls can run in either order.
                 grdDayLight.Margin = new Thickness(col.Offset + extraSpace, grdDayLight.Margin.Top, grdDayLight.Margin.Right, grdDayLight.Margin.Bottom);
@@ -121,9 +121,9 @@ namespace GalbeLor.CustomControls
             ColumnDefinition col = this.FindName("hr" + nextHour.ToString()) as ColumnDefinition;
             if (col == null) return;
 
-            extraSpace = ((double)value.Minute * col.ActualWidth) / 60.0;
+            extraSpace = (value.Minute * col.ActualWidth) / 60.0;
 
-            imgSunset.Margin = new Thickness(col.Offset + extraSpace + (double)gap, imgSunset.Margin.Top, imgSunset.Margin.Right, imgSunset.Margin.Bottom);
+            imgSunset.Margin = new Thickness(col.Offset + extraSpace + gap, imgSunset.Margin.Top, imgSunset.Margin.Right, imgSunset.Margin.Bottom);
             // hr24.Offset plus its width is the full scale width, so this margin is the distance
             // from sunset to the end. For 18:15 it is 282 - 214.4375 = 67.5625.
             grdDayLight.Margin = new Thickness(grdDayLight.Margin.Left, grdDayLight.Margin.Top, hr24.Offset + hr24.ActualWidth - extraSpace - col.Offset, grdDayLight.Margin.Bottom);

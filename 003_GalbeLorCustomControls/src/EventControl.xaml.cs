@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Linq;
-using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -23,13 +22,9 @@ namespace GalbeLor.CustomControls
     {
         #region Properties
 
-        /// <summary>
-        /// Content is cast to TelnoniaEventHoliday when it is read, so assigning another
-        /// TelnoniaEvent subtype throws InvalidCastException at those casts.
-        /// </summary>
         private TelnoniaEvent controlContent;
         private Brush controlBackColor;
-        private HorizontalAlignment contentAligment;
+        private HorizontalAlignment contentAlignment;
         /// <summary>
         /// Parent-grid X of the last processed mouse position; every move handler measures dX
         /// against it and then resets it, so each move applies only the increment since the
@@ -83,7 +78,7 @@ namespace GalbeLor.CustomControls
 
                 // The label text is rebuilt from Name on every assignment, so the "(ON)"/"(OFF)"
                 // suffix never accumulates across repeated sets.
-                lblContent.Text = ((TelnoniaEventHoliday)controlContent).Name;
+                lblContent.Text = controlContent.Name;
 
                 // On/Off Behavior of the event
                 if (controlContent.CircuitBehavior == enmOnOff.On)
@@ -201,7 +196,7 @@ namespace GalbeLor.CustomControls
         /// <summary>
         /// Returns the character count of the label text, not a pixel width.
         /// </summary>
-        public double EventNaleActualWidth
+        public double EventNameLength
         {
             get
             {
@@ -262,18 +257,18 @@ namespace GalbeLor.CustomControls
 
         public enmEventCapture Capture { get; set; }
 
-        public HorizontalAlignment ContentAligment
+        public HorizontalAlignment ContentAlignment
         {
             get
             {
-                return contentAligment;
+                return contentAlignment;
             }
 
             set
             {
-                contentAligment = value;
+                contentAlignment = value;
 
-                lblContent.HorizontalAlignment = contentAligment;
+                lblContent.HorizontalAlignment = contentAlignment;
             }
         }
 
@@ -289,8 +284,8 @@ namespace GalbeLor.CustomControls
                 // if we have a stop and and start on the same day of the year, this is a 
                 // single day event that we need to allow to time shift
                 return (controlContent != null &&
-                        ((TelnoniaEventHoliday)controlContent).StartTime[0].DayOfYear ==
-                        ((TelnoniaEventHoliday)controlContent).EndTime[0].DayOfYear);
+                        controlContent.StartTime[0].DayOfYear ==
+                        controlContent.EndTime[0].DayOfYear);
             }
         }
 
@@ -537,9 +532,9 @@ namespace GalbeLor.CustomControls
             else
             {
                 if (TelnoniaState.CurrentSettings.TimeFormat == enmTimeFormat.Hour12)
-                    tips.AppendFormat("Start Time: {0}{1}", ((TelnoniaEventHoliday)eventCurrent).StartTime[eventCurrent.RenderIndex].ToShortTimeString(), Environment.NewLine);
+                    tips.AppendFormat("Start Time: {0}{1}", eventCurrent.StartTime[eventCurrent.RenderIndex].ToShortTimeString(), Environment.NewLine);
                 else
-                    tips.AppendFormat("Start Time: {0}{1}", ((TelnoniaEventHoliday)eventCurrent).StartTime[eventCurrent.RenderIndex].ToString("HH:mm"), Environment.NewLine);
+                    tips.AppendFormat("Start Time: {0}{1}", eventCurrent.StartTime[eventCurrent.RenderIndex].ToString("HH:mm"), Environment.NewLine);
             }
 
             if (eventCurrent.Pulse == enmPulse.PulseOn)

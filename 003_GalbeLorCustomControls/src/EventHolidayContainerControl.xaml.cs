@@ -90,7 +90,7 @@ namespace GalbeLor.CustomControls
                 EventHolidayControl evtBox = new EventHolidayControl(ievt);
                 // Each child's edit request is forwarded through EditItem, which must have a
                 // subscriber.
-                evtBox.EditEvent += temp_EditEvent;
+                evtBox.EditEvent += EventHolidayControl_EditEvent;
                 spContainer.Children.Add(evtBox);
             }
         }
@@ -104,7 +104,7 @@ namespace GalbeLor.CustomControls
 
         #region Private Methods
 
-        void temp_EditEvent(object sender, EventArgs e)
+        void EventHolidayControl_EditEvent(object sender, EventArgs e)
         {
             EditItem.Invoke(sender, null);
         }

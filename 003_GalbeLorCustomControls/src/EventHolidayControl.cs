@@ -14,14 +14,14 @@ namespace GalbeLor.CustomControls
     /// </summary>
     public partial class EventHolidayControl : UserControl
     {
-        private TelnoniaEventHoliday temp;
+        private TelnoniaEventHoliday eventHoliday;
         private bool isHoliday;
         private string name;
         private string start;
         private string stop;
 
         /// <summary>
-        /// Leaves temp null. Setting IsHoliday on such a control throws, and a double-click passes
+        /// Leaves eventHoliday null. Setting IsHoliday on such a control throws, and a double-click passes
         /// a null sender.
         /// </summary>
         public EventHolidayControl()
@@ -32,7 +32,7 @@ namespace GalbeLor.CustomControls
         public EventHolidayControl(TelnoniaEventHoliday obj)
             : this()
         {
-            temp = obj;
+            eventHoliday = obj;
             // Anything that is not a TelnoniaHoliday is treated as a TelnoniaEvent, so obj must be
             // one of the two.
             if (obj as TelnoniaHoliday != null)
@@ -117,7 +117,7 @@ namespace GalbeLor.CustomControls
                     }
                 }
             }
-            // Must stay after temp is assigned, because the IsHoliday setter casts temp to pick
+            // Must stay after eventHoliday is assigned, because the IsHoliday setter casts eventHoliday to pick
             // the background colour.
             IsHoliday = obj as TelnoniaHoliday != null;
         }
@@ -125,13 +125,13 @@ namespace GalbeLor.CustomControls
         public bool IsHoliday
         {
             get { return isHoliday; }
-            // Reads temp, so the value must match temp's actual type: true needs a TelnoniaHoliday
-            // and false a TelnoniaEvent. With temp null the cast throws.
+            // Reads eventHoliday, so the value must match eventHoliday's actual type: true needs a TelnoniaHoliday
+            // and false a TelnoniaEvent. With eventHoliday null the cast throws.
             set
             {
                 if (value)
                 {
-                    if ((temp as TelnoniaHoliday).HolidayState == enmEnableDisable.Enable)
+                    if ((eventHoliday as TelnoniaHoliday).HolidayState == enmEnableDisable.Enable)
                         grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.HolidayBackColor;
                     else
                         grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.HolidayDisabledBackColor;
@@ -143,19 +143,19 @@ namespace GalbeLor.CustomControls
                 }
                 else
                 {
-                    if ((temp as TelnoniaEvent).EventState == enmEnableDisable.Enable)
+                    if ((eventHoliday as TelnoniaEvent).EventState == enmEnableDisable.Enable)
                     {
                         // The normal event colour is used when the event also runs during holidays
                         // or has no holidays. Otherwise the during-holiday colour marks that
                         // holidays suppress it. Holidays must not be null.
-                        if ((temp as TelnoniaEvent).DuringHoliday == enmYesNo.Yes || (temp as TelnoniaEvent).Holidays.Count == 0)
+                        if ((eventHoliday as TelnoniaEvent).DuringHoliday == enmYesNo.Yes || (eventHoliday as TelnoniaEvent).Holidays.Count == 0)
                             grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.EventBackColor;
                         else
                             grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.EventDuringHolidayBackColor;
                     }
                     else
                     {
-                        if ((temp as TelnoniaEvent).DuringHoliday == enmYesNo.Yes || (temp as TelnoniaEvent).Holidays.Count == 0)
+                        if ((eventHoliday as TelnoniaEvent).DuringHoliday == enmYesNo.Yes || (eventHoliday as TelnoniaEvent).Holidays.Count == 0)
                             grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.DisabledEventBackColor;
                         else
                             grdMain.Background = Models.Settings.State.TelnoniaState.AppSettings.EventDuringHolidayDisabledBackColor;
@@ -213,7 +213,7 @@ namespace GalbeLor.CustomControls
                 // The sender is the model entry, not this control, and the args are null. Handlers
                 // must cast sender to the model type.
                 if (EditEvent != null)
-                    EditEvent.Invoke(temp, null);
+                    EditEvent.Invoke(eventHoliday, null);
             }
         }
     }

@@ -63,19 +63,19 @@ namespace GalbeLor.CustomControls
         /// return early, so loading an override does not add its own zones and circuits to the
         /// model a second time.
         /// </summary>
-        private void InstallExternalOverrideControl(TelnoniaExternalOverride temp)
+        private void InstallExternalOverrideControl(TelnoniaExternalOverride shownOverride)
         {
             this.inInstallExternalOverrideControl = true;
 
             // ExternalOverrideNumber is zero-based, so override 0 is shown as "Override 1".
-            lblOverride.Content = "Override " + (temp.ExternalOverrideNumber + 1);
+            lblOverride.Content = "Override " + (shownOverride.ExternalOverrideNumber + 1);
 
-            if (temp.OverrideType == enmOverrideType.Momentary)
+            if (shownOverride.OverrideType == enmOverrideType.Momentary)
                 this.rbMomentary.IsChecked = true;
             else
                 this.rbMaintained.IsChecked = true;
             
-            if (temp.ActivationMode == enmPulse.FixedOn)
+            if (shownOverride.ActivationMode == enmPulse.FixedOn)
             {
                 this.cbPulse.SelectedIndex = 0;
                 this.lblHour.Visibility = Visibility.Hidden;
@@ -96,23 +96,23 @@ namespace GalbeLor.CustomControls
                 this.cbSec.Visibility = Visibility.Visible;
                 // With no stored pulse, the hour, minute and second boxes keep whatever they
                 // showed before.
-                if (temp.PulseOn != null)
+                if (shownOverride.PulseOn != null)
                 {
-                    if (temp.PulseOn.Hour != null)
-                        this.cbHour.Text = temp.PulseOn.Hour;
+                    if (shownOverride.PulseOn.Hour != null)
+                        this.cbHour.Text = shownOverride.PulseOn.Hour;
 
-                    if (temp.PulseOn.Minute != null)
-                        if (temp.PulseOn.Minute.Length < 2)
-                            this.cbMin.Text = ":0" + temp.PulseOn.Minute;
+                    if (shownOverride.PulseOn.Minute != null)
+                        if (shownOverride.PulseOn.Minute.Length < 2)
+                            this.cbMin.Text = ":0" + shownOverride.PulseOn.Minute;
                         else
-                            this.cbMin.Text = ":" + temp.PulseOn.Minute;
+                            this.cbMin.Text = ":" + shownOverride.PulseOn.Minute;
                         
 
-                    if (temp.PulseOn.Second != null)
-                        if (temp.PulseOn.Second.Length < 2)
-                            this.cbSec.Text = ":0" + temp.PulseOn.Second;
+                    if (shownOverride.PulseOn.Second != null)
+                        if (shownOverride.PulseOn.Second.Length < 2)
+                            this.cbSec.Text = ":0" + shownOverride.PulseOn.Second;
                         else
-                            this.cbSec.Text = ":" + temp.PulseOn.Second;
+                            this.cbSec.Text = ":" + shownOverride.PulseOn.Second;
 
                 }
             }
@@ -146,7 +146,7 @@ namespace GalbeLor.CustomControls
                 // A box is checked when the override lists a circuit with the same one-based
                 // number.
                 bool checkStatus = false;
-                foreach (TelnoniaCircuit ckt in temp.Circuits)
+                foreach (TelnoniaCircuit ckt in shownOverride.Circuits)
                 {
                     if (ckt.CircuitNumber == j)
                     {
@@ -176,7 +176,7 @@ namespace GalbeLor.CustomControls
                 (this.FindName("ckbZN" + j) as CheckBox).Visibility = Visibility.Visible;
 
                 bool checkStatus = false;
-                foreach (TelnoniaZone zon in temp.Zones)
+                foreach (TelnoniaZone zon in shownOverride.Zones)
                 {
                     if (zon.ZoneNumber == i)
                     {

@@ -58,7 +58,7 @@ namespace GalbeLor.CustomControls
             {
                 // Storing the value runs OnSelectedTimeSwitchChanged, which moves the list
                 // selection to the matching row and redraws the status icons.
-                SetValue(SelectedTimeSwitchProperty, (object)value);
+                SetValue(SelectedTimeSwitchProperty, value);
             }
         }
 
@@ -73,22 +73,22 @@ namespace GalbeLor.CustomControls
         {
             // This callback is registered only for QuadaDorListBox, so obj is always this
             // control type.
-            QuadaDorListBox integratedTimeSwitch = obj as QuadaDorListBox;
+            QuadaDorListBox listBox = obj as QuadaDorListBox;
             
-            for (int i = 0; i < integratedTimeSwitch.TimeSwitches.Count; i++)
+            for (int i = 0; i < listBox.TimeSwitches.Count; i++)
             {
                 // Matching is by reference, not by Equals, so a copy of a switch with the same
                 // data selects nothing. If no row matches, the selection stays where it was, but
                 // _set_status still runs.
-                if ((object)integratedTimeSwitch.timeSwitches[i] == args.NewValue)
+                if (listBox.timeSwitches[i] == args.NewValue)
                 {
-                    integratedTimeSwitch.lstTimeSwitch.SelectedIndex = i;
+                    listBox.lstTimeSwitch.SelectedIndex = i;
 
                     break;
                 }
             }
             
-            integratedTimeSwitch._set_status();
+            listBox._set_status();
         }
 
         public TelnoniaTimeSwitches TimeSwitches
@@ -202,7 +202,7 @@ namespace GalbeLor.CustomControls
                 // below keeps this from reading a row that has not been built yet.
                 for (int i = 0; i < timeSwitches.Count; i++)  //This is the list of time switches loaded from file
                 {
-                    if (i < lstTimeSwitch.Items.Count && (object)timeSwitches[i] != null)
+                    if (i < lstTimeSwitch.Items.Count && timeSwitches[i] != null)
                     {
                         if (i < timeSwitches.Count)
                         {
@@ -416,7 +416,7 @@ namespace GalbeLor.CustomControls
             // icon is hidden before the index is overwritten, so only one row ever shows it. The
             // Count check covers a list that was rebuilt shorter.
             if (-1 != this.selectedTimeSwitchIndex
-                && ((System.Windows.Controls.ListBox)lstTimeSwitch).Items.Count > selectedTimeSwitchIndex)
+                && lstTimeSwitch.Items.Count > selectedTimeSwitchIndex)
                 (((lstTimeSwitch.Items[selectedTimeSwitchIndex] as System.Windows.Controls.Grid).Children[2]) as System.Windows.Controls.Image).Visibility = Visibility.Hidden;
 
             this.selectedTimeSwitchIndex = lstTimeSwitch.SelectedIndex;

@@ -14,7 +14,7 @@ namespace GalbeLor.CustomControls
     public partial class QuadaDorMonthView : UserControl
     {
         #region Variables
-        private TelnoniaEvent eventTemp;
+        private TelnoniaEvent rightClickedEvent;
         SolidColorBrush whitefont = new SolidColorBrush(Colors.White);
         SolidColorBrush blackfont = new SolidColorBrush(Colors.Black);
         SolidColorBrush bluefont = new SolidColorBrush(Colors.Blue);
@@ -58,13 +58,13 @@ namespace GalbeLor.CustomControls
             get { return addedHolidaysIntoStcPanel; }
         }
 
-        public void monthdata(string i)
+        public void monthdata(string day)
         {
-            lblDay.Content = Convert.ToString(i);
+            lblDay.Content = day;
             lblDay.FontSize = 12;
         }
         
-        public void backround(SolidColorBrush brush)
+        public void background(SolidColorBrush brush)
         {
             lblDay.Background = brush;
             stckPnlevent.Background = brush;
@@ -86,7 +86,7 @@ namespace GalbeLor.CustomControls
             gridMonthView.Background = brush;
             stckPnlHolidays.Children.Clear();
             stckPnlevent.Children.Clear();
-            border.BorderBrush = new SolidColorBrush(Colors.Transparent);
+            brdFrame.BorderBrush = new SolidColorBrush(Colors.Transparent);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace GalbeLor.CustomControls
                     lbl.FontStyle = FontStyles.Normal;
                 }
                 // Added for every shown label, blank ones included, so a right-click on any of
-                // them refreshes eventTemp before the menu opens.
+                // them refreshes rightClickedEvent before the menu opens.
                 lbl.PreviewMouseRightButtonDown += lbl_PreviewMouseRightButtonDown;
                 
                 // A single space counts as an empty slot, so it gets no menu, no hand cursor and
@@ -176,17 +176,17 @@ namespace GalbeLor.CustomControls
                     lbl.Cursor = Cursors.Hand; // enable cursor over event name
                 }
 
-                border1.BorderBrush = new SolidColorBrush(Colors.Black);
+                brdEvents.BorderBrush = new SolidColorBrush(Colors.Black);
                 if (eventNamesList[i] != " ")
                 {
-                    (stckPnlevent.Children[i] as UIElement).MouseLeftButtonDown += new MouseButtonEventHandler(QuadaDorMonthView_MouseLeftButtonDown);
+                    stckPnlevent.Children[i].MouseLeftButtonDown += new MouseButtonEventHandler(QuadaDorMonthView_MouseLeftButtonDown);
                 }
             }
         }
 
         /// <summary>
         /// Matches the label text against event names by object reference, since Content is typed
-        /// as object. If several events match, the last one wins. If none match, eventTemp keeps
+        /// as object. If several events match, the last one wins. If none match, rightClickedEvent keeps
         /// the event from the previous right-click.
         /// </summary>
         void lbl_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
@@ -195,7 +195,7 @@ namespace GalbeLor.CustomControls
             {
                 if (eventslist[i].Name == (sender as Label).Content)
                 {
-                    this.eventTemp = eventslist[i];
+                    this.rightClickedEvent = eventslist[i];
                 }
             }
         }
@@ -203,7 +203,7 @@ namespace GalbeLor.CustomControls
 
         private void mnui_Copy(object sender, MouseButtonEventArgs e)
         {
-            this.copyBuffer = this.eventTemp;
+            this.copyBuffer = this.rightClickedEvent;
             // The copied event is passed as the sender; the host (MonthView) keeps it.
             if (this.OnCopy != null)
                 this.OnCopy(this.copyBuffer, null);
@@ -242,8 +242,8 @@ namespace GalbeLor.CustomControls
             lblDay.Background = new SolidColorBrush(Colors.Transparent);
             stckPnlevent.Background = new SolidColorBrush(Colors.Transparent);
             stckPnlHolidays.Background = new SolidColorBrush(Colors.Transparent);
-            border1.BorderBrush = new SolidColorBrush(Colors.Black);
-            border2.BorderBrush = new SolidColorBrush(Colors.Black);
+            brdEvents.BorderBrush = new SolidColorBrush(Colors.Black);
+            brdHolidays.BorderBrush = new SolidColorBrush(Colors.Black);
             for (int i = 0; i < holidayname.Count; i++)
             {
                 Label label = new Label();
@@ -261,7 +261,7 @@ namespace GalbeLor.CustomControls
                 // so the two callers have to follow different rules.
                 if (holidayname[i] != "")
                 {
-                    (stckPnlHolidays.Children[i] as UIElement).MouseLeftButtonDown += new MouseButtonEventHandler(QuadaDorMonthView_MouseLeftButtonDown);    
+                    stckPnlHolidays.Children[i].MouseLeftButtonDown += new MouseButtonEventHandler(QuadaDorMonthView_MouseLeftButtonDown);    
                 }
             }
 
@@ -358,17 +358,17 @@ namespace GalbeLor.CustomControls
         /// </summary>
         public void SelectedBorderColor(Brush brush)
         {
-            border.BorderBrush = brush;
-            border1.BorderBrush = new SolidColorBrush(Colors.Transparent);
-            border2.BorderBrush = new SolidColorBrush(Colors.Transparent);
+            brdFrame.BorderBrush = brush;
+            brdEvents.BorderBrush = new SolidColorBrush(Colors.Transparent);
+            brdHolidays.BorderBrush = new SolidColorBrush(Colors.Transparent);
 
         }
 
         public void BorderColor()
         {
-            border.BorderBrush = new SolidColorBrush(Colors.Transparent);
-            border1.BorderBrush = new SolidColorBrush(Colors.Black);
-            border2.BorderBrush = new SolidColorBrush(Colors.Black);
+            brdFrame.BorderBrush = new SolidColorBrush(Colors.Transparent);
+            brdEvents.BorderBrush = new SolidColorBrush(Colors.Black);
+            brdHolidays.BorderBrush = new SolidColorBrush(Colors.Black);
 
         }
     }

@@ -244,7 +244,7 @@ namespace GalbeLor.CustomControls
                     ShowDayView(sender as Label);
                 else
                 {
-                    OnEventEdit((object)(sender as Label).Tag, null);
+                    OnEventEdit((sender as Label).Tag, null);
                 }
             }
         }
@@ -252,12 +252,12 @@ namespace GalbeLor.CustomControls
 
         private void ShowDayView(Grid grd)
         {
-            OnDoubleClick((object)grd, null);
+            OnDoubleClick(grd, null);
         }
 
-        private void ShowDayView(Label grd)
+        private void ShowDayView(Label label)
         {
-            OnDoubleClick((object)grd, null);
+            OnDoubleClick(label, null);
         }
     }
 }

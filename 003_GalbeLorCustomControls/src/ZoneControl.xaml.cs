@@ -52,7 +52,7 @@ namespace GalbeLor.CustomControls
         public event EventHandler OnTimeShiftConfirm;
         public event EventHandler OnError;
         public event EventHandler OnTimeShiftStart;
-        public event EventHandler OnTimesShiftEnd;
+        public event EventHandler OnTimeShiftEnd;
         public event EventHandler OnEventEdit;
         public event EventHandler OnDoubleClick;
 
@@ -139,37 +139,37 @@ namespace GalbeLor.CustomControls
         /// ShowConfirmation is raised with that row as sender. On yes the host calls the row's
         /// RemoveFromZone.
         /// </summary>
-        public void s_ShowConfirmation(object sender, EventArgs e)
+        public void circuit_ShowConfirmation(object sender, EventArgs e)
         {
             ShowConfirmation?.Invoke(sender, e);
         }
 
-        public void tmp_OnSizeChanged(object sender, EventArgs e)
+        public void circuit_OnSizeChanged(object sender, EventArgs e)
         {
             OnSizeChanged?.Invoke(sender, e);
         }
 
-        public void tmp_OnDoubleClick(object sender, EventArgs e)
+        public void circuit_OnDoubleClick(object sender, EventArgs e)
         {
             OnDoubleClick?.Invoke(sender, e);
         }
 
-        public void tmp_OnTimeShiftStart(object sender, EventArgs e)
+        public void circuit_OnTimeShiftStart(object sender, EventArgs e)
         {
             OnTimeShiftStart?.Invoke(sender, e);
         }
 
-        public void tmp_OnTimeShiftEnd(object sender, EventArgs e)
+        public void circuit_OnTimeShiftEnd(object sender, EventArgs e)
         {
-            OnTimesShiftEnd?.Invoke(sender, e);
+            OnTimeShiftEnd?.Invoke(sender, e);
         }
 
-        public void tmp_OnEventEdit(object sender, EventArgs e)
+        public void circuit_OnEventEdit(object sender, EventArgs e)
         {
             OnEventEdit?.Invoke(sender, e);
         }
 
-        public void tmp_OnError(object sender, EventArgs e)
+        public void circuit_OnError(object sender, EventArgs e)
         {
             OnError?.Invoke(sender, e);
         }
@@ -240,14 +240,14 @@ namespace GalbeLor.CustomControls
             CircuitControl row = new CircuitControl(isWeekViewChild);
             row.ControlContent = circuit;
             row.Zone = this;
-            row.ShowConfirmation += new EventHandler(s_ShowConfirmation);
+            row.ShowConfirmation += new EventHandler(circuit_ShowConfirmation);
             row.OnTimeShiftConfirm += new EventHandler(circuit_OnTimeShiftConfirm);
-            row.OnSizeChanged += new EventHandler(tmp_OnSizeChanged);
-            row.OnDoubleClick += new EventHandler(tmp_OnDoubleClick);
-            row.OnTimeShiftStart += new EventHandler(tmp_OnTimeShiftStart);
-            row.OnTimeShiftEnd += new EventHandler(tmp_OnTimeShiftEnd);
-            row.OnEventEdit += new EventHandler(tmp_OnEventEdit);
-            row.OnError += new EventHandler(tmp_OnError);
+            row.OnSizeChanged += new EventHandler(circuit_OnSizeChanged);
+            row.OnDoubleClick += new EventHandler(circuit_OnDoubleClick);
+            row.OnTimeShiftStart += new EventHandler(circuit_OnTimeShiftStart);
+            row.OnTimeShiftEnd += new EventHandler(circuit_OnTimeShiftEnd);
+            row.OnEventEdit += new EventHandler(circuit_OnEventEdit);
+            row.OnError += new EventHandler(circuit_OnError);
 
             circuitsList.Add(row);
             spCircuits.Children.Add(row);

@@ -156,7 +156,7 @@ namespace GalbeLor.PopUps
                 // Time-shift and drag-and-drop handlers are wired only for the day view. The week
                 // view gets only the confirmation handler.
                 tmpzc.OnTimeShiftStart += (_main.Scalel1.Content as DayView).circuit_OnTimeShiftStart;
-                tmpzc.OnTimesShiftEnd += (_main.Scalel1.Content as DayView).circuit_OnTimeShiftEnd;
+                tmpzc.OnTimeShiftEnd += (_main.Scalel1.Content as DayView).circuit_OnTimeShiftEnd;
                 tmpzc.ShowConfirmation += (_main.Scalel1.Content as DayView).zone_ShowConfirmation;
                 tmpzc.OnDragAndDrop += (_main.Scalel1.Content as DayView).zone_OnDragAndDrop;
 
@@ -186,16 +186,16 @@ namespace GalbeLor.PopUps
 
                 // Each circuit control reports through the zone control, which acts as the parent
                 // for its circuits' events.
-                tmp.ShowConfirmation += tmpzc.s_ShowConfirmation;
+                tmp.ShowConfirmation += tmpzc.circuit_ShowConfirmation;
 
                 tmp.OnTimeShiftConfirm += _main.dayView_OnTimeShiftConfirm;
 
-                tmp.OnSizeChanged += tmpzc.tmp_OnSizeChanged;
-                tmp.OnDoubleClick += tmpzc.tmp_OnDoubleClick;
-                tmp.OnTimeShiftStart += tmpzc.tmp_OnTimeShiftStart;
-                tmp.OnTimeShiftEnd += tmpzc.tmp_OnTimeShiftEnd;
-                tmp.OnEventEdit += tmpzc.tmp_OnEventEdit;
-                tmp.OnError += tmpzc.tmp_OnError;
+                tmp.OnSizeChanged += tmpzc.circuit_OnSizeChanged;
+                tmp.OnDoubleClick += tmpzc.circuit_OnDoubleClick;
+                tmp.OnTimeShiftStart += tmpzc.circuit_OnTimeShiftStart;
+                tmp.OnTimeShiftEnd += tmpzc.circuit_OnTimeShiftEnd;
+                tmp.OnEventEdit += tmpzc.circuit_OnEventEdit;
+                tmp.OnError += tmpzc.circuit_OnError;
 
                 l.Add(tmp);
             }

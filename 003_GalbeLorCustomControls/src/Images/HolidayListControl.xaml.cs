@@ -49,19 +49,19 @@ namespace GalbeLor.CustomControls.Images
                 AddNonHolidaysLabel();
                 AddAllHolidaysLabel();
 
-                foreach (CheckBox temp in value)  // recreate from scratch and initialize properly
+                foreach (CheckBox holiday in value)  // recreate from scratch and initialize properly
                 {
-                    CheckBox newtemp = new CheckBox();
-                    newtemp.Content = temp.Content;
+                    CheckBox newholiday = new CheckBox();
+                    newholiday.Content = holiday.Content;
                     // Handlers are attached only after IsChecked is set, so copying the state
                     // raises no events; the label state is worked out once at the end.
-                    newtemp.IsChecked = temp.IsChecked;
-                    newtemp.FontFamily = new FontFamily("Arial");
-                    newtemp.FontSize = 13;
-                    newtemp.TabIndex = 33;
-                    newtemp.Checked+=new RoutedEventHandler(temp_Checked);
-                    newtemp.Unchecked+=new RoutedEventHandler(temp_Unchecked);
-                    spContainer.Children.Add(newtemp);
+                    newholiday.IsChecked = holiday.IsChecked;
+                    newholiday.FontFamily = new FontFamily("Arial");
+                    newholiday.FontSize = 13;
+                    newholiday.TabIndex = 33;
+                    newholiday.Checked+=new RoutedEventHandler(holiday_Checked);
+                    newholiday.Unchecked+=new RoutedEventHandler(holiday_Unchecked);
+                    spContainer.Children.Add(newholiday);
                 }
 
                 set_supplementalHolidayCkBs();  // set NONHOLIDAY and ALLHOLIDAYS checkbox's state based on holidayList values.
@@ -73,10 +73,10 @@ namespace GalbeLor.CustomControls.Images
         /// Since we are using the property set function to update the list, we need to make a new checkbox item here for 
         /// the HolidayList
         /// </summary>
-        public void UpdateHolidayList(CheckBox newtemp)
+        public void UpdateHolidayList(CheckBox holiday)
         {
             CheckBox newholiday = new CheckBox();
-            newholiday.Content = newtemp.Content;
+            newholiday.Content = holiday.Content;
 
             if (spContainer.Children.Count < 2)  // if the list hasn't been initialized, start an empty one with both labels
                 HolidayList = new List<CheckBox>();
@@ -89,8 +89,8 @@ namespace GalbeLor.CustomControls.Images
             newholiday.FontFamily = new FontFamily("Arial"); // initialize holiday's appearance and controls
             newholiday.FontSize = 13;
             newholiday.TabIndex = 33;
-            newholiday.Checked += new RoutedEventHandler(temp_Checked);
-            newholiday.Unchecked += new RoutedEventHandler(temp_Unchecked);
+            newholiday.Checked += new RoutedEventHandler(holiday_Checked);
+            newholiday.Unchecked += new RoutedEventHandler(holiday_Unchecked);
 
             holidayList.Add(newholiday);  // add this to the complete list
 
@@ -219,12 +219,12 @@ namespace GalbeLor.CustomControls.Images
             }
         }
 
-        private void temp_Unchecked(object sender, RoutedEventArgs e)
+        private void holiday_Unchecked(object sender, RoutedEventArgs e)
         {
             set_supplementalHolidayCkBs();
         }
 
-        private void temp_Checked(object sender, RoutedEventArgs e)
+        private void holiday_Checked(object sender, RoutedEventArgs e)
         {
             set_supplementalHolidayCkBs();
         }

@@ -177,7 +177,7 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
                 // HOLIDAY LISTENERS:
                 zone.OnTimeShiftStart += new System.EventHandler(this.circuit_OnTimeShiftStart);
                 zone.OnEventEdit += new System.EventHandler(this.circuit_OnEventEdit);
-                zone.OnTimesShiftEnd += new System.EventHandler(this.circuit_OnTimeShiftEnd);
+                zone.OnTimeShiftEnd += new System.EventHandler(this.circuit_OnTimeShiftEnd);
                 this.grdScroller.Children.Add(zone);
             }
             foreach (Models.TelnoniaCircuit ckt in mW.CurrentTimeSwitch.Circuits) {

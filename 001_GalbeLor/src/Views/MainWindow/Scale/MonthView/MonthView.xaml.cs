@@ -115,7 +115,7 @@ namespace GalbeLor.Views.MainWindow.Scale.MonthView
                 else if (cellDates[i] == today)
                     cells[i].ChangeBackground(TelnoniaState.AppSettings.CurrentDayBackColor);
                 else
-                    cells[i].backround(Brushes.White);
+                    cells[i].background(Brushes.White);
             }
         }
 
