@@ -36,17 +36,17 @@ namespace GalbeLor.BL
                 SRecControlByte[i++] = (byte)'3';
 
                 // Only the low eight bits of the count are written.
-                SRecControlByte[i++] = (byte)(ascii[(recordLength >> 4 & 0x0F)]); // Record Length
-                SRecControlByte[i++] = (byte)(ascii[(recordLength & 0x0F)]);
+                SRecControlByte[i++] = ascii[(recordLength >> 4 & 0x0F)]; // Record Length
+                SRecControlByte[i++] = ascii[(recordLength & 0x0F)];
 
-                SRecControlByte[i++] = (byte)(ascii[(Address >> 28 & 0x0F)]);
-                SRecControlByte[i++] = (byte)(ascii[(Address >> 24 & 0x0F)]);
-                SRecControlByte[i++] = (byte)(ascii[(Address >> 20 & 0x0F)]);
-                SRecControlByte[i++] = (byte)(ascii[(Address >> 16 & 0x0F)]);
-                SRecControlByte[i++] = (byte)(ascii[(Address >> 12 & 0x0F)]);
-                SRecControlByte[i++] = (byte)(ascii[(Address >> 8 & 0x0F)]);
-                SRecControlByte[i++] = (byte)(ascii[(Address >> 4 & 0x0F)]);
-                SRecControlByte[i++] = (byte)(ascii[(Address & 0x0F)]);
+                SRecControlByte[i++] = ascii[(Address >> 28 & 0x0F)];
+                SRecControlByte[i++] = ascii[(Address >> 24 & 0x0F)];
+                SRecControlByte[i++] = ascii[(Address >> 20 & 0x0F)];
+                SRecControlByte[i++] = ascii[(Address >> 16 & 0x0F)];
+                SRecControlByte[i++] = ascii[(Address >> 12 & 0x0F)];
+                SRecControlByte[i++] = ascii[(Address >> 8 & 0x0F)];
+                SRecControlByte[i++] = ascii[(Address >> 4 & 0x0F)];
+                SRecControlByte[i++] = ascii[(Address & 0x0F)];
 
                 while (DataIndex < DataBytes.Length)
                 {
@@ -61,8 +61,8 @@ namespace GalbeLor.BL
                 // inverted 0xB1, so the record reads "S307000001001234B1".
                 byteSum ^= 0xFF;
 
-                SRecControlByte[i++] = (byte)ascii[((byteSum >> 4) & 0x0F)];
-                SRecControlByte[i++] = (byte)ascii[(byteSum & 0x0F)];
+                SRecControlByte[i++] = ascii[((byteSum >> 4) & 0x0F)];
+                SRecControlByte[i++] = ascii[(byteSum & 0x0F)];
 
                 SRecControlByte[i++] = 0x0D;
                 SRecControlByte[i++] = 0x0A;

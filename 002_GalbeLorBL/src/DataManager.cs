@@ -57,13 +57,13 @@ namespace GalbeLor.BL
         {
             try
             {
-                String timeSwitchesDirectoryPath =
+                String timeSwitchesFilePath =
                          Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
                                          "GalbeLor\\TimeSwitches.xml");
                 var timeSwitchesSerializer = new XmlSerializer(typeof(TelnoniaTimeSwitches));
 
                 SplitEventHolidayLists(toSave);
-                Save(timeSwitchesDirectoryPath, timeSwitchesSerializer, toSave);
+                Save(timeSwitchesFilePath, timeSwitchesSerializer, toSave);
             }
             catch (Exception ex)
             {
@@ -126,9 +126,9 @@ namespace GalbeLor.BL
                 String appSettingsFilePath =
                          Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
                                          "GalbeLor\\AppSettings.xml");
-                var timeSwitchesSerializer = new XmlSerializer(typeof(ApplicationSettings));
+                var appSettingsSerializer = new XmlSerializer(typeof(ApplicationSettings));
 
-                Save(appSettingsFilePath, timeSwitchesSerializer, TelnoniaState.AppSettings);
+                Save(appSettingsFilePath, appSettingsSerializer, TelnoniaState.AppSettings);
             }
             catch (Exception ex)
             {
@@ -214,16 +214,16 @@ namespace GalbeLor.BL
         {
             SoapFormatter formatter = new SoapFormatter();
             //Serialize object to a text file
-            using (Stream stream2 = File.Open(path, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+            using (Stream writeStream = File.Open(path, FileMode.OpenOrCreate, FileAccess.ReadWrite))
             {
-                formatter.Serialize(stream2, toSave);
+                formatter.Serialize(writeStream, toSave);
             }
 
-            SoapFormatter formatter2 = new SoapFormatter();
-            using (Stream stream3 = File.Open(path, FileMode.Open, FileAccess.Read))
+            SoapFormatter readFormatter = new SoapFormatter();
+            using (Stream readStream = File.Open(path, FileMode.Open, FileAccess.Read))
             {
-                TelnoniaTimeSwitches h2 = (TelnoniaTimeSwitches)
-                                               formatter2.Deserialize(stream3);
+                TelnoniaTimeSwitches readBack = (TelnoniaTimeSwitches)
+                                               readFormatter.Deserialize(readStream);
             }
         }
 
@@ -265,7 +265,7 @@ namespace GalbeLor.BL
         /// </summary>
         public static TelnoniaTimeSwitches LoadEnvironment(String path, bool flag)
         {
-            var decendingOrder = new TelnoniaTimeSwitches();
+            var timeSwitches = new TelnoniaTimeSwitches();
 
             try
             {
@@ -277,9 +277,9 @@ namespace GalbeLor.BL
                 }
 
                 var deserializer = new XmlSerializer(typeof(TelnoniaTimeSwitches));
-                decendingOrder = Load(path, deserializer) as TelnoniaTimeSwitches;
+                timeSwitches = Load(path, deserializer) as TelnoniaTimeSwitches;
 
-                MergeEventHolidayLists(decendingOrder);
+                MergeEventHolidayLists(timeSwitches);
             }
             catch (Exception ex)
             {
@@ -288,7 +288,7 @@ namespace GalbeLor.BL
                 ShowDebugAlert(ex);
                 return null;
             }
-            return decendingOrder;
+            return timeSwitches;
         }
 
         /// <summary>

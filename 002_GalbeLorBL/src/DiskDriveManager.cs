@@ -18,10 +18,10 @@ namespace GalbeLor.BL
         {
             try
             {
-                ManagementObjectSearcher oReturn = new ManagementObjectSearcher("SELECT Caption, DeviceID FROM Win32_DiskDrive WHERE InterfaceType='USB'");
+                ManagementObjectSearcher usbDiskSearcher = new ManagementObjectSearcher("SELECT Caption, DeviceID FROM Win32_DiskDrive WHERE InterfaceType='USB'");
 
 
-                ManagementObjectCollection collection = oReturn.Get();
+                ManagementObjectCollection collection = usbDiskSearcher.Get();
                 List<String> diskTable = new List<String>();
                 foreach (ManagementObject drive in collection)
                 {
@@ -54,9 +54,9 @@ namespace GalbeLor.BL
         /// USB logical disk with that letter whose format is not exactly "FAT32". A drive not in
         /// the USB list, or any drive when the list cannot be read, returns true.
         /// </summary>
-        public static bool IsDiskDriveFat32(String DiskDrive)
+        public static bool IsDiskDriveFat32(String filePath)
         {
-            String fullPath = Path.GetDirectoryName(DiskDrive);
+            String fullPath = Path.GetDirectoryName(filePath);
             String driveLetter = fullPath.Split(Path.VolumeSeparatorChar)[0] + ":";
             String[] disks = GetLogicalUsbDisks();
 

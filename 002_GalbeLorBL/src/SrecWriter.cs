@@ -74,12 +74,12 @@ namespace GalbeLor.BL
             {
                 timeSwitch = telnoniaTimeSwitch;
 
-                string s1 = "S";
-                string s2 = "3";
+                string sRecordMark = "S";
+                string sRecordType = "3";
                 // 0x25 = 37 bytes per record: 4 address bytes, 32 data bytes and 1 checksum byte.
                 // If iSectionSize or the "X8" address width changes, this count must change with
                 // it.
-                string s3 = "25";
+                string sByteCount = "25";
                 string sDataBlock;
                 string sCheckSum;
                 String SrecBody;
@@ -121,8 +121,8 @@ namespace GalbeLor.BL
                         }
                         // The checksum covers the count, the address and the data, in the same
                         // order as they are written on the next line.
-                        sCheckSum = GetCheckSum(s3 + iLoc.ToString("X8") + sDataBlock);
-                        sw.WriteLine(s1 + s2 + s3 + iLoc.ToString("X8") + sDataBlock + sCheckSum);
+                        sCheckSum = GetCheckSum(sByteCount + iLoc.ToString("X8") + sDataBlock);
+                        sw.WriteLine(sRecordMark + sRecordType + sByteCount + iLoc.ToString("X8") + sDataBlock + sCheckSum);
                         iLoc += iSectionSize;
                     }
                     sw.Close();
@@ -159,136 +159,136 @@ namespace GalbeLor.BL
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_NVVersion,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_NVVersion, "02");
+                                                       TelnoniaSRecord.SizeOfSystem_NVVersion, "02");
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_Name,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_Name,
+                                                       TelnoniaSRecord.SizeOfSystem_Name,
                                                        NameToHex(telnoniaTimeSwitch.Name, 11));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_Password_Enabled,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_Password_Enabled,
+                                                       TelnoniaSRecord.SizeOfSystem_Password_Enabled,
                                                        PasswordEnableDisableToHex(telnoniaTimeSwitch.PasswordED));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_Password,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_Password,
+                                                       TelnoniaSRecord.SizeOfSystem_Password,
                                                        PasswordToHex(telnoniaTimeSwitch.Password));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_TimeFormatDisplay,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_TimeFormatDisplay,
+                                                       TelnoniaSRecord.SizeOfSystem_TimeFormatDisplay,
                                                        TimeFormatToHex(telnoniaTimeSwitch.TimeFormat));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_DST_Enabled,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_DST_Enabled,
+                                                       TelnoniaSRecord.SizeOfSystem_DST_Enabled,
                                                        DSTEnableDisableToHex(telnoniaTimeSwitch.AutoDST));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_DST_Active,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_DST_Active,
+                                                       TelnoniaSRecord.SizeOfSystem_DST_Active,
                                                        DSTActiveFlagToHex(telnoniaTimeSwitch.AutoDST, telnoniaTimeSwitch.DSTStartDate, telnoniaTimeSwitch.DSTEndDate, telnoniaTimeSwitch.Date));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                       TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_timeZone,
-                                                      (uint)TelnoniaSRecord.SizeOfSystem_timeZone,
+                                                      TelnoniaSRecord.SizeOfSystem_timeZone,
                                                       TimeZoneToHex(telnoniaTimeSwitch.CurrentTimeZone));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_DSTStart_,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_DSTStart,
+                                                       TelnoniaSRecord.SizeOfSystem_DSTStart,
                                                        DSTDateToHex(telnoniaTimeSwitch.DSTStartDate));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_DSTEnd_,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_DSTEnd,
+                                                       TelnoniaSRecord.SizeOfSystem_DSTEnd,
                                                        DSTDateToHex(telnoniaTimeSwitch.DSTEndDate));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroLocation_,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroLocation,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroLocation,
                                                        LocationToHex(telnoniaTimeSwitch.Location));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroDawn,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroDawn,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroDawn,
                                                        AstroAdjustmentToHex(telnoniaTimeSwitch.AstroAdjustment.SunRise));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroDusk,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroDusk,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroDusk,
                                                        AstroAdjustmentToHex(telnoniaTimeSwitch.AstroAdjustment.SunSet));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroDawnOfs,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroDawnOfs,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroDawnOfs,
                                                        AstroAdjustmentShiftToHex(telnoniaTimeSwitch.AstroAdjustment.AdjustSunRise, telnoniaTimeSwitch.AstroAdjustment.CorrectionSunRise));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroDuskOfs,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroDuskOfs,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroDuskOfs,
                                                        AstroAdjustmentShiftToHex(telnoniaTimeSwitch.AstroAdjustment.AdjustSunSet, telnoniaTimeSwitch.AstroAdjustment.CorrectionSunSet));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroCustomLL,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroCustomLL,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroCustomLL,
                                                        AstroCustomLocation(telnoniaTimeSwitch.AstroLocationType));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroLatx10,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroLatx10,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroLatx10,
                                                        CustomAdjustmentToHex(telnoniaTimeSwitch.CustomLocation.Latitude));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroLongx10,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroLongx10,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroLongx10,
                                                        CustomAdjustmentToHex(telnoniaTimeSwitch.CustomLocation.Longitude));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_IP_Address,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_IP_Address,
+                                                       TelnoniaSRecord.SizeOfSystem_IP_Address,
                                                        NetworkMaskToHex(telnoniaTimeSwitch.IPAddress));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_IP_Mask,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_IP_Mask,
+                                                       TelnoniaSRecord.SizeOfSystem_IP_Mask,
                                                        NetworkMaskToHex(telnoniaTimeSwitch.SubnetMask));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_IP_Gateway,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_IP_Gateway,
+                                                       TelnoniaSRecord.SizeOfSystem_IP_Gateway,
                                                        NetworkMaskToHex(telnoniaTimeSwitch.DefaultGateway));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_RemoteSystems_,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_RemoteSystems,
+                                                       TelnoniaSRecord.SizeOfSystem_RemoteSystems,
                                                        RemoteSystemsToHex());
 
             ///Reset the number of activated events
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_numActiveEvents,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_numActiveEvents,
+                                                       TelnoniaSRecord.SizeOfSystem_numActiveEvents,
                                                        RepeatString("00", 125));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_LCDContrastSetting,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_LCDContrastSetting, "1F");
+                                                       TelnoniaSRecord.SizeOfSystem_LCDContrastSetting, "1F");
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_StaggerTime,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_StaggerTime,
+                                                       TelnoniaSRecord.SizeOfSystem_StaggerTime,
                                                        StaggerTime(telnoniaTimeSwitch.StaggerTime));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_AstroLockout,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_AstroLockout,
+                                                       TelnoniaSRecord.SizeOfSystem_AstroLockout,
                                                        AstroLockout(telnoniaTimeSwitch.AstroLockout));
 
             telnoniaTimeSwitchData = ReplaceInString(telnoniaTimeSwitchData,
                                                        TelnoniaSRecord.AddressOfSystemEEPROM1 + TelnoniaSRecord.RAddressOfSystem_Padding,
-                                                       (uint)TelnoniaSRecord.SizeOfSystem_Padding,
+                                                       TelnoniaSRecord.SizeOfSystem_Padding,
                                                        "0000");
 
             ///  For each event
@@ -351,31 +351,31 @@ namespace GalbeLor.BL
             // numbered by its index, so each slot has a record.
             for (uint i = 0; i < 8; i++)
             {
-                TelnoniaExternalOverride tempExternal;
+                TelnoniaExternalOverride externalOverride;
                 if (i < telnoniaTimeSwitch.ExternalOverrides.Count)
                 {
-                    tempExternal = telnoniaTimeSwitch.ExternalOverrides[(int)i];
+                    externalOverride = telnoniaTimeSwitch.ExternalOverrides[(int)i];
                 }
                 else
                 {
-                    tempExternal = new TelnoniaExternalOverride();
-                    tempExternal.ExternalOverrideNumber = (int)i;//make this zero based for the SREC file type
+                    externalOverride = new TelnoniaExternalOverride();
+                    externalOverride.ExternalOverrideNumber = (int)i;//make this zero based for the SREC file type
                 }
 
                 // The slot is chosen by the override's own number, not by its position in the
                 // list. Two overrides with the same number would end up in the same slot, and the
                 // later one wins.
-                uint externalOverrideIndex = (uint)tempExternal.ExternalOverrideNumber;
+                uint externalOverrideIndex = (uint)externalOverride.ExternalOverrideNumber;
 
                 // Both branches write the same record. An override with no circuits or zones is
                 // still encoded, and only a trace line is logged for it.
-                if (tempExternal.Circuits.Count + tempExternal.Zones.Count > 0)
+                if (externalOverride.Circuits.Count + externalOverride.Zones.Count > 0)
                 {
                     telnoniaTimeSwitchData =
                         ReplaceInString(telnoniaTimeSwitchData,
                                         TelnoniaSRecord.AddressOfExtInOverridesEEPROM1 + TelnoniaSRecord.SizeOfExtInOverride * externalOverrideIndex,
                                         TelnoniaSRecord.SizeOfExtInOverride,
-                                        CodeExternalOverride(tempExternal));
+                                        CodeExternalOverride(externalOverride));
                 }
                 else
                 {
@@ -384,7 +384,7 @@ namespace GalbeLor.BL
                         ReplaceInString(telnoniaTimeSwitchData,
                                         TelnoniaSRecord.AddressOfExtInOverridesEEPROM1 + TelnoniaSRecord.SizeOfExtInOverride * externalOverrideIndex,
                                         TelnoniaSRecord.SizeOfExtInOverride,
-                                        CodeExternalOverride(tempExternal));
+                                        CodeExternalOverride(externalOverride));
                 }
             }
 
@@ -426,7 +426,7 @@ namespace GalbeLor.BL
             ///Reserved(sysinfo), we do not want to overwrite the REserved1 section, fore fear of wiping out interesting data like frequency or serial number
             if (telnoniaTimeSwitch.sysinfo.Length == 65024)
                 telnoniaTimeSwitchData =
-                    ReplaceInString(telnoniaTimeSwitchData, 459264, 65024, telnoniaTimeSwitch.sysinfo);
+                    ReplaceInString(telnoniaTimeSwitchData, TelnoniaSRecord.AddressOfLogEEPROM2, 65024, telnoniaTimeSwitch.sysinfo);
 
             // The body must be exactly 8192 * 32 * 2 characters. Every ReplaceInString must keep
             // the length unchanged, otherwise the line slicing in WriteSrecToFile shifts.
@@ -569,8 +569,7 @@ namespace GalbeLor.BL
             // bytes and the data, but not the leading "S3".
             for (int i = 0; i <= data.Length - 2; i += 2)
             {
-               int a= (int)HexString2Integer(data.Substring(i, 2));
-               sum += a;
+               sum += (int)HexString2Integer(data.Substring(i, 2));
             }
 
             // "X4" followed by Substring(2, 2) gives the low byte only while the sum stays below
@@ -613,12 +612,12 @@ namespace GalbeLor.BL
             }
 
             theNameInHex = "";
-            foreach (var a in theName)
+            foreach (var character in theName)
             {
-                int b = a;
+                int charCode = character;
                 // Each character becomes its code in at least two hex digits. For example, "AB"
                 // gives "4142", followed by nine "00" pairs.
-                theNameInHex += String.Format("{0:X2}", Convert.ToUInt32(b.ToString()));
+                theNameInHex += String.Format("{0:X2}", charCode);
             }
 
             return theNameInHex.Substring(0, dstLen * 2);
@@ -821,28 +820,28 @@ namespace GalbeLor.BL
                 case "All States": locationInHex = 66; break;
             }
 
-            int qadrantInHex = 0;
+            int quadrantInHex = 0;
 
             // The codes do not follow the order of the cases: South West is 3, East is 4 and West
             // is 5.
             switch (location.Quadrant)
             {
-                case "Center": qadrantInHex = 0; break;
-                case "South East": qadrantInHex = 1; break;
-                case "South": qadrantInHex = 2; break;
-                case "West": qadrantInHex = 5; break;
-                case "South West": qadrantInHex = 3; break;
-                case "East": qadrantInHex = 4; break;
-                case "North East": qadrantInHex = 6; break;
-                case "North": qadrantInHex = 7; break;
-                case "North West": qadrantInHex = 8; break;
-                default: qadrantInHex = 0;
+                case "Center": quadrantInHex = 0; break;
+                case "South East": quadrantInHex = 1; break;
+                case "South": quadrantInHex = 2; break;
+                case "West": quadrantInHex = 5; break;
+                case "South West": quadrantInHex = 3; break;
+                case "East": quadrantInHex = 4; break;
+                case "North East": quadrantInHex = 6; break;
+                case "North": quadrantInHex = 7; break;
+                case "North West": quadrantInHex = 8; break;
+                default: quadrantInHex = 0;
                     Debug.Assert(false, "Astro Quadrant invalid"); 
                     break;
             }
 
             // The result is three bytes in this order: country, state or province, quadrant.
-            return IntegerToHex(countryInHex, 2) + IntegerToHex(locationInHex, 2) + IntegerToHex(qadrantInHex, 2);
+            return IntegerToHex(countryInHex, 2) + IntegerToHex(locationInHex, 2) + IntegerToHex(quadrantInHex, 2);
         }
 
         private static string AstroAdjustmentToHex(TelnoniaTime astroAdjustment)
@@ -855,7 +854,7 @@ namespace GalbeLor.BL
                 hour += 12;
             else if (astroAdjustment.AM == "AM" && hour == 12)
                 hour = 0;
-            return StringByteReflect(IntegerToHex(hour * 3600 + Convert.ToInt16(astroAdjustment.Minute) * 60, 8).ToString());
+            return StringByteReflect(IntegerToHex(hour * 3600 + Convert.ToInt16(astroAdjustment.Minute) * 60, 8));
         }
 
         private static string AstroAdjustmentShiftToHex(string adjustNumber, string belowAbove)
@@ -928,7 +927,7 @@ namespace GalbeLor.BL
                     // Remote slots are numbered like the circuits. Slots 0 to 8 get '1' to '9',
                     // and slots 9 to 15 get "10" to "16", written 14 characters into the name
                     // field of each blank remote record.
-                    j[0] = ((int)i + 1) + '0';
+                    j[0] = (i + 1) + '0';
                     netNum = IntegerToHex(j[0], 2);
                     output += ReplaceInString(senderOutString, TelnoniaSRecord.RDSAddressOf_RemoteName + 14, (uint)netNum.Length, netNum);
                 
@@ -936,7 +935,7 @@ namespace GalbeLor.BL
                 else
                 {
                     j[0] = '1';
-                    j[1] = ((int)(i + 1) % 10) + '0';
+                    j[1] = ((i + 1) % 10) + '0';
                     netNum = IntegerToHex(j[0], 2);
                     netNum += IntegerToHex(j[1], 2);
                     output += ReplaceInString(senderOutString, TelnoniaSRecord.RDSAddressOf_RemoteName + 14, (uint)netNum.Length, netNum);
@@ -947,12 +946,10 @@ namespace GalbeLor.BL
 
         private static string StaggerTime(string staggerTime)
         {
-            int staggTime = 0;
             string[] splitString = staggerTime.Split(' ');
             // Only the first space-separated token is parsed. For example, "5 sec" gives 5, which
             // is "05". A non-numeric first token makes Convert.ToInt16 throw.
-            staggTime = Convert.ToInt16(splitString[0]);
-            return IntegerToHex(staggTime, 2);
+            return IntegerToHex(Convert.ToInt16(splitString[0]), 2);
         }
 
         private static string AstroLockout(enmYesNo AstroLockoutEnabled)

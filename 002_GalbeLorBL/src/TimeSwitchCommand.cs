@@ -264,8 +264,8 @@ namespace GalbeLor.BL
                 processitemdelegate.Invoke("555555", _currenttimeswitchindex, this);
                 return;
             }                             
-            string tmp2 = string.Empty;
-            string tmp = string.Empty;
+            string shortProgressText = string.Empty;
+            string progressText = string.Empty;
 
             AsyncSocket thisSocket = sender as AsyncSocket;
             switch(_command) {
@@ -274,30 +274,30 @@ namespace GalbeLor.BL
             case enmCommands.TimeCheck:
                 switch(_animate) {
                 case 0:
-                    tmp = "01010";
+                    progressText = "01010";
                     break;
                 case 1:
-                    tmp = "10101";
+                    progressText = "10101";
                     break;
                 case 2:
-                    tmp = "11111";
+                    progressText = "11111";
                     break;
                 case 3:
-                    tmp = "00000";
+                    progressText = "00000";
                     break;
                 case 4:
-                    tmp = "11001";
+                    progressText = "11001";
                     break;
                 default:
-                    tmp = "00110";
+                    progressText = "00110";
                     break;
                 }
                 // The short text keeps the first four characters of the pattern, so "01010"
                 // becomes "0101".
-                if (tmp.Length < 4) {
-                    tmp2 = tmp;
+                if (progressText.Length < 4) {
+                    shortProgressText = progressText;
                 } else {
-                    tmp2 = tmp.Substring(0, 4);
+                    shortProgressText = progressText.Substring(0, 4);
                 }
                 break;
             case enmCommands.Read:
@@ -308,32 +308,32 @@ namespace GalbeLor.BL
                 if (e.ProgressPercentage == 0) {
                     switch(_animate) {
                     case 0:
-                        tmp = "INIT";
+                        progressText = "INIT";
                         break;
                     case 1:
-                        tmp = "START";
+                        progressText = "START";
                         break;
                     case 2:
-                        tmp = "QUEUED";
+                        progressText = "QUEUED";
                         break;
                     case 3:
-                        tmp = "WAIT";
+                        progressText = "WAIT";
                         break;
                     case 4:
-                        tmp = "WAIT";
+                        progressText = "WAIT";
                         break;
                     default:
-                        tmp = "WAIT";
+                        progressText = "WAIT";
                         break;
                     }
-                    if (tmp.Length < 4) {
-                        tmp2 = tmp;
+                    if (progressText.Length < 4) {
+                        shortProgressText = progressText;
                     } else {
-                        tmp2 = tmp.Substring(0, 4);
+                        shortProgressText = progressText.Substring(0, 4);
                     }
                     // While progress is zero the short text is always four blanks; only the long
                     // text steps through INIT, START, QUEUED and WAIT.
-                    tmp2 = "    ";
+                    shortProgressText = "    ";
                 } else {
 
                     // The full count is 8065 while the socket's session state is
@@ -343,25 +343,25 @@ namespace GalbeLor.BL
                     double val = thisSocket.state.sessionstate == (int)sessionstates.ACTION_FirmwareRestore_Writing ||
                                  thisSocket.state.sessionstate == (int)sessionstates.ACTION_FirmwareReflashed ?
                        8065d : 8192d;
-                    double percentcomplete = ((double)e.ProgressPercentage / val) * 100.0;
+                    double percentcomplete = (e.ProgressPercentage / val) * 100.0;
                     // Exactly 100 is reached only when the progress equals the full count, for
                     // example 8192 of 8192, and then both texts become "100%".
                     if(percentcomplete == 100.0d) {
-                        tmp = "100%";
-                        tmp2 = "100%";
+                        progressText = "100%";
+                        shortProgressText = "100%";
                     } else {
                         // The long text keeps two decimals, so 12.5 becomes "12.50 %".
-                        tmp = String.Format("{0:00.00} %", percentcomplete);
+                        progressText = String.Format("{0:00.00} %", percentcomplete);
                         // Below 1 % the short text shows hundredths of a percent. For example, 40
                         // of 8192 is 0.488 %, which becomes ".49%". Cutting to four characters
                         // keeps the list column fixed: "50% " stays as it is and "101% " becomes
                         // "101%".
                         if (percentcomplete < 1.0) {
-                            tmp2 = String.Format(".{0:00}%", percentcomplete * 100);
+                            shortProgressText = String.Format(".{0:00}%", percentcomplete * 100);
                         } else {
-                            tmp2 = String.Format("{0:00}% ", percentcomplete);
+                            shortProgressText = String.Format("{0:00}% ", percentcomplete);
                         }
-                        tmp2 = tmp2.Substring(0, 4);
+                        shortProgressText = shortProgressText.Substring(0, 4);
                     }
                 }
                 break;
@@ -370,19 +370,19 @@ namespace GalbeLor.BL
             case enmCommands.FirmwareInstall:
                 // Firmware install always uses 8192 as the full count, whatever the session state,
                 // and it formats the same way as the transfer commands above.
-                double uploadvalue = ((double)e.ProgressPercentage / 8192d) * 100;
+                double uploadvalue = (e.ProgressPercentage / 8192d) * 100;
                 if (uploadvalue == 100) {
-                    tmp = "100%";
-                    tmp2 = "100%";
+                    progressText = "100%";
+                    shortProgressText = "100%";
                 } else {
-                    tmp = String.Format("{0:00.00} %", uploadvalue);
+                    progressText = String.Format("{0:00.00} %", uploadvalue);
                     if (uploadvalue < 1.0) {
-                        tmp2 = String.Format(".{0:00}%", uploadvalue * 100);
+                        shortProgressText = String.Format(".{0:00}%", uploadvalue * 100);
                     } else {
-                        tmp2 = String.Format("{0:00}% ", uploadvalue);
+                        shortProgressText = String.Format("{0:00}% ", uploadvalue);
                     }
 
-                    tmp2 = tmp2.Substring(0, 4);
+                    shortProgressText = shortProgressText.Substring(0, 4);
                 }
                 break;
             }
@@ -393,8 +393,8 @@ namespace GalbeLor.BL
             } else { 
                 _animate++;
             }
-            _progress_string = tmp;
-            _progress_string2 = tmp2;
+            _progress_string = progressText;
+            _progress_string2 = shortProgressText;
             processitemdelegate.Invoke(_progress_string, _currenttimeswitchindex, this);
         }
 
@@ -403,10 +403,10 @@ namespace GalbeLor.BL
         /// </summary>
         private void Work(object sender, DoWorkEventArgs e) {
             processitemdelegate.Invoke(_progress_string, _currenttimeswitchindex, this);
-            InitializeProgessStatus();
+            InitializeProgressStatus();
         }
 
-        private void InitializeProgessStatus() {
+        private void InitializeProgressStatus() {
             // The version flag is cleared at the end of every session, whether it succeeded or
             // not.
             TimeSwitch.VersionChecked = false;
@@ -432,7 +432,7 @@ namespace GalbeLor.BL
 
         /// <summary>
         /// The outcome is only written to the log here. The status text itself is set in
-        /// InitializeProgessStatus.
+        /// InitializeProgressStatus.
         /// </summary>
         private void WorkCompleted(object sender, RunWorkerCompletedEventArgs e) {
             if (e.Result != null) {

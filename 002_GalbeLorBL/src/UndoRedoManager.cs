@@ -43,11 +43,11 @@ namespace GalbeLor.BL
         /// <summary>
         /// initialize the manager. if already initialized it will reset it.
         /// </summary>
-        public static void InitializeManager( List<TelnoniaEventHoliday> tmsw)
+        public static void InitializeManager( List<TelnoniaEventHoliday> eventHolidays)
         {
             // Replaces any earlier history outright, so previous undo and redo steps are discarded
             // and the given list becomes the new baseline.
-            _history = new UndoRedoHistory<EventHolidayPool>(new EventHolidayPool(ref tmsw));
+            _history = new UndoRedoHistory<EventHolidayPool>(new EventHolidayPool(ref eventHolidays));
         }
 
         /// <summary>

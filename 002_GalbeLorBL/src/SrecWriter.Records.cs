@@ -31,38 +31,38 @@ namespace GalbeLor.BL
         private static string CodeEvent(TelnoniaEvent telnoniaEvent)
         {
             string dataEncoded = SrecWriter.BlankEvent;
-            string temporaryString = "00000001";
+            string flagBits = "00000001";
 
             //Set event type properties
             if (telnoniaEvent.EventState == Models.Enums.enmEnableDisable.Enable)
             {
-                temporaryString = temporaryString.Remove(6, 1).Insert(6, "1");
+                flagBits = flagBits.Remove(6, 1).Insert(6, "1");
             }
 
             if (telnoniaEvent.CircuitBehavior == Models.Enums.enmOnOff.On)
             {
-                temporaryString = temporaryString.Remove(5, 1).Insert(5, "1");
+                flagBits = flagBits.Remove(5, 1).Insert(5, "1");
             }
 
             if (telnoniaEvent.TimeType == Models.Enums.enmTimeType.ChronoTime)
             {
-                temporaryString = temporaryString.Remove(4, 1).Insert(4, "1");
+                flagBits = flagBits.Remove(4, 1).Insert(4, "1");
             }
 
             if (telnoniaEvent.DateType == Models.Enums.enmDateType.SpecificDate)
             {
-                temporaryString = temporaryString.Remove(3, 1).Insert(3, "1");
+                flagBits = flagBits.Remove(3, 1).Insert(3, "1");
             }
             else
             {
-                temporaryString = temporaryString.Remove(2, 1).Insert(2, "1");
+                flagBits = flagBits.Remove(2, 1).Insert(2, "1");
             }
 
             // Flag byte bits come from string index 7 (bit 0) down to index 2 (bit 5). Bit 0 is
             // always set. Index 6 is enabled, 5 is On, 4 is local time, 3 is calendar and 2 is
             // non-calendar. For example, an enabled, On, local-time, calendar event gives
             // 00011111, which is "1F".
-            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(temporaryString));
+            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(flagBits));
             
             // Each name character becomes two hex digits written from position 2. The name is
             // padded or cut to 11 characters, so it ends before the time field at position 24.
@@ -122,7 +122,7 @@ namespace GalbeLor.BL
                 // Local time is stored as seconds since midnight, in 8 hex digits, with the bytes
                 // reversed for the device. For example, 1:30 PM gives 13*3600 + 30*60 = 48600 =
                 // "0000BDD8", which is stored as "D8BD0000".
-                dataEncoded = dataEncoded.Remove(28, 8).Insert(28, SrecWriter.StringByteReflect(SrecWriter.IntegerToHex(Convert.ToInt16(hourInt) * 3600 + Convert.ToInt16(minute) * 60, 8).ToString()));
+                dataEncoded = dataEncoded.Remove(28, 8).Insert(28, SrecWriter.StringByteReflect(SrecWriter.IntegerToHex(Convert.ToInt16(hourInt) * 3600 + minute * 60, 8)));
             }
 
             //Set date parameters
@@ -169,10 +169,10 @@ namespace GalbeLor.BL
             {
                 foreach (TelnoniaHoliday holiday in telnoniaEvent.Holidays)
                 {
-                    int temporaryI = holiday.SRecord_NumId_;
+                    int bitIndex = holiday.SRecord_NumId_;
                     // Holiday ids count from the right end of the 104-bit list, so id 0 sets the
                     // last character.
-                    holidayList = holidayList.Remove(holidayList.Length - 1 - temporaryI, 1).Insert(holidayList.Length - 1 - temporaryI, "1");
+                    holidayList = holidayList.Remove(holidayList.Length - 1 - bitIndex, 1).Insert(holidayList.Length - 1 - bitIndex, "1");
                 }
             }
 
@@ -197,10 +197,10 @@ namespace GalbeLor.BL
             {
                 foreach (TelnoniaCircuit circuit in telnoniaEvent.Circuits)
                 {
-                    int temporaryI = circuit.CircuitNumber - 1;
+                    int bitIndex = circuit.CircuitNumber - 1;
                     // Circuit numbers are 1-based, so circuit 1 sets bit 0. Only numbers 1 to 16
                     // fit. Others make Remove throw ArgumentOutOfRangeException.
-                    circuitList = circuitList.Remove(circuitList.Length - 1 - temporaryI, 1).Insert(circuitList.Length - 1 - temporaryI, "1");
+                    circuitList = circuitList.Remove(circuitList.Length - 1 - bitIndex, 1).Insert(circuitList.Length - 1 - bitIndex, "1");
                 }
             }
             // The 16-bit mask is written with its bytes reversed. For example, circuit 1 alone
@@ -213,8 +213,8 @@ namespace GalbeLor.BL
                 foreach (TelnoniaZone zone in telnoniaEvent.Zones)
                 {
                     // Zone ids are 0-based bit positions and must be 0 to 15.
-                    int temporaryI = zone.SRecord_NumId_;
-                    zoneList = zoneList.Remove(zoneList.Length - 1 - temporaryI, 1).Insert(zoneList.Length - 1 - temporaryI, "1");
+                    int bitIndex = zone.SRecord_NumId_;
+                    zoneList = zoneList.Remove(zoneList.Length - 1 - bitIndex, 1).Insert(zoneList.Length - 1 - bitIndex, "1");
                 }
             }
             dataEncoded = dataEncoded.Remove(98, 4).Insert(98, SrecWriter.StringByteReflect(SrecWriter.BinaryToHex4Digits(zoneList)));//PX10948 END
@@ -244,19 +244,19 @@ namespace GalbeLor.BL
             string dataEncoded = SrecWriter.BlankCircuit;
             // Bit 0 is in use and bit 1 is enabled. Both start set and are cleared as needed. For
             // example, in use but disabled gives 00000001, which is "01".
-            string temporaryString = "00000011";
+            string flagBits = "00000011";
 
             if (telnoniaCircuit.IsInUse == false)
             {
-                temporaryString = temporaryString.Remove(7, 1).Insert(7, "0");
+                flagBits = flagBits.Remove(7, 1).Insert(7, "0");
             }
 
             if (telnoniaCircuit.State == Models.Enums.enmEnableDisable.Disable)
             {
-                temporaryString = temporaryString.Remove(6, 1).Insert(6, "0");
+                flagBits = flagBits.Remove(6, 1).Insert(6, "0");
             }
 
-            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(temporaryString));
+            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(flagBits));
 
             String hexName = StringToHex(telnoniaCircuit.Name);
             //SREC workaround - protect end of data just in case
@@ -283,8 +283,7 @@ namespace GalbeLor.BL
                 // Pulse activation writes "02", then hour, minute and second as one byte each.
                 dataEncoded = dataEncoded.Remove(24, 2).Insert(24, "02");
                 //Encode time command
-                String stringMasterControlHour = telnoniaCircuit.PulseOn.Hour;
-                dataEncoded = dataEncoded.Remove(26, 2).Insert(26, SrecWriter.DecimalToHex(stringMasterControlHour));
+                dataEncoded = dataEncoded.Remove(26, 2).Insert(26, SrecWriter.DecimalToHex(telnoniaCircuit.PulseOn.Hour));
                 dataEncoded = dataEncoded.Remove(28, 2).Insert(28, SrecWriter.DecimalToHex(SrecWriter.DV_Minute(telnoniaCircuit.PulseOn.Minute))); 
                 dataEncoded = dataEncoded.Remove(30, 2).Insert(30, SrecWriter.DecimalToHex(SrecWriter.DV_Second(telnoniaCircuit.PulseOn.Second)));
             }
@@ -300,14 +299,14 @@ namespace GalbeLor.BL
             for (int i = 0; i < telnoniaExternalOverride.Circuits.Count; i++)
             {
                 TelnoniaCircuit circuit = telnoniaExternalOverride.Circuits[i];
-                int temporaryI = circuit.SRecord_NumId_;
-                if ((object)telnoniaExternalOverride.Circuits[i] == null)
+                int bitIndex = circuit.SRecord_NumId_;
+                if (telnoniaExternalOverride.Circuits[i] == null)
                 {
                     System.Diagnostics.Debug.Assert(true, "In SRecWriter, null in List violation: ExtOvr.Circuits: " + i);
                 }
                 else
                 {
-                    circuitList = circuitList.Remove(circuitList.Length - 1 - temporaryI, 1).Insert(circuitList.Length - 1 - temporaryI, "1"); //PX10948
+                    circuitList = circuitList.Remove(circuitList.Length - 1 - bitIndex, 1).Insert(circuitList.Length - 1 - bitIndex, "1"); //PX10948
                 }
 
             }
@@ -321,14 +320,14 @@ namespace GalbeLor.BL
             for (int i = 0; i < telnoniaExternalOverride.Zones.Count; i++)
             {
                 TelnoniaZone zone = telnoniaExternalOverride.Zones[i]; //PX11026 20
-                int temporaryI = zone.SRecord_NumId_;
-                if ((object)telnoniaExternalOverride.Zones[i] == null)
+                int bitIndex = zone.SRecord_NumId_;
+                if (telnoniaExternalOverride.Zones[i] == null)
                 {
                     System.Diagnostics.Debug.Assert(true, "In SRecWriter, null in List violation: ExtOvr.Zones: " + i);
                 }
                 else
                 {
-                    zoneList = zoneList.Remove(zoneList.Length - 1 - temporaryI, 1).Insert(zoneList.Length - 1 - temporaryI, "1"); //PX10948
+                    zoneList = zoneList.Remove(zoneList.Length - 1 - bitIndex, 1).Insert(zoneList.Length - 1 - bitIndex, "1"); //PX10948
                 }
                 
             }
@@ -366,15 +365,15 @@ namespace GalbeLor.BL
             string dataEncoded = "0000000000000000000000000000000000000000";
             // Bit 0 is always set and bit 1 marks the zone enabled. For example, an enabled zone
             // gives "03".
-            string temporaryString = "00000001"; //hard-coded to always "End this Zone at end of next date"
+            string flagBits = "00000001"; //hard-coded to always "End this Zone at end of next date"
 
             //Set event type properties
             if (telnoniaZone.Mode == Models.Enums.enmEnableDisable.Enable)
             {
-                temporaryString = temporaryString.Remove(6, 1).Insert(6, "1");
+                flagBits = flagBits.Remove(6, 1).Insert(6, "1");
             }
 
-            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(temporaryString));
+            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(flagBits));
 
             // The zone name is padded or cut to 11 characters from position 2, so it ends before
             // the circuit mask at position 24.
@@ -386,8 +385,8 @@ namespace GalbeLor.BL
             for (int i = 0; i < telnoniaZone.Circuits.Count; i++)
             {
                 TelnoniaCircuit circuit = telnoniaZone.Circuits[i];
-                int temporaryI = circuit.CircuitNumber - 1;
-                if ((object)telnoniaZone.Circuits[i] == null)
+                int bitIndex = circuit.CircuitNumber - 1;
+                if (telnoniaZone.Circuits[i] == null)
                 {
                     System.Diagnostics.Debug.Assert(true, "In SRecWriter, null in List violation: Zones.Circuits: " + i);
                 }
@@ -395,7 +394,7 @@ namespace GalbeLor.BL
                 {
                     // Only the single character at the circuit's position is replaced. A circuit
                     // listed twice leaves that bit set.
-                    circuitBuilder.Replace("0", "1", circuitList.Length - 1 - temporaryI, 1); 
+                    circuitBuilder.Replace("0", "1", circuitList.Length - 1 - bitIndex, 1); 
                 }
             }
             circuitList = circuitBuilder.ToString(); //PX10948 NEXT LINE
@@ -409,38 +408,38 @@ namespace GalbeLor.BL
         private static string CodeHoliday(TelnoniaHoliday telnoniaHoliday)
         {
             string dataEncoded = "100000000000000000000000010100010100010000010100";
-            string temporaryString = "00000001";
+            string flagBits = "00000001";
             // A negative id clears bit 0, marking the holiday record inactive. The date type bits
             // are then not set.
             if (telnoniaHoliday.SRecord_NumId_ < 0)
             {
-                temporaryString = temporaryString.Remove(7, 1).Insert(7, "0");
+                flagBits = flagBits.Remove(7, 1).Insert(7, "0");
             }
             else
             {
                 if (telnoniaHoliday.HolidayState == Models.Enums.enmEnableDisable.Enable)
                 {
-                    temporaryString = temporaryString.Remove(6, 1).Insert(6, "1");
+                    flagBits = flagBits.Remove(6, 1).Insert(6, "1");
                 }
                 if (telnoniaHoliday.DateType == Models.Enums.enmDateType.SpecificDate)
                 {
                     // Calendar dates set bit 4 ("01" at indexes 2-3), and non-calendar dates set
                     // bit 5.
-                    temporaryString = temporaryString.Remove(2, 2).Insert(2, "01");
+                    flagBits = flagBits.Remove(2, 2).Insert(2, "01");
                 }
                 else if (telnoniaHoliday.DateType == Models.Enums.enmDateType.RelativeDate)
                 {
-                    temporaryString = temporaryString.Remove(2, 2).Insert(2, "10");
+                    flagBits = flagBits.Remove(2, 2).Insert(2, "10");
                 }
                 else
                 {
                     // Having no valid date type also clears bit 0, so the record is treated as
                     // inactive.
-                    temporaryString = temporaryString.Remove(7, 1).Insert(7, "0");
+                    flagBits = flagBits.Remove(7, 1).Insert(7, "0");
                     System.Diagnostics.Debug.Assert(false, "NVD Record requires one and only one date type be specified");
                 }
             }
-            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(temporaryString));
+            dataEncoded = dataEncoded.Remove(0, 2).Insert(0, BinaryToHex2Digits(flagBits));
 
             dataEncoded = dataEncoded.Remove(2, 22).Insert(2, NameToHex(telnoniaHoliday.Name, 11));
             
@@ -486,15 +485,15 @@ namespace GalbeLor.BL
         public static string StringByteReflect(string reflectString)
         {
             // StringByteReflect - reverses the byte order of a hex string, converting host to device format
-            string moditiedString = "";
+            string modifiedString = "";
             System.Diagnostics.Debug.Assert(reflectString.Length % 2 == 0, "endian conversion requires even number of characters");
             for (int i = 0; i < reflectString.Length; i += 2)
             {
                 // Hex digit pairs are taken from the end. For example, "12345678" becomes
                 // "78563412". The input must have an even length.
-                moditiedString = moditiedString + reflectString.Substring(reflectString.Length - i - 2, 2).Trim();
+                modifiedString = modifiedString + reflectString.Substring(reflectString.Length - i - 2, 2).Trim();
             }
-            return moditiedString;
+            return modifiedString;
         }
 
         private static string ReplaceInString(string original, uint index, uint count, String sub)
@@ -587,13 +586,12 @@ namespace GalbeLor.BL
         public static string StringToHex(string asciiString)
         {
             string hex = "";
-            string stringToConvert = asciiString;
-            foreach (char c in stringToConvert)
+            foreach (char c in asciiString)
             {
-                int tmp = c;
+                int charCode = c;
                 // This emits each character's code in hex. Codes above 255 give more than two
                 // digits, which would shift every field that follows in a record.
-                hex += String.Format("{0:X2}", System.Convert.ToUInt32(tmp.ToString()));
+                hex += String.Format("{0:X2}", charCode);
             }
             return hex;
         }

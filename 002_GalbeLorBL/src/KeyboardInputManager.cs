@@ -249,8 +249,7 @@ namespace GalbeLor.BL
                     flag = true;
                     //validate IP entry after textbox losing focus e.g. 001.022.1.4 will evaluate to 1.22.1.4
                     System.Net.IPAddress ipAddress;
-                    string ip = (sender as TextBox).Text; // get the entered string
-                    string[] splitValues = ip.Split('.'); // split the address within seperate octets
+                    string[] splitValues = (sender as TextBox).Text.Split('.'); // split the address within seperate octets
                     string validIp = string.Empty;  // flush the check string of any previous values
                     foreach (var value in splitValues) // check each octet
                     {
