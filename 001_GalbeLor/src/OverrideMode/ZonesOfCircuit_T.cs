@@ -8,7 +8,7 @@ namespace GalbeLor.Models.OverrideMode
     public class ZonesOfCircuit_T
     {
         public TelnoniaCircuit circuit;
-        public List<int> z_list = new List<int>();
+        public List<int> zoneNumbers = new List<int>();
 
         public ZonesOfCircuit_T(TelnoniaCircuit circuit)
         {

@@ -25,7 +25,7 @@ namespace GalbeLor.PopUps
         /// <summary>
         /// The event being edited, the list's own entry; a new event when none was given.
         /// </summary>
-        public TelnoniaEvent temp;
+        public TelnoniaEvent editedEvent;
         public event EventHandler NewHoliday;
         public event EventHandler DeleteEvent;
 
@@ -51,7 +51,7 @@ namespace GalbeLor.PopUps
             is12Hour = main.CurrentTimeSwitch.TimeFormat == enmTimeFormat.Hour12;
             FillLists();
 
-            temp = new TelnoniaEvent();
+            editedEvent = new TelnoniaEvent();
             CEventList events = main.CurrentTimeSwitch.GetAllEvents();
             defaultName = "EVENT" + Enumerable.Range(1, events.Count + 1).First(n => !events.Exists(ev => ev.Name == "EVENT" + n));
             tbxEventName.Text = defaultName;
@@ -59,7 +59,7 @@ namespace GalbeLor.PopUps
             cmbMonth.SelectedItem = SpecificDate.Month[date.Month - 1];
             cmbDay.SelectedItem = date.Day.ToString();
             ShowClockTime(12, 0);
-            ShowCircuitsAndHolidays(temp);
+            ShowCircuitsAndHolidays(editedEvent);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace GalbeLor.PopUps
             editMode = edit;
             if (edit)
             {
-                temp = ev;
+                editedEvent = ev;
                 ppContainer.Header = ev.Name;
                 ppContainer.BtnDeleteVisible = Visibility.Visible;
             }
@@ -167,8 +167,8 @@ namespace GalbeLor.PopUps
             cmbAstroAdjustment.Items.Add("Before (-)");
             cmbAstroAdjustment.Items.Add("After (+)");
             PopUpHelper.Fill(cmbAstroMinutes, 0, 120, "0");
-            cmbAstroEvent.SelectedIndex = 1;
-            cmbAstroAdjustment.SelectedIndex = 0;
+            cmbAstroEvent.SelectedIndex = (int)enmAstroTimeType.Sunset;
+            cmbAstroAdjustment.SelectedIndex = (int)enmAstroAdjustment.None;
             cmbAstroMinutes.SelectedIndex = 0;
 
             PopUpHelper.Fill(cmbPulseHour, 0, 23, "0");
@@ -361,8 +361,8 @@ namespace GalbeLor.PopUps
 
             if (editMode)
             {
-                ev.SRecord_NumId_ = temp.SRecord_NumId_;
-                UpdateEventHolidayMemento update = new UpdateEventHolidayMemento(index, temp);
+                ev.SRecord_NumId_ = editedEvent.SRecord_NumId_;
+                UpdateEventHolidayMemento update = new UpdateEventHolidayMemento(index, editedEvent);
                 ts.EventHolidayList[index] = ev;
                 update.UpdatedEventHolidayMemento(ev);
                 UndoRedoManager.Do(update);

@@ -22,7 +22,7 @@ namespace GalbeLor.PopUps
         /// <summary>
         /// The holiday being edited, the list's own entry; a new holiday until one is saved.
         /// </summary>
-        public TelnoniaHoliday temp;
+        public TelnoniaHoliday editedHoliday;
         public event EventHandler DeleteHoliday;
 
         private int index;
@@ -46,7 +46,7 @@ namespace GalbeLor.PopUps
             FillLists();
 
             this.fromEventSetup = fromEventSetup;
-            temp = new TelnoniaHoliday();
+            editedHoliday = new TelnoniaHoliday();
             tbxHolidayName.Text = "HOLIDAYS" + (PopUpHelper.Main.CurrentTimeSwitch.GetAllHolidays().Count + 1).ToString();
             DateTime date = TelnoniaState.CurrentSettings.CurrentDate;
             cmbStartMonth.SelectedItem = cmbEndMonth.SelectedItem = SpecificDate.Month[date.Month - 1];
@@ -64,7 +64,7 @@ namespace GalbeLor.PopUps
             editMode = edit;
             if (edit)
             {
-                temp = holiday;
+                editedHoliday = holiday;
                 ppContainer.Header = holiday.Name;
                 ppContainer.BtnDeleteVisible = Visibility.Visible;
             }
@@ -167,7 +167,7 @@ namespace GalbeLor.PopUps
             TelnoniaTimeSwitch ts = main.CurrentTimeSwitch;
             foreach (TelnoniaHoliday h in ts.GetAllHolidays())
             {
-                if (h.Name == tbxHolidayName.Text && !(editMode && h == temp))
+                if (h.Name == tbxHolidayName.Text && !(editMode && h == editedHoliday))
                 {
                     icnDuplicateError.Visibility = Visibility.Visible;
                     lblDuplicateError.Visibility = Visibility.Visible;
@@ -189,8 +189,8 @@ namespace GalbeLor.PopUps
 
             if (editMode)
             {
-                holiday.SRecord_NumId_ = temp.SRecord_NumId_;
-                UpdateEventHolidayMemento update = new UpdateEventHolidayMemento(index, temp);
+                holiday.SRecord_NumId_ = editedHoliday.SRecord_NumId_;
+                UpdateEventHolidayMemento update = new UpdateEventHolidayMemento(index, editedHoliday);
                 ts.EventHolidayList[index] = holiday;
                 update.UpdatedEventHolidayMemento(holiday);
                 UndoRedoManager.Do(update);

@@ -20,22 +20,22 @@ namespace GalbeLor.PopUps
     public partial class NameOfZone : UserControl
     {
         private MainWindow _main = null;
-        public TelnoniaZone tmpZone;
-        private ZoneControl tempZone;
+        public TelnoniaZone editedZone;
+        private ZoneControl editedZoneControl;
         private bool editMode;
 
         public NameOfZone(MainWindow main)
         {
             InitializeComponent();
 
-            tempZone = new ZoneControl(main.CurrentTimeSwitch.Circuits);
+            editedZoneControl = new ZoneControl(main.CurrentTimeSwitch.Circuits);
 
             this.Width = 290;
             this.Height = 350;
 
-            // The new zone object is shared by tmpZone and tempZone.ControlContent, so filling in
-            // tmpZone on save also fills in the control's content.
-            tmpZone = tempZone.ControlContent = new TelnoniaZone();
+            // The new zone object is shared by editedZone and editedZoneControl.ControlContent, so filling in
+            // editedZone on save also fills in the control's content.
+            editedZone = editedZoneControl.ControlContent = new TelnoniaZone();
 
             _main = main;
             editMode = false;
@@ -43,7 +43,7 @@ namespace GalbeLor.PopUps
 
         /// <summary>
         /// Runs the other constructor first, which builds a throwaway ZoneControl and TelnoniaZone.
-        /// Both are then replaced, so tmpZone becomes the edited zone's own content object and save
+        /// Both are then replaced, so editedZone becomes the edited zone's own content object and save
         /// changes it in place.
         /// </summary>
         public NameOfZone(ZoneControl zone, MainWindow main)
@@ -51,12 +51,12 @@ namespace GalbeLor.PopUps
         {
 
             editMode = true;
-            tempZone = zone;
+            editedZoneControl = zone;
             lblHeader.Content = zone.ControlContent.Name;
             tbxZoneName.Text = zone.ControlContent.Name;
             // Any mode other than Disable shows as Enable.
-            if (tempZone.ControlContent.Mode == enmEnableDisable.Disable) rbDisable.IsChecked = true; else rbEnable.IsChecked = true;
-            tmpZone = zone.ControlContent;
+            if (editedZoneControl.ControlContent.Mode == enmEnableDisable.Disable) rbDisable.IsChecked = true; else rbEnable.IsChecked = true;
+            editedZone = zone.ControlContent;
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace GalbeLor.PopUps
                 {
                     // In edit mode the zone may keep its current name, so only a clash with a
                     // different zone's name is rejected.
-                    if (tbxZoneName.Text == z.Name && tbxZoneName.Text != tempZone.ControlContent.Name)
+                    if (tbxZoneName.Text == z.Name && tbxZoneName.Text != editedZoneControl.ControlContent.Name)
                     {
                         icnDuplicateError.Visibility = System.Windows.Visibility.Visible;
                         lblDuplicateError.Visibility = System.Windows.Visibility.Visible;
@@ -131,77 +131,77 @@ namespace GalbeLor.PopUps
 
             _main.DayView_DirtyBit = true;
 
-            // The name, mode and circuits are written to tmpZone only after the duplicate check
+            // The name, mode and circuits are written to editedZone only after the duplicate check
             // has passed.
-            tmpZone.Name = tbxZoneName.Text;
+            editedZone.Name = tbxZoneName.Text;
 
-            if (rbEnable.IsChecked == true) tmpZone.Mode = enmEnableDisable.Enable;
-            else tmpZone.Mode = enmEnableDisable.Disable;
+            if (rbEnable.IsChecked == true) editedZone.Mode = enmEnableDisable.Enable;
+            else editedZone.Mode = enmEnableDisable.Disable;
             // The circuit list is rebuilt from the checkboxes, so unticked circuits drop out of
             // the zone.
-            tmpZone.Circuits = GetCircuits();
+            editedZone.Circuits = GetCircuits();
 
-            // A new ZoneControl is always built around tmpZone, even when editing. The old control
+            // A new ZoneControl is always built around editedZone, even when editing. The old control
             // is swapped out further down.
-            ZoneControl tmpzc = new ZoneControl(_main.CurrentTimeSwitch.Circuits);
-            tmpzc.ControlContent = tmpZone;
+            ZoneControl newZoneControl = new ZoneControl(_main.CurrentTimeSwitch.Circuits);
+            newZoneControl.ControlContent = editedZone;
 
-            if (_main.Scalel1.Content is DayView)
+            if (_main.ccScale.Content is DayView)
             {
                 // Removed first so a view that already has the main window's handler keeps one.
-                (_main.Scalel1.Content as DayView).OnCircuitEdit -= _main.dayView_OnCircuitEdit;
-                (_main.Scalel1.Content as DayView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
-                (_main.Scalel1.Content as DayView).OnZoneEdit -= _main.dayView_OnZoneEdit;
-                (_main.Scalel1.Content as DayView).OnZoneEdit += _main.dayView_OnZoneEdit;
+                (_main.ccScale.Content as DayView).OnCircuitEdit -= _main.dayView_OnCircuitEdit;
+                (_main.ccScale.Content as DayView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
+                (_main.ccScale.Content as DayView).OnZoneEdit -= _main.dayView_OnZoneEdit;
+                (_main.ccScale.Content as DayView).OnZoneEdit += _main.dayView_OnZoneEdit;
                 // Time-shift and drag-and-drop handlers are wired only for the day view. The week
                 // view gets only the confirmation handler.
-                tmpzc.OnTimeShiftStart += (_main.Scalel1.Content as DayView).circuit_OnTimeShiftStart;
-                tmpzc.OnTimeShiftEnd += (_main.Scalel1.Content as DayView).circuit_OnTimeShiftEnd;
-                tmpzc.ShowConfirmation += (_main.Scalel1.Content as DayView).zone_ShowConfirmation;
-                tmpzc.OnDragAndDrop += (_main.Scalel1.Content as DayView).zone_OnDragAndDrop;
+                newZoneControl.OnTimeShiftStart += (_main.ccScale.Content as DayView).circuit_OnTimeShiftStart;
+                newZoneControl.OnTimeShiftEnd += (_main.ccScale.Content as DayView).circuit_OnTimeShiftEnd;
+                newZoneControl.ShowConfirmation += (_main.ccScale.Content as DayView).zone_ShowConfirmation;
+                newZoneControl.OnDragAndDrop += (_main.ccScale.Content as DayView).zone_OnDragAndDrop;
 
             }
-            else if (_main.Scalel1.Content is Views.MainWindow.Scale.WeekView.WeekView)
+            else if (_main.ccScale.Content is Views.MainWindow.Scale.WeekView.WeekView)
             {
-                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnCircuitEdit -= _main.dayView_OnCircuitEdit;
-                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
-                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnZoneEdit -= _main.dayView_OnZoneEdit;
-                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).OnZoneEdit += _main.dayView_OnZoneEdit;
-                tmpzc.ShowConfirmation += (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).zone_ShowConfirmation;
+                (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).OnCircuitEdit -= _main.dayView_OnCircuitEdit;
+                (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).OnCircuitEdit += _main.dayView_OnCircuitEdit;
+                (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).OnZoneEdit -= _main.dayView_OnZoneEdit;
+                (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).OnZoneEdit += _main.dayView_OnZoneEdit;
+                newZoneControl.ShowConfirmation += (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).zone_ShowConfirmation;
 
             }
-            tmpzc.OnZoneEdit += _main.dayView_OnZoneEdit;
-            tmpzc.OnZoneDelete += _main.dayView_OnZoneDelete;
-            tmpzc.OnTimeShiftConfirm += _main.dayView_OnTimeShiftConfirm;
-            tmpzc.OnError += _main.dayView_OnError;
-            tmpzc.OnEventEdit += _main.eventHolidayContainerControl1_EditItem;
+            newZoneControl.OnZoneEdit += _main.dayView_OnZoneEdit;
+            newZoneControl.OnZoneDelete += _main.dayView_OnZoneDelete;
+            newZoneControl.OnTimeShiftConfirm += _main.dayView_OnTimeShiftConfirm;
+            newZoneControl.OnError += _main.dayView_OnError;
+            newZoneControl.OnEventEdit += _main.eventHolidayContainerControl1_EditItem;
 
-            List<CircuitControl> l = new List<CircuitControl>();
-            foreach (TelnoniaCircuit c in tmpZone.Circuits)
+            List<CircuitControl> circuitControls = new List<CircuitControl>();
+            foreach (TelnoniaCircuit c in editedZone.Circuits)
             {
                 // Only circuits that are in use get a CircuitControl.
                 if (!c.IsInUse) continue;
-                CircuitControl tmp = new CircuitControl();
-                tmp.ControlContent = c;
+                CircuitControl circuitControl = new CircuitControl();
+                circuitControl.ControlContent = c;
 
                 // Each circuit control reports through the zone control, which acts as the parent
                 // for its circuits' events.
-                tmp.ShowConfirmation += tmpzc.circuit_ShowConfirmation;
+                circuitControl.ShowConfirmation += newZoneControl.circuit_ShowConfirmation;
 
-                tmp.OnTimeShiftConfirm += _main.dayView_OnTimeShiftConfirm;
+                circuitControl.OnTimeShiftConfirm += _main.dayView_OnTimeShiftConfirm;
 
-                tmp.OnSizeChanged += tmpzc.circuit_OnSizeChanged;
-                tmp.OnDoubleClick += tmpzc.circuit_OnDoubleClick;
-                tmp.OnTimeShiftStart += tmpzc.circuit_OnTimeShiftStart;
-                tmp.OnTimeShiftEnd += tmpzc.circuit_OnTimeShiftEnd;
-                tmp.OnEventEdit += tmpzc.circuit_OnEventEdit;
-                tmp.OnError += tmpzc.circuit_OnError;
+                circuitControl.OnSizeChanged += newZoneControl.circuit_OnSizeChanged;
+                circuitControl.OnDoubleClick += newZoneControl.circuit_OnDoubleClick;
+                circuitControl.OnTimeShiftStart += newZoneControl.circuit_OnTimeShiftStart;
+                circuitControl.OnTimeShiftEnd += newZoneControl.circuit_OnTimeShiftEnd;
+                circuitControl.OnEventEdit += newZoneControl.circuit_OnEventEdit;
+                circuitControl.OnError += newZoneControl.circuit_OnError;
 
-                l.Add(tmp);
+                circuitControls.Add(circuitControl);
             }
 
-            tmpzc.CircuitsList = l;
-            tmpzc.OnCircuitDelete += _main.znCtrl_OnCircuitDelete;
+            newZoneControl.CircuitsList = circuitControls;
+            newZoneControl.OnCircuitDelete += _main.znCtrl_OnCircuitDelete;
 
             if (editMode)
             {
@@ -209,53 +209,52 @@ namespace GalbeLor.PopUps
                 // cn counts only ZoneControl children. It is then used as an index into
                 // grdScroller.Children and into Zones, so it is only right while the zone controls
                 // sit first in the grid and in the same order as Zones. If no child equals
-                // tempZone, cn ends up at the last zone and that zone is replaced.
+                // editedZoneControl, cn ends up at the last zone and that zone is replaced.
                 int cn = -1;
-                if (_main.Scalel1.Content is DayView)
+                if (_main.ccScale.Content is DayView)
                 {
-                    foreach (UIElement zn in (_main.Scalel1.Content as DayView).grdScroller.Children)
+                    foreach (UIElement zn in (_main.ccScale.Content as DayView).grdScroller.Children)
                     {
                         if (zn is ZoneControl)
                         {
                             cn++;
-                            if ((zn as ZoneControl).Equals(tempZone))
+                            if ((zn as ZoneControl).Equals(editedZoneControl))
                             {
                                 break;
                             }
                         }
                     }
-                    (_main.Scalel1.Content as DayView).grdScroller.Children.RemoveAt(cn);
-                    (_main.Scalel1.Content as DayView).grdScroller.Children.Insert(cn, tmpzc);
+                    (_main.ccScale.Content as DayView).grdScroller.Children.RemoveAt(cn);
+                    (_main.ccScale.Content as DayView).grdScroller.Children.Insert(cn, newZoneControl);
 
                 }
                 else
                 {
-                    foreach (UIElement zn in (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children)
+                    foreach (UIElement zn in (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children)
                     {
                         if (zn is ZoneControl)
                         {
                             cn++;
-                            if ((zn as ZoneControl).Equals(tempZone))
+                            if ((zn as ZoneControl).Equals(editedZoneControl))
                             {
                                 break;
                             }
                         }
                     }
-                    (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.RemoveAt(cn);
-                    (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Insert(cn, tmpzc);
+                    (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.RemoveAt(cn);
+                    (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Insert(cn, newZoneControl);
 
                 }
 
                 // Zones is updated at the same index as the grid child, which keeps the two in
                 // step.
                 _main.CurrentTimeSwitch.Zones.RemoveAt(cn);
-                _main.CurrentTimeSwitch.Zones.Insert(cn, tmpzc.ControlContent);
+                _main.CurrentTimeSwitch.Zones.Insert(cn, newZoneControl.ControlContent);
 
                 // Events that hold this zone are pointed at the saved content, matched by record
                 // id rather than by reference.
                 foreach (TelnoniaEventHoliday eh in _main.CurrentTimeSwitch.EventHolidayList)
                 {
-                    bool found = false;
                     if (eh is TelnoniaEvent)
                     {
                         foreach (TelnoniaZone ez in (eh as TelnoniaEvent).Zones)
@@ -263,11 +262,10 @@ namespace GalbeLor.PopUps
                             // The break is needed: Remove and Add change the collection being
                             // looped over, and continuing the foreach would throw. The replaced
                             // zone moves to the end of the event's zone list.
-                            if (ez.SRecord_NumId_ == tmpZone.SRecord_NumId_)
+                            if (ez.SRecord_NumId_ == editedZone.SRecord_NumId_)
                             {
                                 (eh as TelnoniaEvent).Zones.Remove(ez);
-                                (eh as TelnoniaEvent).Zones.Add(tmpzc.ControlContent);
-                                found = true;
+                                (eh as TelnoniaEvent).Zones.Add(newZoneControl.ControlContent);
                                 break;
                             }
                         }
@@ -279,23 +277,23 @@ namespace GalbeLor.PopUps
                 // New zones are placed just before the in-use circuit rows at the bottom of the
                 // grid. For example, with 3 zones and 5 in-use circuits there are 8 children, so
                 // the new zone goes in at 8 - 5 = 3, after the existing zones.
-                if (_main.Scalel1.Content is DayView)
-                    (_main.Scalel1.Content as DayView).grdScroller.Children.Insert((_main.Scalel1.Content as DayView).grdScroller.Children.Count - _main.CurrentTimeSwitch.InUseCircuitCount, tmpzc);
-                else if (_main.Scalel1.Content is Views.MainWindow.Scale.WeekView.WeekView)
-                    (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Insert((_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Count - _main.CurrentTimeSwitch.InUseCircuitCount, tmpzc);
+                if (_main.ccScale.Content is DayView)
+                    (_main.ccScale.Content as DayView).grdScroller.Children.Insert((_main.ccScale.Content as DayView).grdScroller.Children.Count - _main.CurrentTimeSwitch.InUseCircuitCount, newZoneControl);
+                else if (_main.ccScale.Content is Views.MainWindow.Scale.WeekView.WeekView)
+                    (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Insert((_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).grdScroller.Children.Count - _main.CurrentTimeSwitch.InUseCircuitCount, newZoneControl);
                 // The zone is added to the model after the grid, and in both cases at the end of
                 // the zone section, so the grid and Zones keep the same order.
-                _main.CurrentTimeSwitch.Zones.Add(tmpZone);
+                _main.CurrentTimeSwitch.Zones.Add(editedZone);
             }
 
             
             // Redraws the current scale so the new or changed zone is laid out. For the day view
             // this goes through the day-scale click handler.
-            if (_main.Scalel1.Content is DayView)
+            if (_main.ccScale.Content is DayView)
                 _main.imgDayScale_MouseLeftButtonDown(_main.imgDayScale, null);
-            else if (_main.Scalel1.Content is Views.MainWindow.Scale.WeekView.WeekView)
+            else if (_main.ccScale.Content is Views.MainWindow.Scale.WeekView.WeekView)
             {
-                (_main.Scalel1.Content as Views.MainWindow.Scale.WeekView.WeekView).UserControl_Loaded(null, null);
+                (_main.ccScale.Content as Views.MainWindow.Scale.WeekView.WeekView).UserControl_Loaded(null, null);
             }
 
             (_main.FindName("grdPopUp") as Grid).Visibility = Visibility.Collapsed;
@@ -365,9 +363,9 @@ namespace GalbeLor.PopUps
                 bool isAccessible = c.IsInUse;
                 int circNum = -1;
                 // A zone with no circuit list matches nothing, so every box starts unticked.
-                if (tmpZone.Circuits != null)
+                if (editedZone.Circuits != null)
                 {
-                    foreach (TelnoniaCircuit cz in tmpZone.Circuits)
+                    foreach (TelnoniaCircuit cz in editedZone.Circuits)
                     {
                         if (c.CircuitNumber == cz.CircuitNumber)
                         {
@@ -488,7 +486,7 @@ namespace GalbeLor.PopUps
         }
 
         /// <summary>
-        /// Filled in on Loaded rather than in a constructor, so editMode and tmpZone already hold
+        /// Filled in on Loaded rather than in a constructor, so editMode and editedZone already hold
         /// their final values from the edit constructor.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

@@ -67,15 +67,15 @@ namespace GalbeLor.Views.MainWindow
 
             // When the day view is already shown, content is cleared and set again so the control
             // reloads; otherwise its loaded flag is reset first so it will initialise again.
-            if (Scalel1.Content is DayView)
+            if (ccScale.Content is DayView)
             {
-                Scalel1.Content = "";
-                Scalel1.Content = dayView;
+                ccScale.Content = "";
+                ccScale.Content = dayView;
             }
             else
             {
                 dayView.UserControl_is_Loaded = false;
-                Scalel1.Content = dayView;
+                ccScale.Content = dayView;
             }
         }
 
@@ -220,7 +220,7 @@ namespace GalbeLor.Views.MainWindow
         }
         public void SetScaleContent()
         {
-            Scalel1.Content = defaultView;
+            ccScale.Content = defaultView;
             eventHolidayContainerControl1.ClearEvents();
         }
 
@@ -266,8 +266,7 @@ namespace GalbeLor.Views.MainWindow
             if (grdPopUp.Visibility == Visibility.Collapsed)
             {
                 grdPopUp.Visibility = Visibility.Visible;
-                ConfirmTimeShift p = new ConfirmTimeShift(sender as EventControl);
-                ccPopUp.Content = p;
+                ccPopUp.Content = new ConfirmTimeShift(sender as EventControl);
             }
         }
 
@@ -284,14 +283,14 @@ namespace GalbeLor.Views.MainWindow
             // ZoneOfCircuits is filled with the enabled zones holding each selected circuit, but
             // it is not read again in this method.
             var ZoneOfCircuits = new List<ZonesOfCircuit_T>();
-            foreach (var icet in CurrentTimeSwitch.EventHolidayList)
+            foreach (var item in CurrentTimeSwitch.EventHolidayList)
             {
-                if (icet is TelnoniaEvent)
-                    EventsList.Add(icet as TelnoniaEvent);
+                if (item is TelnoniaEvent)
+                    EventsList.Add(item as TelnoniaEvent);
             }
             foreach (TelnoniaCircuit crct in selectedCircuits)
             {
-                ZonesOfCircuit_T temp = new ZonesOfCircuit_T(crct);
+                ZonesOfCircuit_T zonesOfCircuit = new ZonesOfCircuit_T(crct);
                 foreach (TelnoniaZone zn in CurrentTimeSwitch.Zones)
                 {
                     if (zn.Mode == enmEnableDisable.Enable)
@@ -299,11 +298,11 @@ namespace GalbeLor.Views.MainWindow
                         TelnoniaCircuit found = zn.Circuits.ToList().Find(cir => cir.CircuitNumber == crct.CircuitNumber);
                         if (found != null)
                         {
-                            temp.z_list.Add(zn.ZoneNumber);
+                            zonesOfCircuit.zoneNumbers.Add(zn.ZoneNumber);
                         }
                     }
                 }
-                ZoneOfCircuits.Add(temp);
+                ZoneOfCircuits.Add(zonesOfCircuit);
             }
 
             int i = 0;
@@ -315,9 +314,7 @@ namespace GalbeLor.Views.MainWindow
                 {
                     TelnoniaState.CurrentSettings.CurrentDate = dt;
                     {
-                        List<TelnoniaEventRenderingInfo> temp_e = GetEventsforSpecificDayAndCircuitList(dt, EventsList, selectedCircuits);
-
-                        monthView.RenderEventsForDay(temp_e, i);
+                        monthView.RenderEventsForDay(GetEventsforSpecificDayAndCircuitList(dt, EventsList, selectedCircuits), i);
                     }
                 }
             }
@@ -581,13 +578,13 @@ namespace GalbeLor.Views.MainWindow
         private void PrepareMonthScaleForFreshView(DateTime dMonth)
         {
            
-            monthView.clearcontend();
+            monthView.ClearContent();
 
             monthView.senddata(CurrentTimeSwitch);
          }
         private void ShowMonthEvents()
         {
-            if (!(Scalel1.Content is MonthView)) return;
+            if (!(ccScale.Content is MonthView)) return;
             if (AllTimeSwitches.Count == 0)
                 return;
             UpdateEventHolidayList();
@@ -614,7 +611,7 @@ namespace GalbeLor.Views.MainWindow
                     {
                         // monthView is set again to the control currently shown, so rendering goes
                         // to the visible instance.
-                        monthView = (Scalel1.Content as MonthView);
+                        monthView = (ccScale.Content as MonthView);
 
                         // prepare the events that reside in the given month and sort it by the DayOfInterest
                         var events = CurrentTimeSwitch.GetEventsByMonth(ToWeekMonthString(TelnoniaState.CurrentSettings.CurrentDate.Month));
@@ -662,8 +659,7 @@ namespace GalbeLor.Views.MainWindow
         public void dayView_OnZoneDelete(object sender, EventArgs e)
         {
             grdPopUp.Visibility = Visibility.Visible;
-            DeleteSelection p = new DeleteSelection(sender, e);
-            ccPopUp.Content = p;
+            ccPopUp.Content = new DeleteSelection(sender, e);
         }
 
         public void DeleteZone(object toDel, EventArgs e)
@@ -688,7 +684,7 @@ namespace GalbeLor.Views.MainWindow
                 }
             }
             
-            bool IsWeek = Scalel1.Content is WeekView;
+            bool IsWeek = ccScale.Content is WeekView;
             ctl.ClearEvents(IsWeek);
             CurrentTimeSwitch.Zones.Remove((toDel as ZoneControl).ControlContent);
             // Zone numbers are kept as list positions from 0, so they stay contiguous after a zone
@@ -697,8 +693,8 @@ namespace GalbeLor.Views.MainWindow
 
             if (IsWeek)
             {
-                if (Scalel1.Content is WeekView)
-                    (Scalel1.Content as WeekView).grdScroller.Children.Remove(ctl);
+                if (ccScale.Content is WeekView)
+                    (ccScale.Content as WeekView).grdScroller.Children.Remove(ctl);
                 // The current scale is refreshed so the removed zone disappears from view.
                 imgWeekScale_MouseLeftButtonDown(imgWeekScale, null);
             }
@@ -720,29 +716,25 @@ namespace GalbeLor.Views.MainWindow
         public void dayView_OnZoneEdit(object sender, EventArgs e)
         {
             grdPopUp.Visibility = Visibility.Visible;
-            NameOfZone p = new NameOfZone(sender as ZoneControl, this);
-            ccPopUp.Content = p;
+            ccPopUp.Content = new NameOfZone(sender as ZoneControl, this);
         }
 
         private void NewZone()
         {
             grdPopUp.Visibility = Visibility.Visible;
-            NameOfZone p = new NameOfZone(this);
-            ccPopUp.Content = p;
+            ccPopUp.Content = new NameOfZone(this);
         }
 
         public void dayView_OnCircuitEdit(object sender, EventArgs e)
         {
             grdPopUp.Visibility = Visibility.Visible;
-            NameOfCircuit a = new NameOfCircuit(sender as TelnoniaCircuit);
-            ccPopUp.Content = a;
+            ccPopUp.Content = new NameOfCircuit(sender as TelnoniaCircuit);
         }
 
         public void dayView_ShowConfirmation(object sender, EventArgs e)
         {
             grdPopUp.Visibility = Visibility.Visible;
-            DeleteSelection p = new DeleteSelection(sender, e);
-            ccPopUp.Content = p;
+            ccPopUp.Content = new DeleteSelection(sender, e);
         }
         public void AddNewZone(TelnoniaZone zoneToAdd)
         {

@@ -88,15 +88,14 @@ namespace GalbeLor.Views.MainWindow
                     {
                         // A date range already selected in the month or year view prefills the new
                         // holiday.
-                        if (Scalel1.Content is MonthView && monthView.startday != null)
+                        if (ccScale.Content is MonthView && monthView.startday != null)
                         {
                             TelnoniaHoliday newh = new TelnoniaHoliday("HOLIDAYS1", monthView.startday, monthView.endday);
                             grdPopUp.Visibility = Visibility.Visible;
                             
-                            HolidaySetup hol = new HolidaySetup(0, false, newh);
-                            ccPopUp.Content = hol;
+                            ccPopUp.Content = new HolidaySetup(0, false, newh);
                         }
-                        else if (Scalel1.Content is YearView && yearView.startday != null)
+                        else if (ccScale.Content is YearView && yearView.startday != null)
                         {
                             // With only a start day selected in the year view, the holiday covers
                             // that single day.
@@ -107,8 +106,7 @@ namespace GalbeLor.Views.MainWindow
                             TelnoniaHoliday newh = new TelnoniaHoliday("HOLIDAYS1", yearView.startday, yearView.endday);
                             grdPopUp.Visibility = Visibility.Visible;
 
-                            HolidaySetup hol = new HolidaySetup(0, false, newh);
-                            ccPopUp.Content = hol;
+                            ccPopUp.Content = new HolidaySetup(0, false, newh);
                         }
                         else
                         {
@@ -151,13 +149,13 @@ namespace GalbeLor.Views.MainWindow
 
             if(sender is EventSetup)
             {
-                EventToDelete = (sender as EventSetup).temp; 
-                    ccPopUp.Content = new ConfirmTimeswitchDelete(((TelnoniaEventHoliday)(sender as EventSetup).temp).Name, enmConfirmDelete.Event);
+                EventToDelete = (sender as EventSetup).editedEvent; 
+                    ccPopUp.Content = new ConfirmTimeswitchDelete((sender as EventSetup).editedEvent.Name, enmConfirmDelete.Event);
             }
             else if (sender is HolidaySetup)
             {
-                HolidayToDelete = (sender as HolidaySetup).temp;
-                    ccPopUp.Content = new ConfirmTimeswitchDelete(((TelnoniaEventHoliday)(sender as HolidaySetup).temp).Name, enmConfirmDelete.Holiday);
+                HolidayToDelete = (sender as HolidaySetup).editedHoliday;
+                    ccPopUp.Content = new ConfirmTimeswitchDelete((sender as HolidaySetup).editedHoliday.Name, enmConfirmDelete.Holiday);
             }
         }
 
@@ -172,7 +170,7 @@ namespace GalbeLor.Views.MainWindow
             // Find index toDelete
             int indexToDelete;
             for (indexToDelete = 0; indexToDelete < CurrentTimeSwitch.EventHolidayList.Count; indexToDelete++)
-                if (((sender as TelnoniaEventHoliday)).Equals((object)CurrentTimeSwitch.EventHolidayList[indexToDelete]))
+                if (((sender as TelnoniaEventHoliday)).Equals(CurrentTimeSwitch.EventHolidayList[indexToDelete]))
                     break;
 
           
@@ -216,31 +214,31 @@ namespace GalbeLor.Views.MainWindow
             // Update holiday events on the events screen
             TelnoniaState.CurrentSettings.HolidayList = currentTimeSwitch.GetAllHolidays();
 
-            if (Scalel1.Content is DayView)
+            if (ccScale.Content is DayView)
             {
                 DayView_DirtyBit = true;
                 // Clearing the content first makes the scale click handler rebuild the view
                 // instead of keeping the one already shown.
-                Scalel1.Content = "";
+                ccScale.Content = "";
                 imgDayScale_MouseLeftButtonDown(imgDayScale, null);
             }
-            else if (Scalel1.Content is WeekView)
+            else if (ccScale.Content is WeekView)
             {
-                Scalel1.Content = "";
+                ccScale.Content = "";
                 imgWeekScale_MouseLeftButtonDown(imgWeekScale, null);
             }
-            else if (Scalel1.Content is MonthView)
+            else if (ccScale.Content is MonthView)
             {
-                Scalel1.Content = "";
+                ccScale.Content = "";
                 imgMonthScale_MouseLeftButtonDown(imgMonthScale, null);
-                (Scalel1.Content as MonthView).ClearBorder();
-                (Scalel1.Content as MonthView).selectedon = false;
+                (ccScale.Content as MonthView).ClearBorder();
+                (ccScale.Content as MonthView).selectedon = false;
             }
-            else if (Scalel1.Content is YearView)
+            else if (ccScale.Content is YearView)
             {
-                Scalel1.Content = "";
+                ccScale.Content = "";
                 imgYearScale_MouseLeftButtonDown(imgYearScale, null);
-                (Scalel1.Content as YearView).ClearAllCalendarsBorder();
+                (ccScale.Content as YearView).ClearAllCalendarsBorder();
             }
         }
 
@@ -321,7 +319,6 @@ namespace GalbeLor.Views.MainWindow
         /// </summary>
         private void Work(object sender, DoWorkEventArgs e)
         {
-            BackgroundWorker worker = sender as BackgroundWorker;
             TelnoniaTimeSwitch ts = null;
             try
             {
@@ -371,8 +368,7 @@ namespace GalbeLor.Views.MainWindow
                 // The list is the same instance as AllTimeSwitches. Assigning it back through the
                 // property, rather than only calling Add, sends the change through the
                 // AllTimeSwitches setter.
-                TelnoniaTimeSwitches tmpList = new TelnoniaTimeSwitches();
-                tmpList = AllTimeSwitches;
+                TelnoniaTimeSwitches tmpList = AllTimeSwitches;
                 tmpList.Add(ts);
 
                 AllTimeSwitches = tmpList;
@@ -414,7 +410,7 @@ namespace GalbeLor.Views.MainWindow
         #endregion
 
         /// <summary>
-        /// The environment file name is set before MenuItem_Click runs and before the save. The
+        /// The environment file name is set before MenuItem_SaveSettings runs and before the save. The
         /// workspace is written to that file in the GalbeLor folder under the user's
         /// ApplicationData.
         /// </summary>
@@ -422,7 +418,7 @@ namespace GalbeLor.Views.MainWindow
         {
             TelnoniaState.AppSettings.AppLastEnvironment = "ET90000PCApplicationEnvironment.xml";
 
-            MenuItem_Click(null, null);
+            MenuItem_SaveSettings(null, null);
 
             string folderPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "GalbeLor\\");
 
@@ -446,13 +442,13 @@ namespace GalbeLor.Views.MainWindow
                 cmbEndWeek.IsEnabled = false;
                 cmbStartMonth.IsEnabled = false;
                 cmbStartWeek.IsEnabled = false;
-                label3.IsEnabled = false;
-                weekof2.IsEnabled = false;
+                lblEndSun.IsEnabled = false;
+                lblEndWeekOf.IsEnabled = false;
                 lblStartSun.IsEnabled = false;
-                labweekof1.IsEnabled = false;
+                lblStartWeekOf.IsEnabled = false;
 
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
-                if (!doNotPropogate_CfgControls_Change) DayView_Refresh = true;
+                if (!doNotPropagate_CfgControls_Change) DayView_Refresh = true;
             }
         }
         private void rdBtnYes_Checked(object sender, RoutedEventArgs e)
@@ -464,22 +460,22 @@ namespace GalbeLor.Views.MainWindow
                 cmbEndWeek.IsEnabled = true;
                 cmbStartMonth.IsEnabled = true;
                 cmbStartWeek.IsEnabled = true;
-                label3.IsEnabled = true;
-                weekof2.IsEnabled = true;
+                lblEndSun.IsEnabled = true;
+                lblEndWeekOf.IsEnabled = true;
                 lblStartSun.IsEnabled = true;
-                labweekof1.IsEnabled = true;
+                lblStartWeekOf.IsEnabled = true;
 
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
-                if (!doNotPropogate_CfgControls_Change) DayView_DirtyBit = true;
+                if (!doNotPropagate_CfgControls_Change) DayView_DirtyBit = true;
             }
         }
 
         /// <summary>
         /// Hides the first combo item once the list is opened and hides the latitude warning.
         /// </summary>
-        private void comboBox1_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void cmbTimeZone_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            (comboBox1.Items.GetItemAt(0) as ComboBoxItem).Visibility = Visibility.Collapsed;
+            (cmbTimeZone.Items.GetItemAt(0) as ComboBoxItem).Visibility = Visibility.Collapsed;
             lblLatitudeWarning.Visibility = Visibility.Hidden;
         }
 
@@ -511,10 +507,10 @@ namespace GalbeLor.Views.MainWindow
             // so that positions stay correct after an insert or a delete.
             for (int i=CurrentTimeSwitchIndex; i < AllTimeSwitches.Count; ++i)
             {
-                TelnoniaTimeSwitch itemp = AllTimeSwitches[i];
-                if (itemp != null)
+                TelnoniaTimeSwitch timeSwitch = AllTimeSwitches[i];
+                if (timeSwitch != null)
                 {
-                    TimeSwitchCommand tscmd = (TimeSwitchCommand)itemp.Command;
+                    TimeSwitchCommand tscmd = (TimeSwitchCommand)timeSwitch.Command;
                     if (tscmd != null)
                     {
                         tscmd.CurrentTimeswitchIndex = i;
@@ -552,12 +548,12 @@ namespace GalbeLor.Views.MainWindow
                     (dayView.FindName("dayTimeSunLightControl1") as DayTimeSunLightControl).DisplayedDateFormat = enmTimeFormat.Hour24;
                     ExistingDayViews.Add(dayView);
 
-                    Scalel1.Content = dayView;
+                    ccScale.Content = dayView;
                 }
                 else
                 {
                     dayView = ExistingDayViews[CurrentTimeSwitchIndex];
-                    Scalel1.Content = dayView;
+                    ccScale.Content = dayView;
                 }
                 firstTime = false;
             }
@@ -598,20 +594,19 @@ namespace GalbeLor.Views.MainWindow
 
                 // Week and month views go back to the default view. Raising Loaded rebuilds it for
                 // the newly selected switch.
-                if (Scalel1.Content is WeekView)
+                if (ccScale.Content is WeekView)
                 {
-                    Scalel1.Content = defaultView;
+                    ccScale.Content = defaultView;
                     this.RaiseEvent(new RoutedEventArgs(LoadedEvent));
                 }
-                else if (Scalel1.Content is MonthView)
+                else if (ccScale.Content is MonthView)
                 {
-                    Scalel1.Content = defaultView;
+                    ccScale.Content = defaultView;
                     this.RaiseEvent(new RoutedEventArgs(LoadedEvent));
                 }
                 else if (ExistingDayViews.Count > CurrentTimeSwitchIndex)
                 {
-                    DayView cn = ExistingDayViews[CurrentTimeSwitchIndex];
-                    dayView = cn;
+                    dayView = ExistingDayViews[CurrentTimeSwitchIndex];
                     RefreshScales();
                     ReShowDayEvents();
                 }
@@ -674,11 +669,10 @@ namespace GalbeLor.Views.MainWindow
                         ((TimeSwitchCommand)AllTimeSwitches[timeSwitchToDelete].Command).CancelAsync();
                     }
                 }
-                TelnoniaTimeSwitch tmp = AllTimeSwitches[timeSwitchToDelete];
 
                 // The circuits are replaced before removal, so the removed switch keeps no circuit
                 // data.
-                tmp.Circuits = new CCircuitList();
+                AllTimeSwitches[timeSwitchToDelete].Circuits = new CCircuitList();
 
                 allTimeSwitches.RemoveAt(timeSwitchToDelete);
 
@@ -692,7 +686,7 @@ namespace GalbeLor.Views.MainWindow
             // becomes -1.
             if (allTimeSwitches.Count == 0)
             {
-                Scalel1.Content = defaultView;
+                ccScale.Content = defaultView;
                 eventHolidayContainerControl1.ClearEvents();
 
                 CurrentToolBoxTimeSwitch = null;
@@ -747,9 +741,9 @@ namespace GalbeLor.Views.MainWindow
             {
                 // While controls are being filled from a switch, changes are not written back to
                 // that switch.
-                if (doNotPropogate_CfgControls_Change) return;
+                if (doNotPropagate_CfgControls_Change) return;
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].StaggerTime = (cmbStagger.SelectedItem as ComboBoxItem).Content.ToString();
-                if (!doNotPropogate_CfgControls_Change) DayView_Refresh = true;
+                if (!doNotPropagate_CfgControls_Change) DayView_Refresh = true;
             }
         }
         #endregion

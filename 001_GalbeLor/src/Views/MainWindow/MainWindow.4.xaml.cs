@@ -26,7 +26,7 @@ namespace GalbeLor.Views.MainWindow
             {
                 if (rdBtnLocation1.IsChecked == true)
                 {
-                    if (doNotPropogate_CfgControls_Change == false)
+                    if (doNotPropagate_CfgControls_Change == false)
                         DayView_Refresh = true;
                     #region Sets Quadrant combo box
                     try
@@ -41,13 +41,13 @@ namespace GalbeLor.Views.MainWindow
 
                             var info = ((System.Windows.Controls.ComboBoxItem)cmbState.SelectedItem);
 
-                            if (info.Content.ToString() == item.State.ToString())
+                            if (info.Content.ToString() == item.State)
                             {
 
                                 // Bit positions 0 to 7 of this string decide which of the eight
                                 // compass sections are offered for the state. "Center" is always
                                 // offered first, whatever the mask says.
-                                string quadrandBitStr = Hex2BitWith8Symbols(item.QuadrantList.ToString("X"));
+                                string quadrantBitStr = Hex2BitWith8Symbols(item.QuadrantList.ToString("X"));
                                 if (cmbQuadrant != null && cmbState != null)
                                 {
                                     System.Windows.Controls.ComboBoxItem cbi = null;
@@ -59,49 +59,49 @@ namespace GalbeLor.Views.MainWindow
                                     cbi.Content = "Center";
                                     cmbQuadrant.Items.Add(cbi);
 
-                                    if (quadrandBitStr.Substring(0, 1) == "1")
+                                    if (quadrantBitStr.Substring(0, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "North West";
                                         cmbQuadrant.Items.Add(cbi);
                                     }
-                                    if (quadrandBitStr.Substring(1, 1) == "1")
+                                    if (quadrantBitStr.Substring(1, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "North";
                                         cmbQuadrant.Items.Add(cbi);
                                     }
-                                    if (quadrandBitStr.Substring(2, 1) == "1")
+                                    if (quadrantBitStr.Substring(2, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "North East";
                                         cmbQuadrant.Items.Add(cbi);
                                     }
-                                    if (quadrandBitStr.Substring(3, 1) == "1")
+                                    if (quadrantBitStr.Substring(3, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "West";
                                         cmbQuadrant.Items.Add(cbi);
                                     }
-                                    if (quadrandBitStr.Substring(4, 1) == "1")
+                                    if (quadrantBitStr.Substring(4, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "East";
                                         cmbQuadrant.Items.Add(cbi);
                                     }
-                                    if (quadrandBitStr.Substring(5, 1) == "1")
+                                    if (quadrantBitStr.Substring(5, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "South West";
                                         cmbQuadrant.Items.Add(cbi);
                                     }
-                                    if (quadrandBitStr.Substring(6, 1) == "1")
+                                    if (quadrantBitStr.Substring(6, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "South";
                                         cmbQuadrant.Items.Add(cbi);
                                     }
-                                    if (quadrandBitStr.Substring(7, 1) == "1")
+                                    if (quadrantBitStr.Substring(7, 1) == "1")
                                     {
                                         cbi = new System.Windows.Controls.ComboBoxItem();
                                         cbi.Content = "South East";
@@ -156,7 +156,7 @@ namespace GalbeLor.Views.MainWindow
         /// without touching cmbQuadrant. The state parameter is not read; the lookup uses
         /// cmbState.SelectedItem. If no state matches, the list comes back empty.
         /// </summary>
-        private List<System.Windows.Controls.ComboBoxItem> setQuadrandLis(string state)
+        private List<System.Windows.Controls.ComboBoxItem> setQuadrantList(string state)
         {
             List<System.Windows.Controls.ComboBoxItem> list = new List<System.Windows.Controls.ComboBoxItem>();
             try
@@ -165,10 +165,10 @@ namespace GalbeLor.Views.MainWindow
                 {
                     // A null state selection throws here. The catch below logs it and returns an
                     // empty or partly filled list.
-                    if (((System.Windows.Controls.ComboBoxItem)cmbState.SelectedItem).Content.ToString() == item.State.ToString())
+                    if (((System.Windows.Controls.ComboBoxItem)cmbState.SelectedItem).Content.ToString() == item.State)
                     {
 
-                        string quadrandBitStr = Hex2BitWith8Symbols(item.QuadrantList.ToString("X"));
+                        string quadrantBitStr = Hex2BitWith8Symbols(item.QuadrantList.ToString("X"));
                         System.Windows.Controls.ComboBoxItem cbi = null;
                         // "Center" is only added while both combo boxes exist. The compass entries
                         // are added either way.
@@ -179,49 +179,49 @@ namespace GalbeLor.Views.MainWindow
                             list.Add(cbi);
                         }
 
-                        if (quadrandBitStr.Substring(0, 1) == "1")
+                        if (quadrantBitStr.Substring(0, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "North West";
                             list.Add(cbi);
                         }
-                        if (quadrandBitStr.Substring(1, 1) == "1")
+                        if (quadrantBitStr.Substring(1, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "North";
                             list.Add(cbi);
                         }
-                        if (quadrandBitStr.Substring(2, 1) == "1")
+                        if (quadrantBitStr.Substring(2, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "North East";
                             list.Add(cbi);
                         }
-                        if (quadrandBitStr.Substring(3, 1) == "1")
+                        if (quadrantBitStr.Substring(3, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "West";
                             list.Add(cbi);
                         }
-                        if (quadrandBitStr.Substring(4, 1) == "1")
+                        if (quadrantBitStr.Substring(4, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "East";
                             list.Add(cbi);
                         }
-                        if (quadrandBitStr.Substring(5, 1) == "1")
+                        if (quadrantBitStr.Substring(5, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "South West";
                             list.Add(cbi);
                         }
-                        if (quadrandBitStr.Substring(6, 1) == "1")
+                        if (quadrantBitStr.Substring(6, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "South";
                             list.Add(cbi);
                         }
-                        if (quadrandBitStr.Substring(7, 1) == "1")
+                        if (quadrantBitStr.Substring(7, 1) == "1")
                         {
                             cbi = new System.Windows.Controls.ComboBoxItem();
                             cbi.Content = "South East";
@@ -262,14 +262,13 @@ namespace GalbeLor.Views.MainWindow
             // before this line is reached.
             if (HexNumberInBinaryMode.Length <= 7)
             {
-                string padding = "0";
-                HexNumberInBinaryMode = padding + HexNumberInBinaryMode;
+                HexNumberInBinaryMode = "0" + HexNumberInBinaryMode;
             }
             return HexNumberInBinaryMode;
         }
 
         /// <summary>
-        /// Handles changes to the Quadrand combo box
+        /// Handles changes to the Quadrant combo box
         /// </summary>
         /// <param name="sender">object</param>
         /// <param name="e">SelectionChangedEventArgs</param>
@@ -280,7 +279,7 @@ namespace GalbeLor.Views.MainWindow
             e.Handled = true;
             #region Check For Exceptions
 
-            if (doNotPropogate_CfgControls_Change)
+            if (doNotPropagate_CfgControls_Change)
                 return;
 
             #endregion Check For Exceptions
@@ -347,10 +346,10 @@ namespace GalbeLor.Views.MainWindow
                                     // the switch.
                                     txtBxLatitude.Text = string.Format("{0:0.0}", ll.Latitude);
                                     txtBxLongitude.Text = string.Format("{0:0.0}", ll.Longitude);
-                                    // Position 0 of comboBox1 lies before the first time zone, so
+                                    // Position 0 of cmbTimeZone lies before the first time zone, so
                                     // the stored zone is shifted by one. Example: TimeZone 0
                                     // selects index 1.
-                                    comboBox1.SelectedIndex = item.TimeZone + 1;
+                                    cmbTimeZone.SelectedIndex = item.TimeZone + 1;
                                     // Returning here after the text boxes are filled means the
                                     // switch's latitude and longitude below are written only when
                                     // no table entry matched. That covers both the state and the
@@ -364,7 +363,7 @@ namespace GalbeLor.Views.MainWindow
                 #endregion Set state long/lat info
                 // Repeats the earlier check, because code above can change the flag through the
                 // controls it updates.
-                if (doNotPropogate_CfgControls_Change)
+                if (doNotPropagate_CfgControls_Change)
                     return;
 
                 if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1 && cmbQuadrant.SelectedItem != null)
@@ -372,7 +371,7 @@ namespace GalbeLor.Views.MainWindow
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Location.Latitude = txtBxLatitude.Text;
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].Location.Longitude = txtBxLongitude.Text;
                 }
-                if (doNotPropogate_CfgControls_Change == false)
+                if (doNotPropagate_CfgControls_Change == false)
                     DayView_Refresh = true;
             }
         }
@@ -402,7 +401,7 @@ namespace GalbeLor.Views.MainWindow
 
                 // The enable/disable state above is still applied while changes are suppressed.
                 // Only the write-back to the switch is skipped.
-                if (doNotPropogate_CfgControls_Change)
+                if (doNotPropagate_CfgControls_Change)
                     return;
                 if (cmbBxSunRise1.SelectedItem != null) // + or -
                 {
@@ -417,7 +416,7 @@ namespace GalbeLor.Views.MainWindow
                     // the switch read one set of values.
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.AstroAdjustment = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroAdjustment;
                     CalculateSunriseSunset(Models.Settings.State.TelnoniaState.CurrentSettings.CurrentDate);
-                    if (doNotPropogate_CfgControls_Change == false)
+                    if (doNotPropagate_CfgControls_Change == false)
                         DayView_Refresh = true;
                 }
             }
@@ -430,7 +429,7 @@ namespace GalbeLor.Views.MainWindow
             if (cmbBxSunRise2.SelectedIndex == -1)
                 cmbBxSunRise2.SelectedIndex = 0;
             #region Check For Exceptions
-            if (doNotPropogate_CfgControls_Change)
+            if (doNotPropagate_CfgControls_Change)
                 return;
             #endregion Check For Exceptions
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1)
@@ -443,7 +442,7 @@ namespace GalbeLor.Views.MainWindow
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroAdjustment.CorrectionSunRise = ((System.Windows.Controls.ComboBoxItem)cmbBxSunRise1.SelectedItem).Content.ToString();
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.AstroAdjustment = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroAdjustment;
                     CalculateSunriseSunset(Models.Settings.State.TelnoniaState.CurrentSettings.CurrentDate);
-                    if (doNotPropogate_CfgControls_Change == false)
+                    if (doNotPropagate_CfgControls_Change == false)
                         DayView_Refresh = true;
                 }
             }
@@ -501,21 +500,21 @@ namespace GalbeLor.Views.MainWindow
                 CurrentTimeSwitch.SolarInfo.CalculateSunriseSunset(Models.Settings.State.TelnoniaState.CurrentSettings.CurrentDate);
 
                 int mins = Convert.ToInt32(CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.AdjustSunSet);
-                TimeSpan tsAdjustSunrise = new TimeSpan(mins / 60, mins % 60, 0);
+                TimeSpan tsAdjustSunset = new TimeSpan(mins / 60, mins % 60, 0);
 
-                var tsSunrise = new TimeSpan(Convert.ToInt32(CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour), Convert.ToInt32(CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Minute), 0);
+                var tsSunset = new TimeSpan(Convert.ToInt32(CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour), Convert.ToInt32(CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Minute), 0);
 
                 if (CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunSet.Contains("---"))
                 {
-                    tsAdjustSunrise = TimeSpan.Zero;
+                    tsAdjustSunset = TimeSpan.Zero;
                 }
                 else
-                    tsSunrise = CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunSet.Contains("(+)") ? tsSunrise + tsAdjustSunrise : tsSunrise - tsAdjustSunrise;
+                    tsSunset = CurrentToolBoxTimeSwitch.AstroAdjustment.CorrectionSunSet.Contains("(+)") ? tsSunset + tsAdjustSunset : tsSunset - tsAdjustSunset;
                 if (CurrentToolBoxTimeSwitch.TimeFormat == Basics.Enums.enmTimeFormat.Hour24)
-                    CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour = tsSunrise.Hours.ToString();
+                    CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour = tsSunset.Hours.ToString();
                 else
-                    CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour = tsSunrise.Hours.ToString("D2");
-                CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Minute = tsSunrise.Minutes.ToString("D2");
+                    CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Hour = tsSunset.Hours.ToString("D2");
+                CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet.Minute = tsSunset.Minutes.ToString("D2");
 
                 txtBxSunSetBase.Text = CurrentToolBoxTimeSwitch.SolarInfo.Sunset.ToShortTimeString();
                 if (CurrentToolBoxTimeSwitch.SolarInfo.AstroAdjustment.SunSet != null)
@@ -621,7 +620,7 @@ namespace GalbeLor.Views.MainWindow
                 else
                     cmbBxSunSet2.IsEnabled = true;
 
-                if (doNotPropogate_CfgControls_Change)
+                if (doNotPropagate_CfgControls_Change)
                     return;
                 if (cmbBxSunSet1.SelectedItem != null) // + or -
                 {
@@ -632,7 +631,7 @@ namespace GalbeLor.Views.MainWindow
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroAdjustment.AdjustSunSet = ((System.Windows.Controls.ComboBoxItem)cmbBxSunSet2.SelectedItem).Content.ToString();   // Positive or Negative adjutment time
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.AstroAdjustment = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroAdjustment;
                     CalculateSunriseSunset(Models.Settings.State.TelnoniaState.CurrentSettings.CurrentDate);
-                    if (doNotPropogate_CfgControls_Change == false)
+                    if (doNotPropagate_CfgControls_Change == false)
                         DayView_Refresh = true;
                 }
             }
@@ -647,7 +646,7 @@ namespace GalbeLor.Views.MainWindow
             if (cmbBxSunSet2.SelectedIndex == -1)
                 cmbBxSunSet2.SelectedIndex = 0;
             #region Check For Exceptions
-            if (doNotPropogate_CfgControls_Change)
+            if (doNotPropagate_CfgControls_Change)
                 return;
             #endregion Check For Exceptions
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1)
@@ -658,7 +657,7 @@ namespace GalbeLor.Views.MainWindow
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroAdjustment.CorrectionSunSet = ((System.Windows.Controls.ComboBoxItem)cmbBxSunSet1.SelectedItem).Content.ToString();   // Positive or Negative adjutment time
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.AstroAdjustment = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroAdjustment;
                     CalculateSunriseSunset(Models.Settings.State.TelnoniaState.CurrentSettings.CurrentDate);
-                    if (doNotPropogate_CfgControls_Change == false)
+                    if (doNotPropagate_CfgControls_Change == false)
                         DayView_Refresh = true;
                 }
             }

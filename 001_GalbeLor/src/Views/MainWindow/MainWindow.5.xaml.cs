@@ -102,7 +102,6 @@ namespace GalbeLor.Views.MainWindow
 		/// </summary>
 		private DateTime convertLocalTimeToTSTime(DateTime localDateTime, TelnoniaTimeSwitch localTS)
 		{
-			DateTime value = localDateTime;
 			TimeSpan currentTimeZoneOffset = TimeZone.CurrentTimeZone.GetUtcOffset(localDateTime);
 
 			TimeSpan tsTimeZoneOffset = localTS.CurrentTimeZone.GetUtcOffsetStandardTime();
@@ -111,9 +110,7 @@ namespace GalbeLor.Views.MainWindow
 			if (localDateTime.IsDaylightSavingTime())
 				tsTimeZoneOffset = tsTimeZoneOffset.Add(TimeSpan.FromHours(1));
 
-			value = localDateTime.Add(-currentTimeZoneOffset).Add(tsTimeZoneOffset);
-
-			return value;
+			return localDateTime.Add(-currentTimeZoneOffset).Add(tsTimeZoneOffset);
 		}
 
 		private void setSystemTimeToCurrentTimeSwitch()
@@ -139,9 +136,7 @@ namespace GalbeLor.Views.MainWindow
 				// are the ones taken at this click.
 				setSystemTimeToCurrentTimeSwitch();
 
-				TimeSwitchCommand.ProcessItemDelegate command = new TimeSwitchCommand.ProcessItemDelegate(ProcessItem);
-
-				CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, Models.Enums.enmCommands.TimeSet, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, command, true);
+				CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, Models.Enums.enmCommands.TimeSet, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, new TimeSwitchCommand.ProcessItemDelegate(ProcessItem), true);
 
 				SetTimeSwitchCommandDisplay();
 			}
@@ -154,7 +149,7 @@ namespace GalbeLor.Views.MainWindow
 
 			var overrides = CurrentTimeSwitch.ExternalOverrides;
 			
-			grid2.Visibility = Visibility.Visible;
+			grdExternalOverrides.Visibility = Visibility.Visible;
 			
 			// Eight override controls exist, named ExternalOverride1 to ExternalOverride8. The
 			// first N are shown, where N is the count of overrides in use, and each is bound to
@@ -182,7 +177,7 @@ namespace GalbeLor.Views.MainWindow
 			ethernetCircuitsListView.Items.Refresh();
 		}
 
-		private void grid2_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+		private void grdExternalOverrides_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
 			Trace.WriteLine("External overrides data context changed");
 			vmOverrides.IsChecked = true;
@@ -192,7 +187,7 @@ namespace GalbeLor.Views.MainWindow
 			}
 			else
 			{
-				grid2.Visibility = Visibility.Collapsed;
+				grdExternalOverrides.Visibility = Visibility.Collapsed;
 			}
 		}
 
@@ -208,9 +203,9 @@ namespace GalbeLor.Views.MainWindow
 			if (currentTimeSwitch != null && (currentTimeSwitch.Command == null || !((TimeSwitchCommand)currentTimeSwitch.Command).Active))
 			{
 				grdPopUp.Visibility = Visibility.Visible;
-				TelnoniaTimeSwitch copy = currentTimeSwitch;
+				TelnoniaTimeSwitch timeSwitch = currentTimeSwitch;
 				mnuMain.IsEnabled = false;
-				var popup = new SetupWizard(copy, true, isCancelEnabled, true);
+				var popup = new SetupWizard(timeSwitch, true, isCancelEnabled, true);
 				popup.OnClose = new SetupWizard.OnCloseEvent(OnPopupClosed);
 				ccPopUp.Content = popup;
 			}
@@ -286,18 +281,17 @@ namespace GalbeLor.Views.MainWindow
 		{
 			// While this flag is set, changes to the configuration controls made while loading
 			// another switch are not passed back to the model.
-			doNotPropogate_CfgControls_Change = true;
+			doNotPropagate_CfgControls_Change = true;
 		}
 
 		private void MVFPostInitForTSChange()
 		{
-			doNotPropogate_CfgControls_Change = false;
+			doNotPropagate_CfgControls_Change = false;
 		}
 
 		private void ViewAnnualAstro_Click(object sender, RoutedEventArgs e)
 		{
-			bool bViewAnnualAstro = TelnoniaState.CurrentSettings.ShowAnnualAstronomic;
-			TelnoniaState.CurrentSettings.ShowAnnualAstronomic = !bViewAnnualAstro;
+			TelnoniaState.CurrentSettings.ShowAnnualAstronomic = !TelnoniaState.CurrentSettings.ShowAnnualAstronomic;
 		}
 
 		private void Expander_PreviewGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)

@@ -70,7 +70,7 @@ namespace GalbeLor.Views.MainWindow
         private bool is24HandChanged;
         private string lastStatusMessage;
         private string saved_port;
-        private bool doNotPropogate_CfgControls_Change;
+        private bool doNotPropagate_CfgControls_Change;
         private bool dayViewRefresh;
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace GalbeLor.Views.MainWindow
             monthView = new MonthView();
             yearView = new YearView();
             defaultView = new DefaultView();
-            Scalel1.Content = defaultView;
+            ccScale.Content = defaultView;
 
             for (int minutes = 0; minutes <= 120; minutes++)
             {
@@ -105,7 +105,7 @@ namespace GalbeLor.Views.MainWindow
             rctgMaximize.MouseLeftButtonDown += (sender, e) => rctgMaximize_MouseLeftButtonDown();
             rctgMinimize.MouseLeftButtonDown += (sender, e) => rctgMinimize_MouseLeftButtonDown();
 
-            mnuiTimeSwitch.IsChecked = TelnoniaState.AppSettings.TimeShiftConfirmNeeded;
+            mnuiConfirmTimeShift.IsChecked = TelnoniaState.AppSettings.TimeShiftConfirmNeeded;
             UpdateColorScheme(false);
 
             CurrentToolBoxTimeSwitch = null;
@@ -312,11 +312,11 @@ namespace GalbeLor.Views.MainWindow
         /// </summary>
         public void RefreshScales()
         {
-            if (Scalel1.Content is WeekView)
+            if (ccScale.Content is WeekView)
                 imgWeekScale_MouseLeftButtonDown(imgWeekScale, null);
-            else if (Scalel1.Content is MonthView)
+            else if (ccScale.Content is MonthView)
                 imgMonthScale_MouseLeftButtonDown(imgMonthScale, null);
-            else if (Scalel1.Content is YearView)
+            else if (ccScale.Content is YearView)
                 imgYearScale_MouseLeftButtonDown(imgYearScale, null);
             else
                 imgDayScale_MouseLeftButtonDown(imgDayScale, null);
@@ -344,11 +344,11 @@ namespace GalbeLor.Views.MainWindow
         private void MoveCurrentDate(int steps)
         {
             DateTime date = TelnoniaState.CurrentSettings.CurrentDate;
-            if (Scalel1.Content is WeekView)
+            if (ccScale.Content is WeekView)
                 date = date.AddDays(7 * steps);
-            else if (Scalel1.Content is MonthView)
+            else if (ccScale.Content is MonthView)
                 date = date.AddMonths(steps);
-            else if (Scalel1.Content is YearView)
+            else if (ccScale.Content is YearView)
                 date = date.AddYears(steps);
             else
                 date = date.AddDays(steps);
@@ -659,7 +659,7 @@ namespace GalbeLor.Views.MainWindow
         /// <summary>
         /// Saves the application settings.
         /// </summary>
-        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        private void MenuItem_SaveSettings(object sender, RoutedEventArgs e)
         {
             DataManager.SaveAppSettings();
         }

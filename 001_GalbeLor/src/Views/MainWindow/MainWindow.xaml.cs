@@ -128,20 +128,19 @@ namespace GalbeLor.Views.MainWindow
                         currentToolBoxTimeSwitch.Date.Year = DateTime.Now.Year.ToString();
                     }
 
-                    DateTime pcTime = GetTimeSwitchDateTime(currentToolBoxTimeSwitch);
-                    SetPCTime(pcTime);
+                    SetPCTime(GetTimeSwitchDateTime(currentToolBoxTimeSwitch));
 
-                    comboBox1.IsEnabled = true;
+                    cmbTimeZone.IsEnabled = true;
                     lblStartSun.IsEnabled = true;
                     cmbStartWeek.IsEnabled = true;
                     cmbStartMonth.IsEnabled = true;
-                    labweekof1.IsEnabled = true;
-                    label3.IsEnabled = true;
+                    lblStartWeekOf.IsEnabled = true;
+                    lblEndSun.IsEnabled = true;
                     cmbEndWeek.IsEnabled = true;
                     cmbEndMonth.IsEnabled = true;
-                    weekof2.IsEnabled = true;
+                    lblEndWeekOf.IsEnabled = true;
 
-                    comboBox1.Text = currentToolBoxTimeSwitch.CurrentTimeZone.Name;
+                    cmbTimeZone.Text = currentToolBoxTimeSwitch.CurrentTimeZone.Name;
                     cmbStartWeek.Text = currentToolBoxTimeSwitch.DSTStartDate.Week;
                     cmbStartMonth.Text = currentToolBoxTimeSwitch.DSTStartDate.Month;
                     cmbEndWeek.Text = currentToolBoxTimeSwitch.DSTEndDate.Week;
@@ -378,20 +377,20 @@ namespace GalbeLor.Views.MainWindow
                     rdBtn24hr.IsEnabled = false;
                     rdBtnYes.IsEnabled = false;
                     rdBtnNo.IsEnabled = false;
-                    comboBox1.IsEnabled = false;
-                    comboBox1.SelectedIndex = 0;
+                    cmbTimeZone.IsEnabled = false;
+                    cmbTimeZone.SelectedIndex = 0;
                     lblStartSun.IsEnabled = false;
                     cmbStartWeek.IsEnabled = false;
                     cmbStartWeek.SelectedIndex = 1;
                     cmbStartMonth.IsEnabled = false;
                     cmbStartMonth.SelectedIndex = 2;
-                    labweekof1.IsEnabled = false;
-                    label3.IsEnabled = false;
+                    lblStartWeekOf.IsEnabled = false;
+                    lblEndSun.IsEnabled = false;
                     cmbEndWeek.IsEnabled = false;
                     cmbEndWeek.SelectedIndex = 3;
                     cmbEndMonth.IsEnabled = false;
                     cmbEndMonth.SelectedIndex = 9;
-                    weekof2.IsEnabled = false;
+                    lblEndWeekOf.IsEnabled = false;
                     tbUnitPassword.IsEnabled = pbUnitPassword.IsEnabled = imgShowPassword.IsEnabled = lblShowPassword.IsEnabled = false;
                     lblTimeZone.IsEnabled = false;
                     rdBtnLocation1.IsEnabled = false;
@@ -587,7 +586,7 @@ namespace GalbeLor.Views.MainWindow
 
             // Steps back to Sunday (DayOfWeek 0). For example, Wednesday 9 June 2021 becomes
             // Sunday 6 June, and the header reads "June 6 - June 12, 2021".
-            while (((int)date.DayOfWeek) != 0)
+            while (date.DayOfWeek != DayOfWeek.Sunday)
                 date = date.AddDays(-1);
 
             DateTime wkEnd = date.AddDays(6);
@@ -608,14 +607,14 @@ namespace GalbeLor.Views.MainWindow
 
             // When the week view is already shown, the content is blanked and set again so the
             // view is loaded afresh with the new date.
-            if (Scalel1.Content is GalbeLor.Views.MainWindow.Scale.WeekView.WeekView)
+            if (ccScale.Content is GalbeLor.Views.MainWindow.Scale.WeekView.WeekView)
             {
-                Scalel1.Content = "";
-                Scalel1.Content = weekView;
+                ccScale.Content = "";
+                ccScale.Content = weekView;
             }
             else
             {
-                Scalel1.Content = weekView;
+                ccScale.Content = weekView;
             }
         }
 
@@ -666,14 +665,14 @@ namespace GalbeLor.Views.MainWindow
 
             // Swapping the content out and back reloads the month view even when it is already
             // shown.
-            if (Scalel1.Content is GalbeLor.Views.MainWindow.Scale.MonthView.MonthView)
+            if (ccScale.Content is GalbeLor.Views.MainWindow.Scale.MonthView.MonthView)
             {
-                Scalel1.Content = "";
-                Scalel1.Content = monthView;
+                ccScale.Content = "";
+                ccScale.Content = monthView;
             }
             else
             {
-                Scalel1.Content = monthView;
+                ccScale.Content = monthView;
             }
         }
 
@@ -717,14 +716,14 @@ namespace GalbeLor.Views.MainWindow
             // is loaded, so it shows that year's dates.
             UpdateEventHolidaysDateTimes(TelnoniaState.CurrentSettings.CurrentDate.Year);
 
-            if (Scalel1.Content is GalbeLor.Views.MainWindow.Scale.YearView.YearView)
+            if (ccScale.Content is GalbeLor.Views.MainWindow.Scale.YearView.YearView)
             {
-                Scalel1.Content = "";
-                Scalel1.Content = yearView;
+                ccScale.Content = "";
+                ccScale.Content = yearView;
             }
             else
             {
-                Scalel1.Content = yearView;
+                ccScale.Content = yearView;
             }
         }
         #endregion

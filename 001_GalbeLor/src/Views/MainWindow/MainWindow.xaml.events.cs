@@ -49,7 +49,6 @@ namespace GalbeLor.Views.MainWindow
             }
             else
             {
-                #region kakashi
                 // Re-arm the prompt, so the next action asks for the password again.
                 ask4Password = true;
                 ccPopUp.Content = null;
@@ -189,7 +188,6 @@ namespace GalbeLor.Views.MainWindow
                         SetErrorDisplay("TIME SWITCH NOT CONNECTED");
                     }
                 }
-                #endregion
             }
         }
 
@@ -270,12 +268,12 @@ namespace GalbeLor.Views.MainWindow
             {
                 for (int ii = current; ii < config_val; ii++)
                 {
-                    var temp = new TelnoniaExternalOverride();
+                    var externalOverride = new TelnoniaExternalOverride();
                     // New overrides are numbered by their list position, so the numbers stay
                     // 0-based and contiguous.
-                    temp.ExternalOverrideNumber = ii;
-                    temp.SRecord_NumId_ = ii;
-                    its.ExternalOverrides.Add(temp);
+                    externalOverride.ExternalOverrideNumber = ii;
+                    externalOverride.SRecord_NumId_ = ii;
+                    its.ExternalOverrides.Add(externalOverride);
                 }
             }
             else if (need_to_change < 0)
@@ -329,7 +327,6 @@ namespace GalbeLor.Views.MainWindow
             if (AllTimeSwitches.Count == 0)
                 return;
             MenuItem mi = (MenuItem)sender;
-            string tag = string.Empty;
             vmDay.IsChecked = false;
             vmWeek.IsChecked = false;
             vmMonth.IsChecked = false;
@@ -351,7 +348,7 @@ namespace GalbeLor.Views.MainWindow
             if (mi == vmMonth) { tiToday.IsSelected = true; imgMonthScaleBg.Visibility = Visibility.Visible; }
             if (mi == vmYear) { tiToday.IsSelected = true; imgYearScaleBg.Visibility = Visibility.Visible; }
             if (mi == vmTools) tiTools.IsSelected = true;
-            if (mi == vmOverrides) tiOvverrides.IsSelected = true;
+            if (mi == vmOverrides) tiOverrides.IsSelected = true;
             if (mi == vmLog) tiEventLog.IsSelected = true;
             if (mi == vmEthernet) tiEthernet.IsSelected = true;
 
@@ -496,14 +493,14 @@ namespace GalbeLor.Views.MainWindow
             }
 
             cmdClearLog_Click(null, null);
-            NewEnviroment();
+            NewEnvironment();
         }
 
         /// <summary>
         /// Iterates over a copy of the list and deletes index 0 once per time switch, so every time
         /// switch is removed. timeSwitchToDelete is left at -1 afterwards.
         /// </summary>
-        private void NewEnviroment()
+        private void NewEnvironment()
         {
             if (HasCommunicationLocked)
             {
@@ -573,14 +570,14 @@ namespace GalbeLor.Views.MainWindow
         }
         private void Environment_Menu_Open(object sender, RoutedEventArgs e)
         {
-            OpenEnviroment();
+            OpenEnvironment();
             // envOpened keeps the dialog result. An opened environment that leaves no time
             // switches gets one new time switch added.
             if (envOpened == true && AllTimeSwitches.Count == 0)
                 btnAddNewTimeSwitch_Click(null, null);
         }
 
-        private void OpenEnviroment()
+        private void OpenEnvironment()
         {
             if (HasCommunicationLocked)
             {
@@ -784,7 +781,7 @@ namespace GalbeLor.Views.MainWindow
                         break;
                     }
             }
-            return (IntPtr)0;
+            return IntPtr.Zero;
         }
 
         /// <summary>
@@ -812,8 +809,7 @@ namespace GalbeLor.Views.MainWindow
             {
 
                 MONITORINFO monitorInfo = new MONITORINFO();
-                bool getMonitorInfoRet = GetMonitorInfo(monitor, monitorInfo);
-                if (getMonitorInfoRet)
+                if (GetMonitorInfo(monitor, monitorInfo))
                 {
                     mmi.ptMaxSize.x = monitorInfo.rcMonitor.Width;
                     mmi.ptMaxSize.y = monitorInfo.rcMonitor.Height;
@@ -928,9 +924,7 @@ namespace GalbeLor.Views.MainWindow
 
                 if (CurrentTimeSwitch.Command != null)
                     ((TimeSwitchCommand)CurrentTimeSwitch.Command).Dispose();
-                TimeSwitchCommand.ProcessItemDelegate processItem = new TimeSwitchCommand.ProcessItemDelegate(ProcessItem);
-                enmCommands commandType = enmCommands.TimeSet;
-                CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, commandType, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, processItem, true);
+                CurrentTimeSwitch.Command = new TimeSwitchCommand(CurrentTimeSwitch, enmCommands.TimeSet, AllTimeSwitches, quadaDorListBox1.selectedTimeSwitchIndex, new TimeSwitchCommand.ProcessItemDelegate(ProcessItem), true);
 
                 SetTimeSwitchCommandDisplay();
             }

@@ -112,7 +112,7 @@ namespace GalbeLor.Views.MainWindow
         /// Shared colour picker for the colour menu items and ColorSelectControl. The control name
         /// picks which display colour gets set, and the colour scheme is redrawn afterwards.
         /// </summary>
-        private void MenuItem_Click_2(object sender, System.Windows.RoutedEventArgs e)
+        private void ColorMenuItem_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             System.Windows.Forms.ColorDialog dlg = new System.Windows.Forms.ColorDialog();
             List<int> ls = Models.Settings.State.TelnoniaState.AppSettings.CustomColors;
@@ -379,9 +379,9 @@ namespace GalbeLor.Views.MainWindow
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1)
             {
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroLockout = Basics.Enums.enmYesNo.Yes;
-                // While doNotPropogate_CfgControls_Change is set, the controls are being filled
+                // While doNotPropagate_CfgControls_Change is set, the controls are being filled
                 // from the model, so the day view is not marked for refresh.
-                if (!doNotPropogate_CfgControls_Change)
+                if (!doNotPropagate_CfgControls_Change)
                     DayView_Refresh = true;
             }
         }
@@ -391,7 +391,7 @@ namespace GalbeLor.Views.MainWindow
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1)
             {
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].AstroLockout = Basics.Enums.enmYesNo.No;
-                if (!doNotPropogate_CfgControls_Change)
+                if (!doNotPropagate_CfgControls_Change)
                     DayView_Refresh = true;
             }
         }
@@ -415,7 +415,7 @@ namespace GalbeLor.Views.MainWindow
                     cmbBxSunRise2.IsEnabled = false;
             }
             // The enable state is updated even while the flag suppresses the day-view refresh.
-            if (doNotPropogate_CfgControls_Change) return;
+            if (doNotPropagate_CfgControls_Change) return;
             DayView_Refresh = true;
         }
 
@@ -433,7 +433,7 @@ namespace GalbeLor.Views.MainWindow
                     cmbBxSunSet2.IsEnabled = false;
                 }
             }
-            if (doNotPropogate_CfgControls_Change) return;
+            if (doNotPropagate_CfgControls_Change) return;
             DayView_Refresh = true;
         }
 
@@ -672,41 +672,39 @@ namespace GalbeLor.Views.MainWindow
         public void ShowErrorPopup(string errorMessage)
         {
             grdPopUp.Visibility = System.Windows.Visibility.Visible;
-            ErrorPopup popup = new ErrorPopup(errorMessage);
-            ccPopUp.Content = popup;
+            ccPopUp.Content = new ErrorPopup(errorMessage);
         }
 
         public void ShowWarningPopup(string warningMessage)
         {
             grdPopUp.Visibility = System.Windows.Visibility.Visible;
-            ErrorPopup popup = new ErrorPopup(warningMessage, Properties.Resources.WarningCaption);
-            ccPopUp.Content = popup;
+            ccPopUp.Content = new ErrorPopup(warningMessage, Properties.Resources.WarningCaption);
         }
 
         private void ColorSelectControl_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Forwards to the shared colour handler. Event args are passed as null because that
             // handler only reads the sender.
-            MenuItem_Click_2(sender, null);
+            ColorMenuItem_Click(sender, null);
         }
 
         private void ColorSelectControl_Click(object sender, RoutedEventArgs e)
         {
-            MenuItem_Click_2(sender, null);
+            ColorMenuItem_Click(sender, null);
         }
 
         private void MenuItem_ShowHideConfirmTimeShiftPopup(object sender, System.Windows.RoutedEventArgs e)
         {
             // Flips the menu tick and the saved TimeShiftConfirmNeeded setting together so they
             // always agree.
-            if(mnuiTimeSwitch.IsChecked)
+            if(mnuiConfirmTimeShift.IsChecked)
             {
-                mnuiTimeSwitch.IsChecked = false;
+                mnuiConfirmTimeShift.IsChecked = false;
                 Models.Settings.State.TelnoniaState.AppSettings.TimeShiftConfirmNeeded = false;
             }
             else
             {
-                mnuiTimeSwitch.IsChecked = true;
+                mnuiConfirmTimeShift.IsChecked = true;
                 Models.Settings.State.TelnoniaState.AppSettings.TimeShiftConfirmNeeded = true;
             }
         }

@@ -126,7 +126,7 @@ namespace GalbeLor.Views.MainWindow
 
                 // The clamp above still runs while propagation is suppressed. Only the storing and
                 // recalculation are skipped.
-                if (doNotPropogate_CfgControls_Change) { return; ; }
+                if (doNotPropagate_CfgControls_Change) { return; ; }
 
                 // The warning is shown only while the custom-location option (rdBtnLocation2) is
                 // checked.
@@ -136,7 +136,7 @@ namespace GalbeLor.Views.MainWindow
                 // calculation below uses the new latitude.
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.CustomLocation = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CustomLocation;
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
-                if (!doNotPropogate_CfgControls_Change) DayView_Refresh = true;
+                if (!doNotPropagate_CfgControls_Change) DayView_Refresh = true;
             }
         }
 
@@ -170,34 +170,34 @@ namespace GalbeLor.Views.MainWindow
             KeyboardInputManager.DoubleTextBoxTextChanged(sender, e);
 
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                string lat = txtBxLongitude.Text;
-                if (!string.IsNullOrEmpty(lat)) {
-                    double latDouble;
-                    if (double.TryParse(lat, NumberStyles.Float, new CultureInfo("en-US"), out latDouble)) {
-                        if (latDouble > 177.5) {
-                            latDouble = 177.5;
-                            lat = latDouble.ToString(new CultureInfo("en-US"));
+                string lon = txtBxLongitude.Text;
+                if (!string.IsNullOrEmpty(lon)) {
+                    double lonDouble;
+                    if (double.TryParse(lon, NumberStyles.Float, new CultureInfo("en-US"), out lonDouble)) {
+                        if (lonDouble > 177.5) {
+                            lonDouble = 177.5;
+                            lon = lonDouble.ToString(new CultureInfo("en-US"));
                             // Detached for the same reason as in the latitude handler: rewriting
                             // Text would otherwise re-trigger this handler.
                             txtBxLongitude.TextChanged -= txtLongitude_TextChanged;
-                            txtBxLongitude.Text = lat;
+                            txtBxLongitude.Text = lon;
                             txtBxLongitude.TextChanged += txtLongitude_TextChanged;
                         }
                     }
                     else
-                        lat = "0";
+                        lon = "0";
                 }
                 else
-                    lat = "0";
+                    lon = "0";
 
-                if (doNotPropogate_CfgControls_Change) { return; ; }
+                if (doNotPropagate_CfgControls_Change) { return; ; }
 
                 lblLatitudeWarning.Visibility = rdBtnLocation2.IsChecked.Value ? Visibility.Visible : Visibility.Hidden;
-                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CustomLocation.Longitude = lat;
+                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CustomLocation.Longitude = lon;
                 // Passes the updated location on to SolarInfo before the recalculation.
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.CustomLocation = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CustomLocation;
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
-                if (!doNotPropogate_CfgControls_Change) DayView_Refresh = true;
+                if (!doNotPropagate_CfgControls_Change) DayView_Refresh = true;
             }
         }
 
@@ -234,10 +234,10 @@ namespace GalbeLor.Views.MainWindow
                     // The stored value is the table value plus 3, not the raw table value.
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CustomLocation.TimeZone = tz.TimeZone + 3;
                     AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.CustomLocation = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CustomLocation;
-                    if (!doNotPropogate_CfgControls_Change) CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
+                    if (!doNotPropagate_CfgControls_Change) CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
                 }
                 // Set on every loop pass unless suppressed, whether or not the entry matched.
-                if (!doNotPropogate_CfgControls_Change) DayView_Refresh = true;
+                if (!doNotPropagate_CfgControls_Change) DayView_Refresh = true;
             }
         }
 
@@ -257,7 +257,7 @@ namespace GalbeLor.Views.MainWindow
             // Runs even when no switch is selected.
             SetPCTime(pcTime);
             is12HandChanged = false;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
             CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
             dayView.dayTimeSunLightControl1.DisplayedDateFormat = TelnoniaState.CurrentSettings.TimeFormat;
         }
@@ -275,7 +275,7 @@ namespace GalbeLor.Views.MainWindow
             }
             SetPCTime(pcTime);
             is24HandChanged = false;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
 
             CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
             dayView.dayTimeSunLightControl1.DisplayedDateFormat = TelnoniaState.CurrentSettings.TimeFormat;
@@ -316,16 +316,16 @@ namespace GalbeLor.Views.MainWindow
         /// Stores the chosen zone name, passes it on to SolarInfo, recalculates sunrise and sunset,
         /// and hides the latitude warning.
         /// </summary>
-        private void comboBox1_SelectionChanged(object sender, SelectionChangedEventArgs e) {
+        private void cmbTimeZone_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             e.Handled = true;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CurrentTimeZone.Name = (comboBox1.SelectedItem as ComboBoxItem).Content.ToString();
+                AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CurrentTimeZone.Name = (cmbTimeZone.SelectedItem as ComboBoxItem).Content.ToString();
 
                 AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].SolarInfo.CurrentTimeZone = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex].CurrentTimeZone;
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
                 lblLatitudeWarning.Visibility = Visibility.Hidden;
-                if (!doNotPropogate_CfgControls_Change) DayView_Refresh = true;
+                if (!doNotPropagate_CfgControls_Change) DayView_Refresh = true;
             }
         }
 
@@ -335,14 +335,14 @@ namespace GalbeLor.Views.MainWindow
         /// </summary>
         private void cmbStartWeek_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             e.Handled = true;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                TelnoniaTimeSwitch a = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
+                TelnoniaTimeSwitch timeSwitch = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
                 string strstartWeek = (cmbStartWeek.SelectedItem as ComboBoxItem).Content.ToString();
                 string strstartMonth = (cmbStartMonth.SelectedItem as ComboBoxItem).Content.ToString();
-                TelnoniaDate a1 = new TelnoniaDate("", strstartWeek, strstartMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
-                a.DSTStartDate = a1;
-                a.SolarInfo.DSTStartDate = a.DSTStartDate;
+                TelnoniaDate dstStartDate = new TelnoniaDate("", strstartWeek, strstartMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
+                timeSwitch.DSTStartDate = dstStartDate;
+                timeSwitch.SolarInfo.DSTStartDate = timeSwitch.DSTStartDate;
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
                 DayView_Refresh = true;
             }
@@ -350,14 +350,14 @@ namespace GalbeLor.Views.MainWindow
 
         private void cmbStartMonth_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             e.Handled = true;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                TelnoniaTimeSwitch a = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
+                TelnoniaTimeSwitch timeSwitch = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
                 string strstartWeek = (cmbStartWeek.SelectedItem as ComboBoxItem).Content.ToString();
                 string strstartMonth = (cmbStartMonth.SelectedItem as ComboBoxItem).Content.ToString();
-                TelnoniaDate a1 = new TelnoniaDate("", strstartWeek, strstartMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
-                a.DSTStartDate = a1;
-                a.SolarInfo.DSTStartDate = a.DSTStartDate;
+                TelnoniaDate dstStartDate = new TelnoniaDate("", strstartWeek, strstartMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
+                timeSwitch.DSTStartDate = dstStartDate;
+                timeSwitch.SolarInfo.DSTStartDate = timeSwitch.DSTStartDate;
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
                 DayView_Refresh = true;
             }
@@ -369,14 +369,14 @@ namespace GalbeLor.Views.MainWindow
         /// </summary>
         private void cmbEndWeek_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             e.Handled = true;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                TelnoniaTimeSwitch a = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
+                TelnoniaTimeSwitch timeSwitch = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
                 string strendWeek = (cmbEndWeek.SelectedItem as ComboBoxItem).Content.ToString();
                 string strendMonth = (cmbEndMonth.SelectedItem as ComboBoxItem).Content.ToString();
-                TelnoniaDate a1 = new TelnoniaDate("", strendWeek, strendMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
-                a.DSTEndDate = a1;
-                a.SolarInfo.DSTEndDate = a1;
+                TelnoniaDate dstEndDate = new TelnoniaDate("", strendWeek, strendMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
+                timeSwitch.DSTEndDate = dstEndDate;
+                timeSwitch.SolarInfo.DSTEndDate = dstEndDate;
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
                 DayView_Refresh = true;
             }
@@ -384,14 +384,14 @@ namespace GalbeLor.Views.MainWindow
 
         private void cmbEndMonth_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             e.Handled = true;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
             if (AllTimeSwitches.Count > 0 && quadaDorListBox1.selectedTimeSwitchIndex != -1) {
-                TelnoniaTimeSwitch a = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
+                TelnoniaTimeSwitch timeSwitch = AllTimeSwitches[quadaDorListBox1.selectedTimeSwitchIndex];
                 string strendWeek = (cmbEndWeek.SelectedItem as ComboBoxItem).Content.ToString();
                 string strendMonth = (cmbEndMonth.SelectedItem as ComboBoxItem).Content.ToString();
-                TelnoniaDate a1 = new TelnoniaDate("", strendWeek, strendMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
-                a.DSTEndDate = a1;
-                a.SolarInfo.DSTEndDate = a1;
+                TelnoniaDate dstEndDate = new TelnoniaDate("", strendWeek, strendMonth, TelnoniaState.CurrentSettings.CurrentDate.Year.ToString());
+                timeSwitch.DSTEndDate = dstEndDate;
+                timeSwitch.SolarInfo.DSTEndDate = dstEndDate;
                 CalculateSunriseSunset(TelnoniaState.CurrentSettings.CurrentDate);
                 DayView_Refresh = true;
             }
@@ -403,7 +403,7 @@ namespace GalbeLor.Views.MainWindow
         /// </summary>
         private void cmbCountry_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             e.Handled = true;
-            if (doNotPropogate_CfgControls_Change) { return; }
+            if (doNotPropagate_CfgControls_Change) { return; }
             if (cmbState != null && rdBtnLocation1.IsChecked.GetValueOrDefault()) {
                 changeStateList();
                 // The state is reset to the first entry only when the country differs from the one
@@ -467,7 +467,7 @@ namespace GalbeLor.Views.MainWindow
         private void cmbState_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             e.Handled = true;
             cmbState_SelectionChanged();
-            if (!doNotPropogate_CfgControls_Change) DayView_Refresh = true;
+            if (!doNotPropagate_CfgControls_Change) DayView_Refresh = true;
         }
         #endregion
     }

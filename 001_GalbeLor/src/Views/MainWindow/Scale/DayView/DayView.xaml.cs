@@ -163,9 +163,9 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
             // removed first.
             this.grdScroller.Children.Clear();
             MainWindow mW = Application.Current.MainWindow as MainWindow;
-            foreach (Models.TelnoniaZone vm in mW.CurrentTimeSwitch.Zones) {
+            foreach (Models.TelnoniaZone zoneContent in mW.CurrentTimeSwitch.Zones) {
                 zone = new CustomControls.ZoneControl(mW.CurrentTimeSwitch.Circuits);
-                zone.ControlContent = vm;
+                zone.ControlContent = zoneContent;
                 zone.OnCircuitDelete += new System.EventHandler(mW.znCtrl_OnCircuitDelete);
                 zone.ShowConfirmation += new System.EventHandler(this.zone_ShowConfirmation);
                 zone.OnZoneEdit += new System.EventHandler(this.zone_OnZoneEdit);
@@ -213,8 +213,6 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
                 UserControl_PreLoaded();
             }
             MainWindow mW = System.Windows.Application.Current.MainWindow as MainWindow;
-            Models.TelnoniaTimeSwitch ui = mW.CurrentTimeSwitch;
-            int PressedKey = 0;
 
             DateTime dtDateTime = mW.GetTimeSwitchDateTime(mW.CurrentTimeSwitch);
             SetCurrentTime(dtDateTime);
@@ -265,7 +263,7 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
         }
         public void circuit_OnTimeShiftStart(object sender, EventArgs e)
         {
-            MainWindow mW = ((DependencyObject)this.Parent).FindAncestor<MainWindow>();
+            MainWindow mW = this.Parent.FindAncestor<MainWindow>();
             // The state before the shift is kept as a clone so undo can bring it back after the
             // item is edited in place.
             update = new UpdateEventHolidayMemento(mW.GetEventHolidayIndex(sender as TelnoniaEventHoliday),
@@ -294,7 +292,7 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
 
         public void circuit_OnSizeChanged(object sender, EventArgs e)
         {
-            MainWindow mW = ((DependencyObject)this.Parent).FindAncestor<MainWindow>();
+            MainWindow mW = this.Parent.FindAncestor<MainWindow>();
             mW.ReShowDayEvents();
             mW.eventHolidayContainerControl1.ClearEvents();
             mW.eventHolidayContainerControl1.RefreshItems();
@@ -302,11 +300,11 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
 
         public void zone_OnDragAndDrop(object sender, EventArgs e)
         {
-            MainWindow mW = ((DependencyObject)this.Parent).FindAncestor<MainWindow>();
+            MainWindow mW = this.Parent.FindAncestor<MainWindow>();
             CustomControls.ZoneControl zn = sender as CustomControls.ZoneControl;
             int index = 0;
-            foreach (TelnoniaZone wvz in mW.CurrentTimeSwitch.Zones) {
-                if (zn.ControlContent.Equals(wvz)) {
+            foreach (TelnoniaZone zoneContent in mW.CurrentTimeSwitch.Zones) {
+                if (zn.ControlContent.Equals(zoneContent)) {
                     mW.CurrentTimeSwitch.Zones[index].Circuits.Add(zn.DraggedCircuit);
                     // After a circuit is added to the matching zone the view is reloaded so the
                     // new circuit is drawn.
@@ -347,7 +345,7 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
             // redrawn and the time line moved.
             if (e.PreviousSize.Width > 0)
             {
-                MainWindow mW = ((DependencyObject)this.Parent).FindAncestor<MainWindow>();
+                MainWindow mW = this.Parent.FindAncestor<MainWindow>();
                 // Clearing the loaded flag makes the next Loaded call take the full-redraw path.
                 UserControl_is_Loaded = false;
                 mW.ReShowDayEvents();
@@ -427,7 +425,6 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
 
                 string wkhour;
                 string wkmin;
-                int wkday = 0;
 
                 DateTime dt = mW.GetTimeSwitchDateTime(ts);
 
@@ -496,14 +493,13 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
             cm.Items.Clear();
             for (int i = 0; i < holidaylist.Count; i++)
             {
-                MenuItem item1 = new MenuItem();
-                item1.Header = holidaylist[i].Name;
-                item1.Click += item1_Click;
-                cm.Items.Add(item1);
+                MenuItem holidayItem = new MenuItem();
+                holidayItem.Header = holidaylist[i].Name;
+                holidayItem.Click += holidayItem_Click;
+                cm.Items.Add(holidayItem);
             }
 
-            Point p = new Point();
-            p = Mouse.GetPosition(this);
+            Point p = Mouse.GetPosition(this);
             // Clicks on the circuit names on the left or in the hour header strip at the top get
             // an empty, hidden menu instead of the holiday list.
             if (p.X< 180 || p.Y < 30)
@@ -525,7 +521,7 @@ namespace GalbeLor.Views.MainWindow.Scale.DayView
             }            
         }
 
-        private void item1_Click(object sender, RoutedEventArgs e)
+        private void holidayItem_Click(object sender, RoutedEventArgs e)
         {
             for(int i=0; i< holidaylist.Count; i++)
             {

@@ -78,7 +78,7 @@ namespace GalbeLor.Views.MainWindow.Scale.MonthView
         /// <summary>
         /// Empties every cell and drops the selection.
         /// </summary>
-        public void clearcontend()
+        public void ClearContent()
         {
             foreach (QuadaDorMonthView cell in cells)
             {

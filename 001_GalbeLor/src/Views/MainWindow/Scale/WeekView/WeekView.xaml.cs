@@ -52,18 +52,18 @@ namespace GalbeLor.Views.MainWindow.Scale.WeekView
                 // Inside each zone, circuits whose State is Disabled are forced to Unselected.
                 if (grdScroller.Children[i] is ZoneControl)
                 {
-                    foreach (var z in ((grdScroller.Children[i] as ZoneControl).ControlContent.Circuits))
+                    foreach (var circuit in ((grdScroller.Children[i] as ZoneControl).ControlContent.Circuits))
                     {
 
-                        if (z.State == Enums.enmEnableDisable.Disable)
+                        if (circuit.State == Enums.enmEnableDisable.Disable)
                         {
 
-                            z.SelectionState = Enums.enmSelection.Unselected;
+                            circuit.SelectionState = Enums.enmSelection.Unselected;
                         }
                         else
                         {
 
-                            z.SelectionState = z.SelectionState;
+                            circuit.SelectionState = circuit.SelectionState;
                         }
                     }
 
@@ -276,17 +276,17 @@ namespace GalbeLor.Views.MainWindow.Scale.WeekView
                 // day and both are disabled. The day is shaded in the disabled colour.
                 holidays.ForEach(h =>
                 {
-                    bool enabledAndHoliday = h.IsDayHoliday(currentDay);
+                    bool coversDay = h.IsDayHoliday(currentDay);
 
                     // Once a flag is true, later holidays in the list cannot reset it to false.
                     if (!isHoliday)
                     {
-                        isHoliday = enabledAndHoliday;
+                        isHoliday = coversDay;
                     }
 
                     if (!isAtLeastOneHolidayEnabled)
                     {
-                        isAtLeastOneHolidayEnabled = enabledAndHoliday && (h.HolidayState == Enums.enmEnableDisable.Enable);
+                        isAtLeastOneHolidayEnabled = coversDay && (h.HolidayState == Enums.enmEnableDisable.Enable);
                     }
                 });
 
